@@ -1,0 +1,157 @@
+using System.Collections;
+using System.Collections.Specialized;
+using SelroRex.Client.Scan;
+
+namespace SelroRex.Client.Collections
+{   
+    /// <summary>
+    /// Collection Class that stores string keys with an arraylist value. Keeps case while adding but case is not significant when accessing
+    /// </summary>
+    [System.Reflection.DefaultMember("Item")]
+    class ArrayListMap
+    {
+
+        private OrderedDictionary _dictionary = new OrderedDictionary();
+        
+        /// <summary>
+        /// private ordered dictionary to store values in the class
+        /// </summary>
+        private OrderedDictionary dictionary
+        {
+            get { return _dictionary; }
+        } 
+
+        /// <summary>
+        /// key collection
+        /// </summary>
+        public ICollection Keys
+        {
+            get { return dictionary.Keys; }
+        }
+
+        /// <summary>
+        /// value collection
+        /// </summary>
+        public ICollection Values
+        {
+            get { return dictionary.Values; }
+        }
+
+        /// <summary>
+        /// overload to permit retriveing values using array index
+        /// </summary>
+        public ArrayList this[string index]
+        {
+            get { return (ArrayList)dictionary[index]; }
+        }
+       
+        /// <summary>
+        /// permits adding key-value pairs (arraylist) 
+        /// </summary>
+        public void Add2(string key, ArrayList value)
+        {
+            dictionary.Add(key, value);
+        }
+
+        /// <summary>
+        /// Remove an item based on its key
+        /// </summary>
+        public void Remove2(string key)
+        {
+            dictionary.Remove(key);
+        }
+
+        /// <summary>
+        /// inserts a key/pair at the first position in the list
+        /// </summary>
+        public void Prepend(string key, ArrayList arr)
+        {
+            dictionary.Insert(0, key, arr);
+        }
+
+        /// <summary>
+        /// verfiy as to whether a key already exists in the collection
+        /// </summary>
+        public bool ContainsKey(string key)
+        {
+            return dictionary.Contains(key);
+        }
+
+        /// <summary>
+        /// returns true if every setting in the arraylist paired with the key is enabled
+        /// </summary>
+        public bool HasEntry(string key)
+        {
+            foreach (ScanSettings keyval in this[key])
+            {
+                if (!keyval.Enabled)
+                    return false;
+            }
+
+            return true;
+        } 
+
+        
+        /// <summary>
+        /// returns true if every setting in the arraylist is enabled
+        /// </summary>
+        public static bool ListHasEntry(ArrayList arr)
+        {
+            foreach (ScanSettings arg in arr)
+            {
+                if (!arg.Enabled)
+                    return false;
+            }
+
+            return true;
+        } 
+
+       /// <summary>
+        /// returns true if every setting paired with every key is enabled
+        /// </summary>
+        public bool AllKeysHaveEntries()
+        {
+            foreach (string arg in Keys)
+            {
+                if (!HasEntry(arg))
+                    return false;
+            }
+
+            return true;
+        }
+        /// <summary>
+        /// move non-functioning drivers to the front of the list
+        /// so that they are presented initially
+        /// </summary>
+        public void MoveKeysToFront()
+        {
+            foreach (string arg in new ArrayList(Keys))
+            {
+                if (!HasEntry(arg))
+                {
+                    ArrayList arr = this[arg];
+                    Remove2(arg);
+                    Prepend(arg, arr);
+                }
+            }
+        }
+
+        /// <summary>
+        /// comparer that ranks any string before any other string and
+        /// falls back to the default comparer otherwise
+        /// </summary>
+        public class StringSafeComparer : IComparer
+        {
+
+            public int Compare(object x, object y)
+            {
+                if (x is string && y is string)
+                    return -1;
+
+                return Comparer.Default.Compare(x, y);
+            }
+
+        }
+
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+
+using SyteVia.API.Types;
+
+namespace SelroRex.Client.Controls.ResultListBox
+{
+    /// <summary>
+    /// Event data carrying a device and its list image
+    /// </summary>
+    class DeviceEventArgs : EventArgs
+    {
+        private Device device;
+        public Device Device
+        {
+            get { return device; }
+        }
+
+        private ResultListBoxImages listImage;
+        public ResultListBoxImages Images
+        {
+            get { return listImage; }
+        }
+
+        public DeviceEventArgs(Device device, ResultListBoxImages itemImage)
+        {
+            this.device = device;
+            listImage = itemImage;
+        }
+
+        public DeviceEventArgs(Device device) : this(device, ResultListBoxImages.Placeholder) { }
+    }
+
+    /// <summary>
+    /// Item additional arguments
+    /// </summary>
+    class DeviceFlagEventArgs : DeviceEventArgs
+    {
+        private bool flag;
+        public bool Flag
+        {
+            get { return flag; }
+            private set { flag = value; }
+        }
+
+        // Item argument constructor
+        public DeviceFlagEventArgs(Device device, ResultListBoxImages itemImage, bool flag)
+            : base(device, itemImage)
+        {
+            this.flag = flag;
+        }
+
+        // Item argument constructor
+        public DeviceFlagEventArgs(Device device, bool flag)
+            : this(device, ResultListBoxImages.Placeholder, flag)
+        {
+        }
+    }
+}

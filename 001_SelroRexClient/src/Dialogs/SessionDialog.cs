@@ -1,0 +1,27 @@
+namespace SelroRex.Client.Dialogs
+{
+    using SelroRex.Client;
+    using SyteVia.Common.Windows.UI.Dialogs;
+
+    internal class SessionDialog : ChromeLessForm
+    {
+        private ClientWizardController _Session;
+
+        public SessionDialog()
+        {
+        }
+
+        public SessionDialog(ClientWizardController controller) : this()
+        {
+            this.SetSession(controller);
+        }
+
+        public ClientWizardController GetSession() => 
+            this._Session;
+        
+        private void SetSession(ClientWizardController value)
+        {
+            this._Session = value;
+        }
+    }
+}

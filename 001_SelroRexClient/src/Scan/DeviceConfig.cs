@@ -1,0 +1,117 @@
+namespace SelroRex.Client.Scan
+{
+    using SyteVia.API.Collections;
+    using SyteVia.API.Types;
+    using SyteVia.Common;
+    using SyteVia.Common.Client;
+    using System;
+
+    internal class DeviceConfig : ClientConfigBase
+    {
+        private static DeviceConfig _Instance;
+        private const string FILE_NAME = "DDSM.dat";
+        private DeviceDictionary _Devices;
+
+        private DeviceConfig() : base("DDSM.dat")
+        {
+        }
+
+        public DeviceConfig(DeviceConfig ss) : base(ss)
+        {
+        }
+
+        public DeviceConfig(string fileDirectory, string fileNameNoExtension) : base(fileDirectory, fileNameNoExtension, "DDSM.dat", true)
+        {
+        }
+
+        public static DeviceConfig GetInstance() =>
+            _Instance;
+
+        public static DeviceConfig LoadConfig(string fileDirectory, string fileNameNoExtension)
+        {
+            DeviceConfig instance = null;
+            try
+            {
+                instance = Load<DeviceConfig>(fileDirectory, fileNameNoExtension);
+            }
+            catch (Exception exception)
+            {
+                ExceptionUtility.HandleException(exception, "Other");
+            }
+            if (instance == null)
+            {
+                instance = CreateInstance<DeviceConfig>(fileDirectory, fileNameNoExtension);
+                instance.Save();
+            }
+            _Instance = instance;
+            return instance;
+        }
+
+        public DeviceDictionary GetDevices() =>
+            this._Devices;
+
+        public void SetDevices(DeviceDictionary devices)
+        {
+            this._Devices = devices;
+        }
+
+        protected override string GetConfigFileDirectory() => 
+            System.IO.Path.Combine(base.CommonAppDataPath, "DDSM");
+        
+        public override void Reload()
+        {
+            base.Reload();
+            if (this.GetDevices() != null)
+            {
+                return;
+            }
+            this.Delete();
+            this.SetDevices(new DeviceDictionary());
+        }
+
+        public override void Save()
+        {
+            if (this.GetDevices() != null && this.GetDevices().Devices != null && this.GetDevices().Devices.Length != 0)
+            {
+                base.Save();
+                return;
+            }
+            this.Delete();
+        }
+
+        public DeviceDictionary Normalize(DeviceDictionary FoundDevices) => 
+            FoundDevices;
+
+        public void AddDevice(DeviceDictionary CurrentDevices, Device deviceToChange)
+        {
+            if (deviceToChange.DriverUpdateValues == null)
+            {
+                return;
+            }
+            string key = CurrentDevices.GetDeviceClass(deviceToChange);
+            if (key == null)
+            {
+                return;
+            }
+            Device[] device = CurrentDevices[key];
+            DeviceDictionary.GetDuplicateDevices(device, deviceToChange);
+            this.GetDevices().Add(key, deviceToChange);
+        }
+
+        public void RemoveDevice(DeviceDictionary CurrentDevices, Device deviceToChange)
+        {
+            string deviceClass = this.GetDevices().GetDeviceClass(deviceToChange);
+            if (deviceClass != null)
+            {
+                Device[] devices = this.GetDevices()[deviceClass];
+                Device[] duplicates = DeviceDictionary.GetDuplicateDevices(devices, deviceToChange);
+                foreach (Device duplicate in duplicates)
+                {
+                    this.GetDevices().Remove(duplicate);
+                    CurrentDevices.FindDevice(duplicate);
+                }
+            }
+            this.GetDevices().Remove(deviceToChange);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Microsoft.Win32;
+
+namespace SyteVia.Common
+{
+    public static class RegistryUtility
+    {
+        public static T GetKey<T>(string registryKey, string keyName)
+        {
+            return (T)Registry.GetValue(registryKey, keyName, null);
+        }
+
+        public static bool SubKeyContainsValue(RegistryKey registryKey, string valueName)
+        {
+            if (registryKey == null)
+            {
+                return false;
+            }
+
+            string[] arrValueNames = registryKey.GetValueNames();
+
+            foreach (string value in arrValueNames)
+            {
+                if (string.Compare(value, valueName, true) == 0)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+    }
+}
