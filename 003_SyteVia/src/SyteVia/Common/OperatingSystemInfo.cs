@@ -631,6 +631,11 @@ namespace SyteVia.Common
 
         #region Construct
 
+        public OperatingSystemInfo(long bitFlag, string abbreviation, string friendlyName, string shortName, PlatformID platform, int majorVersion, int minorVersion, bool hasMinorVersion, WindowsProductTypes productType, bool hasProductType, bool is64Bit, OperatingSystems supersededByOs, OperatingSystems replacesOs, bool isSupported)
+            : this(bitFlag, abbreviation, friendlyName, shortName, platform, majorVersion, hasMinorVersion ? minorVersion : (int?)null, hasProductType ? productType : (WindowsProductTypes?)null, is64Bit, supersededByOs, replacesOs, isSupported)
+        {
+        }
+
         public OperatingSystemInfo(long bitFlag, string abbreviation, string friendlyName, string shortName, PlatformID platform, int majorVersion, int? minorVersion, WindowsProductTypes? productType, bool is64Bit, OperatingSystems supersededByOs, OperatingSystems replacesOs, bool isSupported)
         {
             _BitFlag = bitFlag;
