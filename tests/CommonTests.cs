@@ -1,15 +1,79 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Xml;
 using SyteVia.Common;
+using SyteVia.Common.Serialization;
+using SyteVia.DriverDetective.ExceptionLogging;
 using Xunit;
+using UpdaterLaunchParms = SyteVia.ClientUpdater.Library.LaunchParms;
 
 namespace SelroRex.Tests
 {
+    /// <summary>SyteVia.Common and the exception data of 005.</summary>
     public class CommonTests
     {
-        [Fact]
-        public void SafeValueFallsBackOnBadInput()
+        [Theory]
+        [InlineData("Win32NT-6.1-8", OperatingSystems.Win7_x64)]
+        [InlineData("Win32NT-5.1-4", OperatingSystems.WinXP)]
+        [InlineData("nonsense", OperatingSystems.Unknown)]
+        public void OperatingSystemIsDetectedFromItsPlatformString(string funkyString, OperatingSystems expected)
         {
-            Assert.Equal(5, SafeValue.Int("x", 5));
+            Assert.Equal(expected, OSUtility.GetOperatingSystemEnum(funkyString));
+        }
+
+        [Fact]
+        public void SafeValuesConvertOrFallBack()
+        {
+            Assert.Equal(42, SafeValue.Integer("42", 7));
+            Assert.Equal(7, SafeValue.Integer("x", 7));
+            Assert.Equal(7, SafeValue.Integer(null, 7));
+            Assert.Equal("fallback", DbSafeValue.String(DBNull.Value, "fallback"));
+            Assert.Equal(DBNull.Value, DbSafeValue.NullableString(""));
+            Assert.Equal(DbSafeValue.DefaultGuid, DbSafeValue.Guid("not a guid"));
+        }
+
+        [Fact]
+        public void XmlReaderHelperReadsElements()
+        {
+            var reader = XmlReader.Create(new StringReader("<a><name>x</name><count>3</count><kind>Complete</kind></a>"));
+            reader.MoveToContent();
+            reader.ReadStartElement();
+            var helper = new XmlReaderHelper(reader);
+            Assert.Equal("x", helper.ReadElementAsString("name"));
+            Assert.Equal(3, helper.ReadElementAsInt("count"));
+            Assert.Equal(SyteVia.DownloadManager.Library.FileDownloadStatuses.Complete, helper.ReadElementAsEnum<SyteVia.DownloadManager.Library.FileDownloadStatuses>("kind"));
+        }
+
+        [Fact]
+        public void UpdaterLaunchParmsLoadWhatWasSaved()
+        {
+            var path = Path.GetTempFileName();
+            new UpdaterLaunchParms(new[] { "a.exe" }, new[] { "b.exe" }) { ProductName = "P", DistributorName = "D" }.Save(path);
+            var loaded = UpdaterLaunchParms.LoadFile<UpdaterLaunchParms>(path);
+            Assert.Equal("P", loaded.ProductName);
+            Assert.Equal("D", loaded.DistributorName);
+        }
+
+        [Fact]
+        public void ExceptionDataIsBuiltFromTheException()
+        {
+            var web = new WebExceptionData(new WebException("down", WebExceptionStatus.ConnectFailure));
+            Assert.Equal("ConnectFailure", web.StatusCode);
+            Assert.Equal("down", web.Message);
+            Assert.Equal("WebException", new ExceptionData(new WebException("x")).ExceptionName);
+        }
+
+        [Fact]
+        public void ExceptionStringHoldsInnerExceptionsAndData()
+        {
+            var ex = new ApplicationException("outer", new InvalidOperationException("inner"));
+            ExceptionUtility.SetExceptionData(ex, "Key", "Value");
+            string text = ExceptionUtility.GetExceptionString(ex);
+            Assert.Contains("outer", text);
+            Assert.Contains("Begin Inner Exception", text);
+            Assert.Contains("inner", text);
+            Assert.Contains("Key: Value", text);
         }
     }
 }

@@ -161,7 +161,7 @@ namespace SelroRex.Client.Scan
                 if (EnumPrinterDrivers(null, null, 6u, buffer, bytesNeeded, ref bytesNeeded, ref driverCount))
                 {
                     var nativeDrivers = new NativeDriverInfo[driverCount];
-                    var current = buffer.ToInt32();
+                    var current = buffer.ToInt64();
                     var type = typeof(NativeDriverInfo);
                     int size = Marshal.SizeOf(type);
 
@@ -268,7 +268,7 @@ namespace SelroRex.Client.Scan
                     return result;
 
                 var printers = new NativePrinterInfo[printerCount];
-                var current = buffer.ToInt32();
+                var current = buffer.ToInt64();
                 var type = typeof(NativePrinterInfo);
                 int size = Marshal.SizeOf(type);
 

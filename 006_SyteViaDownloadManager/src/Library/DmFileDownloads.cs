@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using SyteVia.Common;
 using SyteVia.Common.Client;
-using SyteVia.Common.ClientTypes;
 using SyteVia.Common.Serialization;
 using SyteVia.Common.Types;
 

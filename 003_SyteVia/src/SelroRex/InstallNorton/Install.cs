@@ -160,6 +160,7 @@ namespace SelroRex.InstallNorton
                 //Free Drive space
                 ComputerInfo ci = new ComputerInfo();
                 string myProgramFilesPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+                if (myProgramFilesPath.Length == 0) myProgramFilesPath = AppDomain.CurrentDomain.BaseDirectory; // Mono on Linux: no Program Files folder
                 long myFreeSpace = ci.FreeHDSpace[Path.GetPathRoot(myProgramFilesPath)];
 
                 double myMemory = ci.Memory;
@@ -351,6 +352,7 @@ namespace SelroRex.InstallNorton
 
             ComputerInfo ci = new ComputerInfo();
             string myProgramFilesPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+            if (myProgramFilesPath.Length == 0) myProgramFilesPath = AppDomain.CurrentDomain.BaseDirectory; // Mono on Linux: no Program Files folder
             long myFreeSpace = ci.FreeHDSpace[Path.GetPathRoot(myProgramFilesPath)];
             sb.AppendLine(string.Format("Free Drive Space: {0}", myFreeSpace.ToString()));
 
@@ -404,7 +406,7 @@ namespace SelroRex.InstallNorton
         {
             try
             {
-                string appBaseURL = "https://tracking.example/tracking/toolbar/track.aspx";
+                string appBaseURL = Properties.Settings.Default.TrackingURL;
                 var languageCode = System.Globalization.CultureInfo.CurrentUICulture.Name;
                 var queryString = "?TBID={0}&InstallStatus={1}&Lan={2}&AffID={3}";
                 queryString = string.Format(queryString, toolbarID, exitCode,

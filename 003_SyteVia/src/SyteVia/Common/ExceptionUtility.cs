@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Configuration;
 using System.Reflection;
 using System.Text;
+using SyteVia.Common.Logging;
+using SyteVia.DriverDetective.ExceptionLogging;
+using SyteVia.DriverDetective.ExceptionLogging.CustomExceptions;
 
 namespace SyteVia.Common
 {
@@ -113,6 +118,79 @@ namespace SyteVia.Common
             foreach (string myDataKey in sourceException.Data.Keys)
             {
                 ExceptionUtility.SetExceptionData(targetException, myDataKey, sourceException.Data[myDataKey]);
+            }
+        }
+
+        private static List<INotificationProvider> _NotificationProviders;
+
+        /// <summary>
+        /// Gets the notification providers: the types named in the appSetting "NotificationProviders"
+        /// (separated by ';'), else the event log.
+        /// </summary>
+        public static List<INotificationProvider> NotificationProviders
+        {
+            get
+            {
+                if (_NotificationProviders == null)
+                {
+                    var providers = new List<INotificationProvider>();
+                    string setting = ConfigurationManager.AppSettings["NotificationProviders"];
+                    foreach (string typeName in (setting ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        providers.Add((INotificationProvider)Activator.CreateInstance(Type.GetType(typeName.Trim(), true)));
+                    }
+                    if (providers.Count == 0)
+                    {
+                        providers.Add(new EventLogNotifier());
+                    }
+                    _NotificationProviders = providers;
+                }
+                return _NotificationProviders;
+            }
+        }
+
+        /// <summary>
+        /// Handles an exception by the policy named: sends it to each notification provider.
+        /// </summary>
+        /// <param name="ex">The exception.</param>
+        /// <param name="policyName">The policy: "Client" or "Other".</param>
+        public static void HandleException(this Exception ex, string policyName)
+        {
+            HandleException(ex, policyName, null);
+        }
+
+        /// <summary>
+        /// Handles an exception by the policy named, with extended properties: sends it to each notification provider.
+        /// </summary>
+        /// <param name="ex">The exception.</param>
+        /// <param name="policyName">The policy: "Client" or "Other".</param>
+        /// <param name="extendedProperties">The extended properties, or null.</param>
+        public static void HandleException(this Exception ex, string policyName, ExtendedPropertyCollection extendedProperties)
+        {
+            if (ex == null)
+            {
+                return;
+            }
+
+            ExceptionTypes exceptionType = policyName == "Client" ? ExceptionTypes.Client : ExceptionTypes.Other;
+            if (ex is InvalidHandleException)
+            {
+                exceptionType = ((InvalidHandleException)ex).ExceptionType;
+            }
+            else if (ex is WebServiceConnectionException || ex.InnerException is WebServiceConnectionException)
+            {
+                exceptionType = ExceptionTypes.WebServiceConnectionError;
+            }
+
+            foreach (INotificationProvider provider in NotificationProviders)
+            {
+                try
+                {
+                    provider.Notify(ex, exceptionType, extendedProperties);
+                }
+                catch
+                {
+                }
             }
         }
 

@@ -1,0 +1,12 @@
+namespace SyteVia.DriverDetective.ExceptionLogging
+{
+    /// <summary>
+    /// The level of a log entry.
+    /// </summary>
+    public enum LogEntryLevels
+    {
+        Information = 0,
+        Warning = 1,
+        Error = 2
+    }
+}

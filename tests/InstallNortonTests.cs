@@ -1,0 +1,80 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Xml;
+using SelroRex.InstallNorton;
+using Xunit;
+
+namespace SelroRex.Tests
+{
+    /// <summary>
+    /// InstallNorton's verbs through Install, against the stand-in server; HKCU is Mono's registry of the test user,
+    /// the Norton uninstall key is absent from the test machine's HKLM; /bin/sh stands in for the setup and stub programs.
+    /// </summary>
+    public class InstallNortonTests : IClassFixture<StubServerFixture>, IDisposable
+    {
+        private readonly StubServerFixture _server;
+        private readonly string _marker = Path.Combine(Path.GetTempPath(), "norton-" + Guid.NewGuid().ToString("N"));
+        private readonly Install _install = new Install();
+
+        public InstallNortonTests(StubServerFixture server)
+        {
+            _server = server;
+            SettingsBase settings = (SettingsBase)typeof(Install).Assembly.GetType("SelroRex.InstallNorton.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["TrackingURL"] = server.Url + "tracking/toolbar/track.aspx";
+            settings["SelroRex_InstallNorton_WSSelroRex_WebService"] = server.Url + "SelroRex.Web/WebService.asmx";
+        }
+
+        public void Dispose()
+        {
+            File.Delete(_marker);
+        }
+
+        private string Touch { get { return "-c \"touch '" + _marker + "'\""; } }
+
+        private string Hits { get { return File.ReadAllText(Path.Combine(_server.StateDir, "hits.log")); } }
+
+        [Fact]
+        public void InstallRunsSetupRecordsDateAndStatusAndRemoveClearsIt()
+        {
+            _install.InstallNorton("/bin/sh", Touch, "cfg", "7");
+            Assert.True(File.Exists(_marker));
+            Assert.Equal(1, _install.CheckIsInstalled2("cfg"));
+            Assert.Contains("InstallStatus=135&", Hits); // 7 | CheckedUserAccepted, not Installed: no Norton key
+
+            _install.RemoveNortonInstalledFlag2("cfg");
+            Assert.Equal(0, _install.CheckIsInstalled2("cfg"));
+        }
+
+        [Fact]
+        public void RequirementsAddsTheServerBitsFromItsThresholds()
+        {
+            // 1|2|4 here; the server adds disk space (32) and RAM (64); OS Unknown under Linux is not valid
+            Assert.Equal(103, _install.CheckNortonRequirements2("SelroRex"));
+        }
+
+        [Fact]
+        public void UninstallWithoutUninstallStringRunsTheStub()
+        {
+            _install.UnInstallNorton2("/bin/sh", Touch, "cfg");
+            Assert.True(File.Exists(_marker));
+            Assert.Contains("InstallStatus=-1&", Hits);
+        }
+
+        [Fact]
+        public void FailTracksTheDefaultStatus()
+        {
+            _install.FailNorton("cfg", "");
+            Assert.Contains("InstallStatus=127&", Hits);
+        }
+
+        [Fact]
+        public void ValidationMessageSerializesItsValues()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml(new InstallValidationMessage { CurrentStatus = 7, DriveFreeSpaceBytes = 5000000000 }.ToXML());
+            Assert.Equal("7", doc.DocumentElement["CurrentStatus"].InnerText);
+            Assert.Equal("5000000000", doc.DocumentElement["DriveFreeSpaceBytes"].InnerText);
+        }
+    }
+}
