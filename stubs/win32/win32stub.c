@@ -377,14 +377,12 @@ BOOL EnumPrintersA(DWORD Flags, char *Name, DWORD Level, BYTE *pPrinterEnum, DWO
     if (!m) return FALSE;
     DWORD count = 0, needed = 0;
     for (int r = 0; r < m->n; r++)
-        if (printer_listed(m, r, Flags))
+        if (printer_listed(m, r, Flags) && ++count)
             needed += sizeof(PRINTER_INFO_2A) + strlen(F(m, r, P_NAME)) + strlen(F(m, r, P_PORT)) + strlen(F(m, r, P_DRIVER)) + 3 + 9 + 4;
     *pcbNeeded = needed;
     *pcReturned = 0;
-    if (!pPrinterEnum || cbBuf < needed) { free_machine(m); return fail(ERROR_INSUFFICIENT_BUFFER); }
+    if (cbBuf < needed || (needed && !pPrinterEnum)) { free_machine(m); return fail(ERROR_INSUFFICIENT_BUFFER); }
     PRINTER_INFO_2A *info = (PRINTER_INFO_2A *)pPrinterEnum;
-    for (int r = 0; r < m->n; r++)
-        if (printer_listed(m, r, Flags)) count++;
     char *strings = (char *)(info + count);
     memset(info, 0, count * sizeof *info);
     for (int r = 0, i = 0; r < m->n; r++) {
@@ -417,6 +415,11 @@ static FILETIME file_time(const char *date)
     return ft;
 }
 
+static int driver_listed(Machine *m, int r, const char *env)
+{
+    return is_kind(m, r, "printer") && (strcasecmp(env, "all") == 0 || strcasecmp(env, F(m, r, P_ENV)) == 0);
+}
+
 /* Writes the strings of a driver record at out (out NULL: only counts them); returns the WCHARs used. */
 static size_t driver_strings(Machine *m, int r, DRIVER_INFO_6W *info, WCHAR *out)
 {
@@ -444,18 +447,16 @@ BOOL EnumPrinterDrivers(char *pName, char *pEnvironment, DWORD Level, BYTE *pDri
     DWORD count = 0, needed = 0;
     DRIVER_INFO_6W scratch;
     for (int r = 0; r < m->n; r++)
-        if (is_kind(m, r, "printer") && (strcasecmp(env, "all") == 0 || strcasecmp(env, F(m, r, P_ENV)) == 0)) {
-            count++;
+        if (driver_listed(m, r, env) && ++count)
             needed += sizeof(DRIVER_INFO_6W) + 2 * driver_strings(m, r, &scratch, NULL);
-        }
     *pcbNeeded = needed;
     *pcReturned = 0;
-    if (!pDriverInfo || cbBuf < needed) { free_machine(m); return fail(ERROR_INSUFFICIENT_BUFFER); }
+    if (cbBuf < needed || (needed && !pDriverInfo)) { free_machine(m); return fail(ERROR_INSUFFICIENT_BUFFER); }
     DRIVER_INFO_6W *info = (DRIVER_INFO_6W *)pDriverInfo;
     WCHAR *strings = (WCHAR *)(info + count);
     memset(info, 0, count * sizeof *info);
     for (int r = 0, i = 0; r < m->n; r++) {
-        if (!is_kind(m, r, "printer") || !(strcasecmp(env, "all") == 0 || strcasecmp(env, F(m, r, P_ENV)) == 0)) continue;
+        if (!driver_listed(m, r, env)) continue;
         unsigned v[4] = { 0, 0, 0, 0 };
         sscanf(F(m, r, P_VERSION), "%u.%u.%u.%u", &v[0], &v[1], &v[2], &v[3]);
         info[i].cVersion = (DWORD)strtoul(F(m, r, P_CVERSION), NULL, 10);

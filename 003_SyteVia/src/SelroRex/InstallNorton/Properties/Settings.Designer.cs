@@ -16,7 +16,7 @@ namespace SelroRex.InstallNorton.Properties {
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8080/SelroRex.Web/WebService.asmx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8731/SelroRex.Web/WebService.asmx")]
         public string SelroRex_InstallNorton_WSSelroRex_WebService {
             get {
                 return ((string)(this["SelroRex_InstallNorton_WSSelroRex_WebService"]));
@@ -25,7 +25,7 @@ namespace SelroRex.InstallNorton.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8080/tracking/toolbar/track.aspx")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8731/tracking/toolbar/track.aspx")]
         public string TrackingURL {
             get {
                 return ((string)(this["TrackingURL"]));

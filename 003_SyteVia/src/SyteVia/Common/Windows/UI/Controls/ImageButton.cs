@@ -6,7 +6,8 @@ namespace SyteVia.Common.Windows.UI.Controls
 
     /// <summary>
     /// An image and link button: shows <see cref="Image"/>, <see cref="MouseOverImage"/> while the mouse is over it and
-    /// <see cref="DisabledImage"/> while it is disabled.
+    /// <see cref="DisabledImage"/> while it is disabled. It paints itself as a button: the image by ImageAlign, the
+    /// text by TextAlign (link areas are not drawn as links).
     /// </summary>
     public class ImageButton : LinkLabel, IButtonControl
     {
@@ -75,9 +76,45 @@ namespace SyteVia.Common.Windows.UI.Controls
             base.OnEnabledChanged(e);
         }
 
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (GetStyle(ControlStyles.Opaque))
+            {
+                // Mono's link label paints its own background
+                InvokePaintBackground(this, e);
+            }
+
+            var image = base.Image;
+            if (image != null)
+            {
+                int x = Offset(ImageAlign, ContentAlignment.TopCenter | ContentAlignment.MiddleCenter | ContentAlignment.BottomCenter,
+                    ContentAlignment.TopRight | ContentAlignment.MiddleRight | ContentAlignment.BottomRight, Width - image.Width);
+                int y = Offset(ImageAlign, ContentAlignment.MiddleLeft | ContentAlignment.MiddleCenter | ContentAlignment.MiddleRight,
+                    ContentAlignment.BottomLeft | ContentAlignment.BottomCenter | ContentAlignment.BottomRight, Height - image.Height);
+                e.Graphics.DrawImage(image, x, y, image.Width, image.Height);
+            }
+
+            // HorizontalCenter is half of Right and VerticalCenter half of Bottom
+            var flags = TextFormatFlags.WordBreak;
+            flags |= (TextFormatFlags)Offset(TextAlign, ContentAlignment.TopCenter | ContentAlignment.MiddleCenter | ContentAlignment.BottomCenter,
+                ContentAlignment.TopRight | ContentAlignment.MiddleRight | ContentAlignment.BottomRight, (int)TextFormatFlags.Right);
+            flags |= (TextFormatFlags)Offset(TextAlign, ContentAlignment.MiddleLeft | ContentAlignment.MiddleCenter | ContentAlignment.MiddleRight,
+                ContentAlignment.BottomLeft | ContentAlignment.BottomCenter | ContentAlignment.BottomRight, (int)TextFormatFlags.Bottom);
+            TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, flags);
+        }
+
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// Gets the offset of an alignment along one axis: 0 at the start, half the room in the middle, all of it at the end.
+        /// </summary>
+        private static int Offset(ContentAlignment align, ContentAlignment middle, ContentAlignment end, int room)
+        {
+            if ((align & middle) != 0) return room / 2;
+            return ((align & end) != 0) ? room : 0;
+        }
 
         /// <summary>
         /// Shows the image of the current state.
