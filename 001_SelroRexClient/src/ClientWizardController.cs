@@ -12,6 +12,7 @@ using System.Threading;
 using System.Windows.Forms;
 using SelroRex.Client.Controls.Wizard;
 using SelroRex.Client.Controls.Wizard.Settings;
+using SettingsPanel = SelroRex.Client.Controls.Wizard.SettingsPanel;
 using SelroRex.Client.Dialogs;
 using SelroRex.Client.Properties;
 using SelroRex.Configuration;
@@ -221,6 +222,30 @@ namespace SelroRex.Client
         /// </summary>
         public event ValidateRegistrationKeyCompleteEventHandler ValidatingRegistrationKey;
 
+        /// <summary>
+        /// Adds a handler to <see cref="Connected"/>.
+        /// </summary>
+        public void AddConnected(EventHandler value)
+        {
+            Connected += value;
+        }
+
+        /// <summary>
+        /// Adds a handler to <see cref="ValidatedRegistrationKey"/>.
+        /// </summary>
+        public void AddValidatedRegistrationKey(ValidateRegistrationKeyCompleteEventHandler value)
+        {
+            ValidatedRegistrationKey += value;
+        }
+
+        /// <summary>
+        /// Adds a handler to <see cref="ValidatingRegistrationKey"/>.
+        /// </summary>
+        public void AddValidatingRegistrationKey(ValidateRegistrationKeyCompleteEventHandler value)
+        {
+            ValidatingRegistrationKey += value;
+        }
+
         #endregion
 
         #region Properties
@@ -229,9 +254,9 @@ namespace SelroRex.Client
         /// Gets the API key.
         /// </summary>
         /// <returns>The API key.</returns>
-        public string ApiKey()
+        public string ApiKey
         {
-            return GetConfig().APIKey;
+            get { return GetConfig().APIKey; }
         }
 
         /// <summary>
@@ -991,7 +1016,7 @@ namespace SelroRex.Client
         {
             base.OnNavigatedToPanel(panel);
 
-            if (!base.WizardDialogShown) return;
+            if (!base.IsWizardDialogShown) return;
             if (panel.NavigateName != "welcome") return;
 
             try
@@ -1430,7 +1455,7 @@ namespace SelroRex.Client
 
                     if (GetUserSettings().MachineHeuristics == null)
                     {
-                        GetUserSettings().MachineHeuristics = GetManufacturerService().GetMachineHeuristicsA(ApiKey(), GetComputer().UserToken, GetComputer().MachineToken, GetComputer().Manufacturer, GetComputer().Model);
+                        GetUserSettings().MachineHeuristics = GetManufacturerService().GetMachineHeuristicsA(ApiKey, GetComputer().UserToken, GetComputer().MachineToken, GetComputer().Manufacturer, GetComputer().Model);
 
                         if (base.ActivePanel is SystemInfoPanel)
                         {
@@ -1449,9 +1474,9 @@ namespace SelroRex.Client
                         return;
                     }
 
-                    if (string.IsNullOrEmpty(GetUserSettings().DownloadSettings.DownloadLocation))
+                    if (string.IsNullOrEmpty(GetUserSettings().DownloadManagerSettings.DownloadLocation))
                     {
-                        GetUserSettings().DownloadSettings.DownloadLocation = DmHelper.GetDefaultDownloadFolder(GetDistributorName(), GetProductName());
+                        GetUserSettings().DownloadManagerSettings.DownloadLocation = DmHelper.GetDefaultDownloadFolder(GetDistributorName(), GetProductName());
                     }
 
                     if (GetUserSettings().MachineHeuristics.MatchType == MachineHeuristics.MatchTypes.NoMatch ||

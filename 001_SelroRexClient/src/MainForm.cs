@@ -12,6 +12,7 @@ using SyteVia.Common.Windows.UI.Wizard;
 using SelroRex.Services.Events;
 using SelroRex.Client.Controls.Wizard;
 using SelroRex.Client.Controls.Wizard.Settings;
+using SettingsPanel = SelroRex.Client.Controls.Wizard.SettingsPanel;
 using SelroRex.Client.Dialogs;
 
 namespace SelroRex.Client
@@ -547,15 +548,15 @@ namespace SelroRex.Client
             // the rescan button is shown once a machine is known and we are not on the scan panel
             this.rescanButton.Visible = GetController().HasMachine() && e.WizardPanel.NavigateName != "scan";
 
-            LayoutContentPanel(basePanel.CanMoveNext());
+            LayoutContentPanel(basePanel.CanMoveNext);
 
             expandContent = false;
 
             SettingsPanel settingsPanel = basePanel as SettingsPanel;
-            if (settingsPanel != null && settingsPanel.CurrentPage() is AdvancedSettingsPage)
+            if (settingsPanel != null && settingsPanel.CurrentPage is AdvancedSettingsPage)
                 expandContent = true;
 
-            LayoutAdvertiser(basePanel.CanMoveBack(), expandContent);
+            LayoutAdvertiser(basePanel.CanMoveBack, expandContent);
 
             AttachMouseEvents();
         }

@@ -7,7 +7,6 @@ namespace SelroRex.Client.Collections
     /// <summary>
     /// Collection Class that stores string keys with an arraylist value. Keeps case while adding but case is not significant when accessing
     /// </summary>
-    [System.Reflection.DefaultMember("Item")]
     class ArrayListMap
     {
 
