@@ -95,7 +95,7 @@ namespace SelroRex.Tests
 		{
 			SelroRexService service = new SelroRexService();
 			SyteVia.API.Types.FileDownload file = service.GetDriverFileDownload("key", "", "machine", AudioDriver);
-			Assert.Equal(_server.Url + "drivers/realtek-hdaudio-6.0.1.inf", file.DownloadURI);
+			Assert.Equal(_server.Url + "drivers/realtek-hdaudio-6.0.9239.inf", file.DownloadURI);
 			Assert.Equal(file.Size, new WebClient().DownloadData(file.DownloadURI).Length);
 			Assert.Null(service.GetDriverFileDownload("key", "", "machine", Guid.NewGuid()));
 		}

@@ -1,6 +1,5 @@
 namespace SelroRex.Client.Dialogs
 {
-    using SyteVia.API.Client.Services;
     using SyteVia.API.Common.Serialization;
     using SyteVia.API.Types;
     using System;

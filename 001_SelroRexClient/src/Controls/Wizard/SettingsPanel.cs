@@ -107,7 +107,7 @@ namespace SelroRex.Client.Controls.Wizard
 				return;
 			}
 
-			CalnelioUserSettings userSettings = Host.GetUserSettings();
+			CalnelioUserSettings userSettings = Host().GetUserSettings();
 
 			if (CurrentPage.ValidateSettings(userSettings) == false)
 				return;
@@ -124,7 +124,7 @@ namespace SelroRex.Client.Controls.Wizard
 
 			try
 			{
-				Host.NavigateTo("welcome");
+				Host().NavigateTo("welcome");
 			}
 			catch (Exception exception)
 			{
@@ -250,7 +250,7 @@ namespace SelroRex.Client.Controls.Wizard
 					internetButton.Visible = true;
 					downloadButton.Visible = true;
 
-					Host.NavigateToPanel(this);
+					Host().NavigateToPanel(this);
 					return;
 				}
 
@@ -285,10 +285,10 @@ namespace SelroRex.Client.Controls.Wizard
 					internetButton.Visible = false;
 					downloadButton.Visible = false;
 
-					newSettingsPanel.UserSettings = Host.CreateUserSettings();
+					newSettingsPanel.UserSettings = Host().CreateUserSettings();
 
 					//update to the new panel
-					Host.NavigateToPanel(this);
+					Host().NavigateToPanel(this);
 				}
 				finally
 				{
@@ -342,7 +342,7 @@ namespace SelroRex.Client.Controls.Wizard
 				return;
 
 			if (CurrentPage == null)
-				Host.NavigateHistoryBack();
+				Host().NavigateHistoryBack();
 			else
 				SetCurrentSettingsPanel(null);
 		}
