@@ -17,8 +17,9 @@ if [ ! -f stubs/win32/libwin32stub.so ] || [ stubs/win32/win32stub.c -nt stubs/w
     bash stubs/win32/build.sh || exit 1
 fi
 if [ ! -f "$exe" ] || [ -n "$(find 00* stubs Library -newer "$exe" \( -name '*.cs' -o -name '*.resx' -o -name '*.config' -o -name '*.so' -o -name '*.csproj' -o -name '*.png' -o -name '*.ico' \) -not -path '*/obj/*' -not -path '*/bin/*' | head -1)" ]; then
+    mkdir -p run
     for project in 001_SelroRexClient/SelroRex.Client.csproj stubs/*/*.csproj; do
-        dotnet build "$project" -nologo -v q || exit 1
+        dotnet build "$project" -nologo -v q > run/build.log || { cat run/build.log; exit 1; }
     done
 fi
 

@@ -39,7 +39,8 @@ namespace SelroRex.Client
             //use a Mutex to restrict the program to just one instance from the same logged in user
             using (var mutex = new Mutex(true, string.Format("Local\\{0}", Process.GetCurrentProcess().ProcessName), out var createdNew))
             {
-                if (createdNew || Debugger.IsAttached)
+                //Mono's named mutexes are per process: a window of the product already shown is another instance too
+                if ((createdNew && NativeMethods.FindWindowByCaption(IntPtr.Zero, config.ProductName) == IntPtr.Zero) || Debugger.IsAttached)
                 {
                     var mainApp = new ClientWizardController(config);
                     if (mainApp.Initialize())

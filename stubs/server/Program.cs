@@ -1,6 +1,7 @@
 // Stand-in for the vendor's web services (they cannot be had): one HttpListener on 127.0.0.1 that answers
 // the SOAP calls of the client's proxies (methods of the partial class StubServices), serves the files
-// under data/www and records every other GET (tracking hits) in <stateDir>/hits.log.
+// under data/www, answers GETs under /facebook/ (FacebookService.cs) and records every other GET (tracking hits)
+// in <stateDir>/hits.log.
 // Usage: SelroRex.StubServer.exe <port> <stateDir> [dataDir]
 // dataDir defaults to the first folder named "data" found walking up from the exe's folder (stubs/server/data).
 using System;
@@ -75,6 +76,11 @@ namespace SelroRex.StubServer
 				int status;
 				string answer = Dispatch(request.InputStream, new SoapCall(dataDir, stateDir, url), out status);
 				Write(context.Response, status, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(answer));
+				return;
+			}
+			if (request.Url.AbsolutePath.StartsWith("/facebook/"))
+			{
+				FacebookService.Answer(context, dataDir);
 				return;
 			}
 			string file = Path.Combine(Path.Combine(dataDir, "www"), Uri.UnescapeDataString(request.Url.AbsolutePath).TrimStart('/'));

@@ -10,6 +10,14 @@ namespace SelroRex.Client.Controls
             {
                 components.Dispose();
             }
+            if (disposing && GetContext() != null)
+            {
+                // detach from the controller and its service, which outlive this control
+                GetContext().ValidatedRegistrationKey -= _controller_ValidatedRegistrationKey;
+                GetContext().ValidatingRegistrationKey -= _controller_ValidatingRegistrationKey;
+                GetContext().GetForFreeService().AuthenticateUserComplete -= Settings_AuthenticateUserComplete;
+                GetContext().GetForFreeService().FacebookConnectComplete -= Settings_FacebookConnectComplete;
+            }
             base.Dispose(disposing);
         }
 

@@ -59,14 +59,14 @@ namespace SelroRex.Client.Dialogs
 			messageLabel.Font = new Font("Arial", 9.75F);
 			messageLabel.Location = new Point(20, 48);
 			messageLabel.Name = "messageLabel";
-			messageLabel.Size = new Size(440, 80);
+			messageLabel.Size = new Size(440, 50);
 			messageLabel.Text = "Your machine ({0} {1}) could not be fully recognized. Scan it as it is, or choose its manufacturer and model in the settings.";
 			//
 			// scanButton
 			//
 			scanButton.DialogResult = DialogResult.OK;
 			scanButton.Font = new Font("Arial", 8.25F);
-			scanButton.Location = new Point(20, 140);
+			scanButton.Location = new Point(20, 108);
 			scanButton.Name = "scanButton";
 			scanButton.Size = new Size(100, 27);
 			scanButton.TabIndex = 0;
@@ -76,7 +76,7 @@ namespace SelroRex.Client.Dialogs
 			//
 			settingsButton.DialogResult = DialogResult.Yes;
 			settingsButton.Font = new Font("Arial", 8.25F);
-			settingsButton.Location = new Point(130, 140);
+			settingsButton.Location = new Point(130, 108);
 			settingsButton.Name = "settingsButton";
 			settingsButton.Size = new Size(120, 27);
 			settingsButton.TabIndex = 1;
@@ -86,7 +86,7 @@ namespace SelroRex.Client.Dialogs
 			//
 			cancelButton.DialogResult = DialogResult.Cancel;
 			cancelButton.Font = new Font("Arial", 8.25F);
-			cancelButton.Location = new Point(260, 140);
+			cancelButton.Location = new Point(260, 108);
 			cancelButton.Name = "cancelButton";
 			cancelButton.Size = new Size(100, 27);
 			cancelButton.TabIndex = 2;
@@ -96,7 +96,7 @@ namespace SelroRex.Client.Dialogs
 			//
 			exitButton.DialogResult = DialogResult.Abort;
 			exitButton.Font = new Font("Arial", 8.25F);
-			exitButton.Location = new Point(370, 140);
+			exitButton.Location = new Point(370, 108);
 			exitButton.Name = "exitButton";
 			exitButton.Size = new Size(90, 27);
 			exitButton.TabIndex = 3;
@@ -108,7 +108,7 @@ namespace SelroRex.Client.Dialogs
 			CancelButton = cancelButton;
 			AutoScaleDimensions = new SizeF(6F, 13F);
 			AutoScaleMode = AutoScaleMode.Font;
-			ClientSize = new Size(480, 190);
+			ClientSize = new Size(480, 156);
 			Controls.Add(framePanel);
 			Name = "NavigationDialog";
 			ShowInTaskbar = false;

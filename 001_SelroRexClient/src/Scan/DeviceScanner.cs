@@ -17,6 +17,7 @@ using SyteVia.DriverDetective.ExceptionLogging;
 using SyteVia.DriverDetective.ExceptionLogging.CustomExceptions;
 using Microsoft.Win32;
 using SelroRex.Client.Properties;
+using ExceptionProvider = SyteVia.Common.ExceptionUtility;
 
 namespace SelroRex.Client.Scan
 {
@@ -794,7 +795,7 @@ namespace SelroRex.Client.Scan
             RegistryKey registryKey;
             try
             {
-                registryKey = this.ClassesKey.OpenSubKey(driverKey);
+                registryKey = driverKey == string.Empty ? null : this.ClassesKey.OpenSubKey(driverKey);
             }
             catch (Exception)
             {
@@ -807,8 +808,7 @@ namespace SelroRex.Client.Scan
 
             if (registryKey.GetValue("DriverDate") == null && registryKey.GetValue("DriverVersion") == null)
             {
-                var systemDirectory = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.System));
-                var infDirectory = Path.Combine(systemDirectory.Parent.FullName, "inf");
+                var infDirectory = Path.Combine(Environment.GetEnvironmentVariable("SystemRoot") ?? string.Empty, "inf");
                 var infPath = Convert.ToString(registryKey.GetValue("InfPath"));
                 var infDriverVersion = string.Empty;
                 if (infPath != string.Empty)

@@ -297,6 +297,12 @@ namespace SelroRex.Client.Controls.Wizard
 
 		private void _scanner_ViewLog(object sender, ScanResult e)
 		{
+		    if (InvokeRequired)
+		    {
+		        Invoke(new Scanner.ScanCallback(_scanner_ViewLog), sender, e);
+		        return;
+		    }
+
 		    var frmDebug = new DebugDialog(e.Results, Host().GetComputer().MachineToken);
 		    frmDebug.Show();
 		}

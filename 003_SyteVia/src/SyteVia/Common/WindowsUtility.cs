@@ -13,7 +13,10 @@ namespace SyteVia.Common
         /// <param name="url">The address.</param>
         public static void OpenDefaultBrowser(string url)
         {
-            Process.Start(url);
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+                Process.Start(new ProcessStartInfo("xdg-open", "\"" + url + "\"") { UseShellExecute = false });
+            else
+                Process.Start(url);
         }
     }
 }

@@ -46,14 +46,14 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			//
 			titleLabel.AutoSize = true;
 			titleLabel.Font = new Font("Arial", 15.75F);
-			titleLabel.Location = new Point(21, 16);
+			titleLabel.Location = new Point(21, 8);
 			titleLabel.Name = "titleLabel";
 			titleLabel.Text = "Change My Download Options";
 			//
 			// folderLabel
 			//
 			folderLabel.Font = new Font("Arial", 9.75F);
-			folderLabel.Location = new Point(24, 70);
+			folderLabel.Location = new Point(24, 48);
 			folderLabel.Name = "folderLabel";
 			folderLabel.Size = new Size(120, 20);
 			folderLabel.Text = "Download folder:";
@@ -61,7 +61,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// folderTextBox
 			//
 			folderTextBox.Font = new Font("Arial", 9.75F);
-			folderTextBox.Location = new Point(150, 67);
+			folderTextBox.Location = new Point(150, 45);
 			folderTextBox.Name = "folderTextBox";
 			folderTextBox.Size = new Size(380, 22);
 			folderTextBox.TabIndex = 0;
@@ -70,7 +70,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			//
 			browseButton.FlatStyle = FlatStyle.System;
 			browseButton.Font = new Font("Arial", 8.25F);
-			browseButton.Location = new Point(550, 65);
+			browseButton.Location = new Point(550, 43);
 			browseButton.Name = "browseButton";
 			browseButton.Size = new Size(75, 27);
 			browseButton.TabIndex = 1;

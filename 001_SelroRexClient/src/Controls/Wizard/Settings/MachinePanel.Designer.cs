@@ -28,14 +28,14 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			//
 			titleLabel.AutoSize = true;
 			titleLabel.Font = new Font("Arial", 15.75F);
-			titleLabel.Location = new Point(21, 16);
+			titleLabel.Location = new Point(21, 8);
 			titleLabel.Name = "titleLabel";
 			titleLabel.Text = "Change My Machine";
 			//
 			// manufacturerLabel
 			//
 			manufacturerLabel.Font = new Font("Arial", 9.75F);
-			manufacturerLabel.Location = new Point(24, 70);
+			manufacturerLabel.Location = new Point(24, 48);
 			manufacturerLabel.Name = "manufacturerLabel";
 			manufacturerLabel.Size = new Size(120, 20);
 			manufacturerLabel.Text = "Manufacturer:";
@@ -45,7 +45,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			manufacturerComboBox.DisplayMember = "Value";
 			manufacturerComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			manufacturerComboBox.Font = new Font("Arial", 9.75F);
-			manufacturerComboBox.Location = new Point(150, 67);
+			manufacturerComboBox.Location = new Point(150, 45);
 			manufacturerComboBox.Name = "manufacturerComboBox";
 			manufacturerComboBox.Size = new Size(320, 24);
 			manufacturerComboBox.TabIndex = 0;
@@ -54,7 +54,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// productLineLabel
 			//
 			productLineLabel.Font = new Font("Arial", 9.75F);
-			productLineLabel.Location = new Point(24, 110);
+			productLineLabel.Location = new Point(24, 80);
 			productLineLabel.Name = "productLineLabel";
 			productLineLabel.Size = new Size(120, 20);
 			productLineLabel.Text = "Product line:";
@@ -64,7 +64,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			productLineComboBox.DisplayMember = "Value";
 			productLineComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			productLineComboBox.Font = new Font("Arial", 9.75F);
-			productLineComboBox.Location = new Point(150, 107);
+			productLineComboBox.Location = new Point(150, 77);
 			productLineComboBox.Name = "productLineComboBox";
 			productLineComboBox.Size = new Size(320, 24);
 			productLineComboBox.TabIndex = 1;
@@ -73,7 +73,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// modelLabel
 			//
 			modelLabel.Font = new Font("Arial", 9.75F);
-			modelLabel.Location = new Point(24, 150);
+			modelLabel.Location = new Point(24, 112);
 			modelLabel.Name = "modelLabel";
 			modelLabel.Size = new Size(120, 20);
 			modelLabel.Text = "Model:";
@@ -83,7 +83,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			modelComboBox.DisplayMember = "Value";
 			modelComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			modelComboBox.Font = new Font("Arial", 9.75F);
-			modelComboBox.Location = new Point(150, 147);
+			modelComboBox.Location = new Point(150, 109);
 			modelComboBox.Name = "modelComboBox";
 			modelComboBox.Size = new Size(320, 24);
 			modelComboBox.TabIndex = 2;

@@ -52,14 +52,14 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			//
 			titleLabel.AutoSize = true;
 			titleLabel.Font = new Font("Arial", 15.75F);
-			titleLabel.Location = new Point(21, 16);
+			titleLabel.Location = new Point(21, 8);
 			titleLabel.Name = "titleLabel";
 			titleLabel.Text = "Change My Proxy Settings";
 			//
 			// useProxyCheckBox
 			//
 			useProxyCheckBox.Font = new Font("Arial", 9.75F);
-			useProxyCheckBox.Location = new Point(24, 60);
+			useProxyCheckBox.Location = new Point(24, 40);
 			useProxyCheckBox.Name = "useProxyCheckBox";
 			useProxyCheckBox.Size = new Size(400, 24);
 			useProxyCheckBox.TabIndex = 0;
@@ -69,7 +69,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// addressLabel
 			//
 			addressLabel.Font = new Font("Arial", 9.75F);
-			addressLabel.Location = new Point(44, 100);
+			addressLabel.Location = new Point(44, 73);
 			addressLabel.Name = "addressLabel";
 			addressLabel.Size = new Size(100, 20);
 			addressLabel.Text = "Address:";
@@ -77,7 +77,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// addressTextBox
 			//
 			addressTextBox.Font = new Font("Arial", 9.75F);
-			addressTextBox.Location = new Point(150, 97);
+			addressTextBox.Location = new Point(150, 70);
 			addressTextBox.Name = "addressTextBox";
 			addressTextBox.Size = new Size(220, 22);
 			addressTextBox.TabIndex = 1;
@@ -85,7 +85,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// portLabel
 			//
 			portLabel.Font = new Font("Arial", 9.75F);
-			portLabel.Location = new Point(385, 100);
+			portLabel.Location = new Point(385, 73);
 			portLabel.Name = "portLabel";
 			portLabel.Size = new Size(40, 20);
 			portLabel.Text = "Port:";
@@ -93,7 +93,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// portTextBox
 			//
 			portTextBox.Font = new Font("Arial", 9.75F);
-			portTextBox.Location = new Point(430, 97);
+			portTextBox.Location = new Point(430, 70);
 			portTextBox.Name = "portTextBox";
 			portTextBox.Size = new Size(60, 22);
 			portTextBox.TabIndex = 2;
@@ -101,7 +101,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// userNameLabel
 			//
 			userNameLabel.Font = new Font("Arial", 9.75F);
-			userNameLabel.Location = new Point(44, 140);
+			userNameLabel.Location = new Point(44, 101);
 			userNameLabel.Name = "userNameLabel";
 			userNameLabel.Size = new Size(100, 20);
 			userNameLabel.Text = "User name:";
@@ -109,7 +109,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// userNameTextBox
 			//
 			userNameTextBox.Font = new Font("Arial", 9.75F);
-			userNameTextBox.Location = new Point(150, 137);
+			userNameTextBox.Location = new Point(150, 98);
 			userNameTextBox.Name = "userNameTextBox";
 			userNameTextBox.Size = new Size(220, 22);
 			userNameTextBox.TabIndex = 3;
@@ -117,7 +117,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// passwordLabel
 			//
 			passwordLabel.Font = new Font("Arial", 9.75F);
-			passwordLabel.Location = new Point(44, 180);
+			passwordLabel.Location = new Point(44, 129);
 			passwordLabel.Name = "passwordLabel";
 			passwordLabel.Size = new Size(100, 20);
 			passwordLabel.Text = "Password:";
@@ -125,7 +125,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			// passwordTextBox
 			//
 			passwordTextBox.Font = new Font("Arial", 9.75F);
-			passwordTextBox.Location = new Point(150, 177);
+			passwordTextBox.Location = new Point(150, 126);
 			passwordTextBox.Name = "passwordTextBox";
 			passwordTextBox.Size = new Size(220, 22);
 			passwordTextBox.TabIndex = 4;

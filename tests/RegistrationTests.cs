@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using SelroRex.Client;
+using SelroRex.Client.Controls;
+using SelroRex.Client.Dialogs;
+using SelroRex.Configuration;
+using SelroRex.Services;
+using SyteVia.Common.Windows.UI.Controls;
+using Xunit;
+
+namespace SelroRex.Tests
+{
+    /// <summary>
+    /// Registration (RegistrationDialog + ActivationControl against the secure service stand-in), the Like Us links and
+    /// the Facebook login redirect (opens forms: run under xvfb-run).
+    /// </summary>
+    public class RegistrationTests : IClassFixture<StubServerFixture>
+    {
+        private const string Site = "http://www.selrorex.example/";
+
+        /// <summary>A controller whose internet check passed without the start up checks (update poll).</summary>
+        private class Controller : ClientWizardController
+        {
+            public Controller() : base(new CALNELIOConfig("SelroRexTests", "Registration") { DistributorURL = Site, ProductName = "SelroRex" })
+            {
+                ValidateInternetConnection(true);
+            }
+
+            protected override bool RunStartupChecks() { return true; }
+        }
+
+        public RegistrationTests(StubServerFixture server)
+        {
+            StubServerFixture.PointSetting(typeof(SelroRexService).Assembly, "SelroRex.Communication.Properties.Settings",
+                "SelroRex_Communication_WSSelroRex_SecureService", server.Url + "secure/SecureService.asmx");
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Clicks Register with the account in the registration dialog; returns the message boxes shown ("caption: text").</summary>
+        private static List<string> Register(ClientWizardController controller, string email, string password)
+        {
+            var messages = new List<string>();
+            using (var dialog = new RegistrationDialog(controller))
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        messages.Add(box.Text + ": " + Field<string>(box, "msgbox_text"));
+                        box.Close();
+                    }
+                };
+                var control = Field<ActivationControl>(dialog, "activationControl");
+                control.SetEmail(email);
+                control.SetPassword(password);
+                dialog.Show();
+                timer.Start();
+                Field<Button>(control, "activateButton").PerformClick();
+                dialog.Close();
+            }
+            return messages;
+        }
+
+        [Fact]
+        public void KnownAccountSignsInButTheLicenceCheckRefusesTheKey()
+        {
+            var controller = new Controller();
+            Assert.Equal(new[] { "Registration Key Error: The registration key has not been activated." },
+                Register(controller, "jane.doe@example.com", "Secret#1"));
+            Assert.Equal("The registration key has not been activated.", controller.GetRegistrationErrorMessage());
+            Assert.False(controller.HasUserToken());
+            Assert.Equal("", controller.GetComputer().UserToken);
+        }
+
+        [Fact]
+        public void WrongOrMissingPasswordIsNotSignedIn()
+        {
+            var controller = new Controller();
+            Assert.Equal(new[] { "SelroRex: Please enter an email address and password to register." }, Register(controller, "jane.doe@example.com", " "));
+            Assert.Equal(new[] { "Authentication Error: There is a problem authenticating your account email/password." },
+                Register(controller, "jane.doe@example.com", "secret#1"));
+            Assert.False(controller.HasUserToken());
+        }
+
+        [Fact]
+        public void LikeUsLinksGoToTheBrowserAndCloseClosesTheDialog()
+        {
+            // a recording xdg-open (the desktop's browser opener) first on the PATH
+            string bin = Path.Combine(Path.GetTempPath(), "opener-" + Guid.NewGuid().ToString("N"));
+            string log = Path.Combine(bin, "opened.txt");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$1\" >> \"" + log + "\"\n");
+            Process.Start("chmod", "+x \"" + Path.Combine(bin, "xdg-open") + "\"").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+            try
+            {
+                using (var dialog = new LikeUsDialog(new Controller()))
+                {
+                    dialog.Shown += (s, e) =>
+                    {
+                        foreach (var name in new[] { "cnetButton", "twitterTweetButton", "facebookShareButton", "imageButton4", "imageButton5", "imageButton6", "closeButton" })
+                            Field<ImageButton>(dialog, name).PerformClick();
+                    };
+                    Assert.Equal(DialogResult.Cancel, dialog.ShowDialog());
+                }
+                for (int i = 0; i < 50 && (!File.Exists(log) || File.ReadAllLines(log).Length < 6); i++)
+                    Thread.Sleep(100); // the opener runs apart from the client
+                Assert.Equal(new[]
+                {
+                    "http://download.cnet.com/SelroRex/3000-18512_4-75548155.html#rateit",
+                    "http://twitter.com/share?url=" + Site,
+                    "http://www.facebook.com/sharer/sharer.php?u=" + Site,
+                    "http://www.facebook.com/selrorex",
+                    "http://www.twitter.com/SelroRex",
+                    "https://secure.selrorex.example/secure/userLogin.aspx?action=create",
+                }.OrderBy(l => l), File.Exists(log) ? File.ReadAllLines(log).OrderBy(l => l) : Enumerable.Empty<string>());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(bin, true);
+            }
+        }
+
+        [Fact]
+        public void FacebookLoginRedirectGivesTheAccessTokenOrTheError()
+        {
+            using (var dialog = new FacebookLoginDialog(new Controller()))
+            {
+                dialog.CheckRedirect(new Uri(Site + "?client_id=1&redirect_uri=x"));
+                Assert.Null(dialog.FacebookOAuthResult);
+
+                dialog.CheckRedirect(new Uri(Site + "#access_token=EAAJ7fb0jane0token&expires_in=0"));
+                Assert.True(dialog.FacebookOAuthResult.IsSuccess);
+                Assert.Equal("EAAJ7fb0jane0token", dialog.FacebookOAuthResult.AccessToken);
+                Assert.Equal(DialogResult.Yes, dialog.DialogResult);
+
+                dialog.CheckRedirect(new Uri(Site + "?error=access_denied&error_description=The%20email%20or%20password%20is%20wrong."));
+                Assert.False(dialog.FacebookOAuthResult.IsSuccess);
+                Assert.Equal(DialogResult.No, dialog.DialogResult);
+            }
+        }
+    }
+}
