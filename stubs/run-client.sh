@@ -34,9 +34,8 @@ if ! (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null; then
     for i in $(seq 50); do grep -q "listening on" run/server.log && break; sleep 0.2; done
 fi
 
-# the Windows stand-in: the device list and a copy of the registry folder (the client may write to it)
-[ -d run/registry ] || cp -r stubs/win32/registry run/registry
-export MONO_REGISTRY_PATH="$root/run/registry"
+# the Windows stand-in: the device list and the registry folder (the client only reads HKEY_LOCAL_MACHINE)
+export MONO_REGISTRY_PATH="$root/stubs/win32/registry"
 export SELROREX_DEVICE_LIST="$root/stubs/win32/devices.txt"
 
 # the run configuration (CALNELIOConfig reads calnelio.config.dat beside the exe)

@@ -8,15 +8,22 @@ using Xunit;
 namespace SelroRex.Tests
 {
 	/// <summary>The client's controller and main window, started against the stand-in server (opens forms: run under xvfb-run).</summary>
-	public class ClientTests : IClassFixture<StubServerFixture>
+	public class ClientTests : IClassFixture<StubServerFixture>, IDisposable
 	{
 		private const string Distributor = "SelroRexClientTest";
+		private static readonly string SettingsDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Distributor);
+
 		public ClientTests(StubServerFixture server)
 		{
 			StubServerFixture.PointSetting(typeof(CALNELIOConfig).Assembly, "SyteVia.API.Properties.Settings", "SyteVia_API_PingService", server.Url + "SyteVia.API/PingService.asmx");
-			string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Distributor);
-			if (Directory.Exists(settings))
-				Directory.Delete(settings, true);
+			Dispose();
+		}
+
+		/// <summary>Removes the user settings of the test's distributor.</summary>
+		public void Dispose()
+		{
+			if (Directory.Exists(SettingsDir))
+				Directory.Delete(SettingsDir, true);
 		}
 
 		/// <summary>Starts the client as Program.Main does (without an update manifest: no update check).</summary>

@@ -8,6 +8,7 @@
  * Build: stubs/win32/build.sh
  */
 #include <ctype.h>
+#include <dlfcn.h>
 #include <errno.h>
 #include <stddef.h>
 #include <stdint.h>
@@ -471,8 +472,32 @@ BOOL EnumPrinterDrivers(char *pName, char *pEnvironment, DWORD Level, BYTE *pDri
 
 /* ---- user32 ---- */
 
-/* The stand-in desktop holds no windows of other processes: nothing is found, placed or messaged. */
-void *FindWindowA(const char *lpClassName, const char *lpWindowName) { (void)lpClassName; (void)lpWindowName; errno = 0; return NULL; }
+/* FindWindowA: the top-level X window (a child of the root window) of that caption, through libX11 loaded at run
+   time; other windows are not placed or messaged. */
+typedef unsigned long XID;
+void *FindWindowA(const char *lpClassName, const char *lpWindowName)
+{
+    static void *x11;
+    void *(*open_display)(const char *); int (*close_display)(void *); XID (*default_root)(void *);
+    int (*query_tree)(void *, XID, XID *, XID *, XID **, unsigned int *); int (*fetch_name)(void *, XID, char **); int (*xfree)(void *);
+    void *display; XID root, parent, *children = NULL, found = 0; unsigned int count = 0, i;
+    (void)lpClassName;
+    if (!lpWindowName || (!x11 && !(x11 = dlopen("libX11.so.6", RTLD_LAZY)))) return NULL;
+    open_display = dlsym(x11, "XOpenDisplay"); close_display = dlsym(x11, "XCloseDisplay"); default_root = dlsym(x11, "XDefaultRootWindow");
+    query_tree = dlsym(x11, "XQueryTree"); fetch_name = dlsym(x11, "XFetchName"); xfree = dlsym(x11, "XFree");
+    if (!open_display || !(display = open_display(NULL))) return NULL;
+    if (query_tree(display, default_root(display), &root, &parent, &children, &count))
+    {
+        for (i = 0; i < count && !found; i++)
+        {
+            char *name = NULL;
+            if (fetch_name(display, children[i], &name) && name) { if (!strcmp(name, lpWindowName)) found = children[i]; xfree(name); }
+        }
+        if (children) xfree(children);
+    }
+    close_display(display);
+    return (void *)(uintptr_t)found;
+}
 BOOL GetWindowPlacement(void *hWnd, void *lpwndpl) { (void)hWnd; (void)lpwndpl; return fail(ERROR_INVALID_WINDOW_HANDLE); }
 BOOL SetWindowPlacement(void *hWnd, const void *lpwndpl) { (void)hWnd; (void)lpwndpl; return fail(ERROR_INVALID_WINDOW_HANDLE); }
 BOOL SetForegroundWindow(void *hWnd) { (void)hWnd; return FALSE; }
