@@ -12,11 +12,19 @@ namespace SelroRex.Tests
     /// <summary>Handled exceptions and the event log.</summary>
     public class ExceptionLoggingTests
     {
-        /// <summary>The one event log entry that holds the marker.</summary>
-        internal static string EventLogEntry(string marker)
+        /// <summary>The event log entries that hold the marker.</summary>
+        internal static string EventLogEntries(string marker)
         {
             string log = File.Exists(EventLogNotifier.LogFilePath) ? File.ReadAllText(EventLogNotifier.LogFilePath) : string.Empty;
-            return Assert.Single(log.Split(new[] { "</LogEntry>" }, StringSplitOptions.None).Where(e => e.Contains(marker)));
+            return string.Join("", log.Split(new[] { "</LogEntry>" }, StringSplitOptions.None).Where(e => e.Contains(marker)));
+        }
+
+        /// <summary>The one event log entry that holds the marker.</summary>
+        private static string EventLogEntry(string marker)
+        {
+            string entries = EventLogEntries(marker);
+            Assert.Single(entries.Split(new[] { "<LogEntry" }, StringSplitOptions.RemoveEmptyEntries).Where(e => e.Contains(marker)));
+            return entries;
         }
 
         [Fact]

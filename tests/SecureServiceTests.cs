@@ -108,6 +108,34 @@ namespace SelroRex.Tests
 		}
 
 		[Fact]
+		public void HandledConnectionErrorGoesToTheServiceLogElseToTheEventLog()
+		{
+			string config = Path.GetTempFileName();
+			File.WriteAllText(config, "<config />");
+			SelroRex.Configuration.CALNELIOConfig.Load(config);
+			string marker = Guid.NewGuid().ToString();
+			var up = new SelroRex.Logging.WSLogNotifier();
+			string downUrl = "http://127.0.0.1:" + StubServerFixture.FreePort() + "/";
+			Point(downUrl);
+			var down = new SelroRex.Logging.WSLogNotifier();
+			Point(_server.Url);
+			SyteVia.Common.ExceptionUtility.NotificationProviders.Add(up);
+			try
+			{
+				SyteVia.Common.ExceptionUtility.HandleException(new WebServiceConnectionException(new WebException(marker)), "Client");
+				Assert.Contains(marker, File.ReadAllText(Path.Combine(_server.StateDir, "log.xml")));
+			}
+			finally
+			{
+				SyteVia.Common.ExceptionUtility.NotificationProviders.Remove(up);
+			}
+
+			string shown = SettingsTests.WhenFormsOpen(f => f.Close(), () => down.Notify(new WebException(marker), ExceptionTypes.WebServiceConnectionError, null));
+			Assert.Contains("<category>LoggingWriteError</category>", ExceptionLoggingTests.EventLogEntries(downUrl));
+			Assert.Contains("error sending your report", shown);
+		}
+
+		[Fact]
 		public void ACallToAServerThatIsDownIsRetriedThenFails()
 		{
 			Point("http://127.0.0.1:" + StubServerFixture.FreePort() + "/");

@@ -86,7 +86,7 @@ namespace SelroRex.Tests
         }
 
         /// <summary>Runs <paramref name="run"/>, doing <paramref name="onForm"/> to each dialog it opens; returns the message boxes' texts (Mono's MessageBoxForm).</summary>
-        private static string WhenFormsOpen(Action<Form> onForm, Action run)
+        internal static string WhenFormsOpen(Action<Form> onForm, Action run)
         {
             string messages = "";
             Timer timer = new Timer { Interval = 200 };

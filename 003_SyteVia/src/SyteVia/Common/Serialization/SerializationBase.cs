@@ -15,14 +15,14 @@ namespace SyteVia.Common.Serialization
         #region Static Methods
 
         /// <summary>
-        /// Serializes an object to an XML string.
+        /// Serializes an object, as the type it is, to an XML string.
         /// </summary>
         public static string ToXML<T>(T value)
         {
             var builder = new StringBuilder();
             using (var writer = XmlWriter.Create(builder, new XmlWriterSettings { Indent = true, OmitXmlDeclaration = true }))
             {
-                XmlSerializerCache.Create(typeof(T)).Serialize(writer, value);
+                XmlSerializerCache.Create(value == null ? typeof(T) : value.GetType()).Serialize(writer, value);
             }
             return builder.ToString();
         }
@@ -63,12 +63,7 @@ namespace SyteVia.Common.Serialization
         /// </summary>
         public virtual string ToXML()
         {
-            var builder = new StringBuilder();
-            using (var writer = XmlWriter.Create(builder, new XmlWriterSettings { Indent = true, OmitXmlDeclaration = true }))
-            {
-                XmlSerializerCache.Create(GetType()).Serialize(writer, this);
-            }
-            return builder.ToString();
+            return ToXML<object>(this);
         }
 
         /// <summary>
