@@ -53,7 +53,7 @@ namespace SelroRex.Tests
 
         public void Dispose()
         {
-            WebRequest.DefaultWebProxy = null;
+            WebRequest.DefaultWebProxy = WebRequest.GetSystemWebProxy();
             _controller.Dispose();
             string folder = Path.GetDirectoryName(new ProxySettings(Distributor, _product).FileFullName);
             if (Directory.Exists(folder))
