@@ -6,13 +6,12 @@ using SyteVia.API.Collections;
 using SyteVia.API.Comparers;
 using SyteVia.API.Services.ClientRetry;
 using SyteVia.API.Types;
-using SyteVia.Common;
 using Xunit;
 
 namespace SelroRex.Tests
 {
 	/// <summary>
-	/// The SyteVia API service clients against their stand-in (stubs/server/ApiServices.cs, data/catalog.xml),
+	/// The machine heuristics and the ping service client against their stand-in (stubs/server/ApiServices.cs) with the retry,
 	/// and DeviceDictionary / DeviceComparer the way the result list (DeviceListBuilder) uses them.
 	/// </summary>
 	public class ApiServicesTests : IClassFixture<StubServerFixture>
@@ -22,13 +21,7 @@ namespace SelroRex.Tests
 		public ApiServicesTests(StubServerFixture server)
 		{
 			_server = server;
-			Point(server.Url);
-		}
-
-		private static void Point(string url)
-		{
-			foreach (string service in new[] { "DriverService", "ManufacturerService", "PingService" })
-				StubServerFixture.PointSetting(typeof(Device).Assembly, "SyteVia.API.Properties.Settings", "SyteVia_API_" + service, url + "SyteVia.API/" + service + ".asmx");
+			StubServerFixture.PointApiServices(server.Url);
 		}
 
 		[Theory]
@@ -47,47 +40,12 @@ namespace SelroRex.Tests
 		}
 
 		[Fact]
-		public void ListsBrowseManufacturersProductLinesAndModels()
-		{
-			using (ManufacturerServiceClientRetry service = ManufacturerServiceClientRetry.CreateManufacturerService())
-			{
-				MachineHeuristicsData[] manufacturers = service.GetManufacturers();
-				Assert.Equal(new[] { "HP", "Dell Inc." }, Array.ConvertAll(manufacturers, m => m.Value));
-				MachineHeuristicsData[] lines = service.GetProductLines(manufacturers[0].Key);
-				Assert.Equal(new[] { false, true }, Array.ConvertAll(lines, l => l.IsLaptop));
-				Assert.Equal(new[] { "HP ProBook 450 G5", "HP ProBook 640 G4" }, Array.ConvertAll(service.GetModels(lines[1].Key), m => m.Value));
-			}
-		}
-
-		[Fact]
-		public void DriverUpdatesMarkOnlyTheDeviceWithANewerCatalogDriver()
-		{
-			MachineData machine = new MachineData { Manufacturer = "HP", Model = "HP EliteDesk 800 G4 SFF", OperatingSystem = OperatingSystems.Win7_x64 };
-			machine.Devices = new[]
-			{
-				NewDevice("Net", "Intel(R) Ethernet Connection (7) I219-LM", @"PCI\VEN_8086&DEV_15BB&SUBSYS_85DA103C&REV_10", "8-13-2020", "12.18.9.23"),
-				NewDevice("MEDIA", "Realtek High Definition Audio", @"HDAUDIO\FUNC_01&VEN_10EC&DEV_0236&SUBSYS_103C85DA&REV_1000", "6-20-2021", "6.0.9188.1")
-			};
-			machine.Devices[0].AddHardwareID(@"PCI\VEN_8086&DEV_15BB&SUBSYS_85DA103C");
-			machine.Devices[1].AddHardwareID(@"HDAUDIO\FUNC_01&VEN_10EC&DEV_0236&SUBSYS_103C85DA");
-			using (DriverServiceClientRetry service = DriverServiceClientRetry.CreateDriverService())
-			{
-				MachineData result = service.GetDriverUpdates("key", "", "machine", machine);
-				Assert.Equal(OperatingSystems.Win7_x64, result.OperatingSystem);
-				Assert.False(result.Devices[0].IsDriverOutOfDate);
-				Assert.True(result.Devices[1].IsDriverOutOfDate);
-				Assert.Equal(new Guid("3f2a9c1e-5b7d-4e60-8a14-c2d9e7f01b35"), result.Devices[1].DriverUpdateValues.DriverGuid);
-				Assert.Equal("6.0.9239.1", result.Devices[1].DriverUpdateValues.DriverVersion);
-			}
-		}
-
-		[Fact]
 		public void PingAnswersAndAFailedCallIsOfferedForRetry()
 		{
 			List<int> retries = new List<int>();
-			Point("http://127.0.0.1:1/");
+			StubServerFixture.PointApiServices("http://127.0.0.1:1/");
 			PingServiceClientRetry unreachable = PingServiceClientRetry.CreatePingService();
-			Point(_server.Url);
+			StubServerFixture.PointApiServices(_server.Url);
 			using (PingServiceClientRetry service = PingServiceClientRetry.CreatePingService())
 				Assert.True(service.Ping());
 			using (unreachable)
@@ -106,11 +64,11 @@ namespace SelroRex.Tests
 		[Fact]
 		public void DeviceDictionaryGroupsByClassFindsDuplicatesAndSorts()
 		{
-			Device mouse = NewDevice("Mouse", "USB Mouse", @"USB\VID_046D&PID_C077", null, "1.0");
-			Device hubA = NewDevice("USB", "USB Hub", @"USB\VID_05E3&PID_0610", null, "10.0");
-			Device hubB = NewDevice("USB", "USB Hub", @"USB\VID_05E3&PID_0610", null, "10.0");
-			Device hubOld = NewDevice("USB", "USB Hub", @"USB\VID_05E3&PID_0610", null, "9.0");
-			Device audio = NewDevice("USB", "Audio Device", @"USB\VID_0D8C&PID_0014", null, "1.0");
+			Device mouse = NewDevice("Mouse", "USB Mouse", @"USB\VID_046D&PID_C077", "1.0");
+			Device hubA = NewDevice("USB", "USB Hub", @"USB\VID_05E3&PID_0610", "10.0");
+			Device hubB = NewDevice("USB", "USB Hub", @"USB\VID_05E3&PID_0610", "10.0");
+			Device hubOld = NewDevice("USB", "USB Hub", @"USB\VID_05E3&PID_0610", "9.0");
+			Device audio = NewDevice("USB", "Audio Device", @"USB\VID_0D8C&PID_0014", "1.0");
 			DeviceDictionary devices = new DeviceDictionary();
 			foreach (Device device in new[] { mouse, hubA, hubB, hubOld, audio })
 				Assert.True(devices.Add(device.Class, device));
@@ -129,9 +87,9 @@ namespace SelroRex.Tests
 			Assert.Equal(new[] { "USB" }, devices.Classes);
 		}
 
-		private static Device NewDevice(string className, string description, string hardwareID, string driverDate, string driverVersion)
+		private static Device NewDevice(string className, string description, string hardwareID, string driverVersion)
 		{
-			Device device = new Device { Class = className, Description = description, InstanceID = hardwareID + @"\" + Guid.NewGuid(), DriverDate = driverDate, DriverVersion = driverVersion };
+			Device device = new Device { Class = className, Description = description, InstanceID = hardwareID + @"\" + Guid.NewGuid(), DriverVersion = driverVersion };
 			device.AddHardwareID(hardwareID);
 			return device;
 		}

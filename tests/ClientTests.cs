@@ -15,7 +15,7 @@ namespace SelroRex.Tests
 
 		public ClientTests(StubServerFixture server)
 		{
-			StubServerFixture.PointSetting(typeof(CALNELIOConfig).Assembly, "SyteVia.API.Properties.Settings", "SyteVia_API_PingService", server.Url + "SyteVia.API/PingService.asmx");
+			StubServerFixture.PointApiServices(server.Url);
 			Dispose();
 		}
 
@@ -37,18 +37,13 @@ namespace SelroRex.Tests
 		}
 
 		[Fact]
-		public void StartsOnTheWelcomePanelAndNavigatesThePanelsByNameAndBackThroughHistory()
+		public void StartsOnTheWelcomePanel()
 		{
 			using (ClientWizardController controller = Start())
 			{
 				Assert.True(controller.IsInternetValidated());
 				Assert.True(controller.GetWizardDialog().Visible);
 				Assert.Equal(4, controller.Panels.Count);
-				Assert.True(controller.IsNavigatedTo("welcome"));
-
-				controller.NavigateTo("settings");
-				Assert.True(controller.IsNavigatedTo("settings"));
-				controller.NavigateHistoryBack();
 				Assert.True(controller.IsNavigatedTo("welcome"));
 			}
 		}

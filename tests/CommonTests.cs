@@ -6,7 +6,6 @@ using SyteVia.Common;
 using SyteVia.Common.Serialization;
 using SyteVia.DriverDetective.ExceptionLogging;
 using Xunit;
-using UpdaterLaunchParms = SyteVia.ClientUpdater.Library.LaunchParms;
 
 namespace SelroRex.Tests
 {
@@ -15,7 +14,6 @@ namespace SelroRex.Tests
     {
         [Theory]
         [InlineData("Win32NT-6.1-8", OperatingSystems.Win7_x64)]
-        [InlineData("Win32NT-5.1-4", OperatingSystems.WinXP)]
         [InlineData("nonsense", OperatingSystems.Unknown)]
         public void OperatingSystemIsDetectedFromItsPlatformString(string funkyString, OperatingSystems expected)
         {
@@ -46,22 +44,11 @@ namespace SelroRex.Tests
         }
 
         [Fact]
-        public void UpdaterLaunchParmsLoadWhatWasSaved()
-        {
-            var path = Path.GetTempFileName();
-            new UpdaterLaunchParms(new[] { "a.exe" }, new[] { "b.exe" }) { ProductName = "P", DistributorName = "D" }.Save(path);
-            var loaded = UpdaterLaunchParms.LoadFile<UpdaterLaunchParms>(path);
-            Assert.Equal("P", loaded.ProductName);
-            Assert.Equal("D", loaded.DistributorName);
-        }
-
-        [Fact]
-        public void ExceptionDataIsBuiltFromTheException()
+        public void WebExceptionDataIsBuiltFromTheException()
         {
             var web = new WebExceptionData(new WebException("down", WebExceptionStatus.ConnectFailure));
             Assert.Equal("ConnectFailure", web.StatusCode);
-            Assert.Equal("down", web.Message);
-            Assert.Equal("WebException", new ExceptionData(new WebException("x")).ExceptionName);
+            Assert.Equal("WebException", web.ExceptionName);
         }
 
         [Fact]

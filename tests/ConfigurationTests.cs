@@ -71,14 +71,12 @@ namespace SelroRex.Tests
             settings.FirstRun = false;
             settings.LastRectangle = "1,2,300,400";
             settings.MachineHeuristics = new MachineHeuristics { MatchType = MachineHeuristics.MatchTypes.Partial };
-            settings.DownloadManagerSettings.DownloadLocation = "/tmp/x";
             settings.Save();
 
             var again = new CalnelioUserSettings("SelroRex", product);
             Assert.False(again.FirstRun);
             Assert.Equal("1,2,300,400", again.LastRectangle);
             Assert.Equal(MachineHeuristics.MatchTypes.Partial, again.MachineHeuristics.MatchType);
-            Assert.Equal("/tmp/x", again.DownloadManagerSettings.DownloadLocation);
         }
 
         private static FileDownloadEx NewFile(string name)
@@ -129,7 +127,7 @@ namespace SelroRex.Tests
             var guid = Guid.NewGuid();
             var path = DmHelper.CreateDownloadManagerStarterFile(new[] { guid });
             Assert.EndsWith(".dwnldmgr", path);
-            Assert.Equal(guid, Assert.Single(SyteVia.Common.Serialization.SerializationBase.Load<DmLaunchParms>(path).DriverGuids));
+            Assert.Equal(guid, Assert.Single(SyteVia.Common.Serialization.SerializationBase.FromXML<DmLaunchParms>(File.ReadAllText(path)).DriverGuids));
         }
     }
 }

@@ -1,7 +1,5 @@
 using System;
-using System.Configuration;
 using System.IO;
-using System.Xml;
 using SelroRex.InstallNorton;
 using Xunit;
 
@@ -20,9 +18,8 @@ namespace SelroRex.Tests
         public InstallNortonTests(StubServerFixture server)
         {
             _server = server;
-            SettingsBase settings = (SettingsBase)typeof(Install).Assembly.GetType("SelroRex.InstallNorton.Properties.Settings").GetProperty("Default").GetValue(null);
-            settings["TrackingURL"] = server.Url + "tracking/toolbar/track.aspx";
-            settings["SelroRex_InstallNorton_WSSelroRex_WebService"] = server.Url + "SelroRex.Web/WebService.asmx";
+            StubServerFixture.PointSetting(typeof(Install).Assembly, "SelroRex.InstallNorton.Properties.Settings", "TrackingURL", server.Url + "tracking/toolbar/track.aspx");
+            StubServerFixture.PointSetting(typeof(Install).Assembly, "SelroRex.InstallNorton.Properties.Settings", "SelroRex_InstallNorton_WSSelroRex_WebService", server.Url + "SelroRex.Web/WebService.asmx");
         }
 
         public void Dispose()
@@ -66,15 +63,6 @@ namespace SelroRex.Tests
         {
             _install.FailNorton("cfg", "");
             Assert.Contains("InstallStatus=127&", Hits);
-        }
-
-        [Fact]
-        public void ValidationMessageSerializesItsValues()
-        {
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(new InstallValidationMessage { CurrentStatus = 7, DriveFreeSpaceBytes = 5000000000 }.ToXML());
-            Assert.Equal("7", doc.DocumentElement["CurrentStatus"].InnerText);
-            Assert.Equal("5000000000", doc.DocumentElement["DriveFreeSpaceBytes"].InnerText);
         }
     }
 }

@@ -1,18 +1,16 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using SelroRex.Client;
 using SelroRex.Client.Controls;
 using SelroRex.Client.Dialogs;
 using SelroRex.Configuration;
-using SelroRex.Services;
 using SyteVia.Common.Windows.UI.Controls;
 using Xunit;
+using static SelroRex.Tests.FormsHelper;
 
 namespace SelroRex.Tests
 {
@@ -24,60 +22,36 @@ namespace SelroRex.Tests
     {
         private const string Site = "http://www.selrorex.example/";
 
-        /// <summary>A controller whose internet check passed without the start up checks (update poll).</summary>
-        private class Controller : ClientWizardController
+        private static ClientWizardController NewController()
         {
-            public Controller() : base(new CALNELIOConfig("SelroRexTests", "Registration") { DistributorURL = Site, ProductName = "SelroRex" })
-            {
-                ValidateInternetConnection(true);
-            }
-
-            protected override bool RunStartupChecks() { return true; }
+            return new TestController(new CALNELIOConfig("SelroRexTests", "Registration") { DistributorURL = Site, ProductName = "SelroRex" });
         }
 
         public RegistrationTests(StubServerFixture server)
         {
-            StubServerFixture.PointSetting(typeof(SelroRexService).Assembly, "SelroRex.Communication.Properties.Settings",
-                "SelroRex_Communication_WSSelroRex_SecureService", server.Url + "secure/SecureService.asmx");
+            StubServerFixture.PointSecureService(server.Url);
         }
 
-        private static T Field<T>(object owner, string name)
+        /// <summary>Clicks Register with the account in the registration dialog; returns the message boxes shown.</summary>
+        private static string Register(ClientWizardController controller, string email, string password)
         {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>Clicks Register with the account in the registration dialog; returns the message boxes shown ("caption: text").</summary>
-        private static List<string> Register(ClientWizardController controller, string email, string password)
-        {
-            var messages = new List<string>();
             using (var dialog = new RegistrationDialog(controller))
-            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
             {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                    {
-                        messages.Add(box.Text + ": " + Field<string>(box, "msgbox_text"));
-                        box.Close();
-                    }
-                };
                 var control = Field<ActivationControl>(dialog, "activationControl");
                 control.SetEmail(email);
                 control.SetPassword(password);
                 dialog.Show();
-                timer.Start();
-                Field<Button>(control, "activateButton").PerformClick();
+                string messages = WhenFormsOpen(f => { if (f.GetType().Name == "MessageBoxForm") f.Close(); }, () => Field<Button>(control, "activateButton").PerformClick());
                 dialog.Close();
+                return messages;
             }
-            return messages;
         }
 
         [Fact]
         public void KnownAccountSignsInButTheLicenceCheckRefusesTheKey()
         {
-            var controller = new Controller();
-            Assert.Equal(new[] { "Registration Key Error: The registration key has not been activated." },
-                Register(controller, "jane.doe@example.com", "Secret#1"));
+            var controller = NewController();
+            Assert.Equal("Registration Key Error: The registration key has not been activated.\n", Register(controller, "jane.doe@example.com", "Secret#1"));
             Assert.Equal("The registration key has not been activated.", controller.GetRegistrationErrorMessage());
             Assert.False(controller.HasUserToken());
             Assert.Equal("", controller.GetComputer().UserToken);
@@ -86,10 +60,9 @@ namespace SelroRex.Tests
         [Fact]
         public void WrongOrMissingPasswordIsNotSignedIn()
         {
-            var controller = new Controller();
-            Assert.Equal(new[] { "SelroRex: Please enter an email address and password to register." }, Register(controller, "jane.doe@example.com", " "));
-            Assert.Equal(new[] { "Authentication Error: There is a problem authenticating your account email/password." },
-                Register(controller, "jane.doe@example.com", "secret#1"));
+            var controller = NewController();
+            Assert.Equal("SelroRex: Please enter an email address and password to register.\n", Register(controller, "jane.doe@example.com", " "));
+            Assert.Equal("Authentication Error: There is a problem authenticating your account email/password.\n", Register(controller, "jane.doe@example.com", "secret#1"));
             Assert.False(controller.HasUserToken());
         }
 
@@ -106,7 +79,7 @@ namespace SelroRex.Tests
             Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
             try
             {
-                using (var dialog = new LikeUsDialog(new Controller()))
+                using (var dialog = new LikeUsDialog(NewController()))
                 {
                     dialog.Shown += (s, e) =>
                     {
@@ -137,7 +110,7 @@ namespace SelroRex.Tests
         [Fact]
         public void FacebookLoginRedirectGivesTheAccessTokenOrTheError()
         {
-            using (var dialog = new FacebookLoginDialog(new Controller()))
+            using (var dialog = new FacebookLoginDialog(NewController()))
             {
                 dialog.CheckRedirect(new Uri(Site + "?client_id=1&redirect_uri=x"));
                 Assert.Null(dialog.FacebookOAuthResult);

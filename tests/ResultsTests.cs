@@ -8,7 +8,6 @@ using SelroRex.Client;
 using SelroRex.Client.Controls.ResultListBox;
 using SelroRex.Client.Controls.Wizard;
 using SelroRex.Configuration;
-using SelroRex.Services;
 using SyteVia.API.Types;
 using SyteVia.DownloadManager.Library;
 using Xunit;
@@ -26,9 +25,8 @@ namespace SelroRex.Tests
 
         public ResultsTests(StubServerFixture server)
         {
-            StubServerFixture.PointSetting(typeof(SelroRexService).Assembly, "SelroRex.Communication.Properties.Settings", "SelroRex_Communication_WSSelroRex_SecureService", server.Url + "secure/SecureService.asmx");
-            _controller = new ClientWizardController(CALNELIOConfig.CreateInstance("SelroRexTest", "Test" + Guid.NewGuid().ToString("N")));
-            typeof(ClientWizardController).GetField("_isInternetValidated", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_controller, true);
+            StubServerFixture.PointSecureService(server.Url);
+            _controller = new TestController(CALNELIOConfig.CreateInstance("SelroRexTest", "Test" + Guid.NewGuid().ToString("N")));
             _controller.GetForFreeService();
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using Microsoft.Win32;
 using SelroRex.Client;
@@ -10,7 +9,6 @@ using SelroRex.Client.Properties;
 using SelroRex.Client.Scan;
 using SelroRex.Configuration;
 using SyteVia.API.Collections;
-using SyteVia.API.Services.ClientRetry;
 using SyteVia.API.Types;
 using Xunit;
 
@@ -26,9 +24,8 @@ namespace SelroRex.Tests
 
         public ScanTests(StubServerFixture server)
         {
-            StubServerFixture.PointSetting(typeof(DriverServiceClientRetry).Assembly, "SyteVia.API.Properties.Settings", "SyteVia_API_DriverService", server.Url + "DriverService.asmx");
-            _controller = new ClientWizardController(CALNELIOConfig.CreateInstance("SelroRexTest", "Test" + Guid.NewGuid().ToString("N")));
-            typeof(ClientWizardController).GetField("_isInternetValidated", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_controller, true);
+            StubServerFixture.PointApiServices(server.Url);
+            _controller = new TestController(CALNELIOConfig.CreateInstance("SelroRexTest", "Test" + Guid.NewGuid().ToString("N")));
             _controller.GetDriverService();
         }
 

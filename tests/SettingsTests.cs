@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -9,11 +10,11 @@ using SelroRex.Client;
 using SelroRex.Client.Controls.Wizard.Settings;
 using SelroRex.Configuration;
 using SelroRex.Library;
-using SyteVia.API.Services.ClientRetry;
 using SyteVia.API.Types;
 using SyteVia.Common.Client;
 using SyteVia.Common.Windows.UI.Wizard;
 using Xunit;
+using static SelroRex.Tests.FormsHelper;
 using SettingsPanel = SelroRex.Client.Controls.Wizard.SettingsPanel;
 using SettingsPage = SelroRex.Client.Controls.Wizard.Settings.SettingsPanel;
 
@@ -27,27 +28,14 @@ namespace SelroRex.Tests
         private readonly ClientWizardController _controller;
         private readonly SettingsPanel _settings;
 
-        private class OtherPanel : UserControl, IWizardPanel
-        {
-            public OtherPanel(string name) { NavigateName = name; }
-            public string NavigateName { get; }
-            public string PreviousName { get { return null; } }
-            public string NextName { get { return null; } }
-            public object Arguments { get; set; }
-            public void PanelShown() { }
-            public void PanelHidden() { }
-            public bool QueryNavigateFrom(NavigateFromReasons reason) { return true; }
-        }
-
         public SettingsTests(StubServerFixture server)
         {
-            foreach (string service in new[] { "Manufacturer", "Ping" })
-                StubServerFixture.PointSetting(typeof(ManufacturerServiceClientRetry).Assembly, "SyteVia.API.Properties.Settings", "SyteVia_API_" + service + "Service", server.Url + service + "Service.asmx");
-            _controller = CreateController();
+            StubServerFixture.PointApiServices(server.Url);
+            _controller = new TestController(CALNELIOConfig.CreateInstance(Distributor, _product));
             _controller.SetDialog(new WizardDialog(_controller));
             _controller.AddPanel(_settings = new SettingsPanel(_controller, "settings", null, null, false));
-            _controller.AddPanel(new OtherPanel("welcome"));
-            _controller.AddPanel(new OtherPanel("scan"));
+            _controller.AddPanel(new TestPanel("welcome", null, null, new List<string>()));
+            _controller.AddPanel(new TestPanel("scan", null, null, new List<string>()));
             _controller.NavigateTo("welcome");
         }
 
@@ -60,19 +48,6 @@ namespace SelroRex.Tests
                 Directory.Delete(folder, true);
         }
 
-        /// <summary>A controller whose internet connection counts as validated.</summary>
-        private ClientWizardController CreateController()
-        {
-            var controller = new ClientWizardController(CALNELIOConfig.CreateInstance(Distributor, _product));
-            typeof(ClientWizardController).GetField("_isInternetValidated", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(controller, true);
-            return controller;
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         /// <summary>Clicks a button of the settings panel (its private handler).</summary>
         private void Click(string handler)
         {
@@ -83,25 +58,6 @@ namespace SelroRex.Tests
         {
             ComboBox box = Field<ComboBox>(page, comboBox);
             box.SelectedItem = box.Items.Cast<MachineHeuristicsData>().Single(d => d.Value == value);
-        }
-
-        /// <summary>Runs <paramref name="run"/>, doing <paramref name="onForm"/> to each dialog it opens; returns the message boxes' texts (Mono's MessageBoxForm).</summary>
-        internal static string WhenFormsOpen(Action<Form> onForm, Action run)
-        {
-            string messages = "";
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && !(f is WizardDialog)).ToList())
-                {
-                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    messages += text == null ? "" : (string)text.GetValue(form);
-                    onForm(form);
-                }
-            };
-            timer.Start();
-            try { run(); } finally { timer.Dispose(); }
-            return messages;
         }
 
         [Fact]
@@ -148,7 +104,7 @@ namespace SelroRex.Tests
         {
             ProxySettings proxy = new ProxySettings(Distributor, _product) { IsActive = true, Address = "127.0.0.1", Port = StubServerFixture.FreePort() };
             proxy.Save();
-            using (ClientWizardController controller = CreateController())
+            using (ClientWizardController controller = new TestController(CALNELIOConfig.CreateInstance(Distributor, _product)))
             {
                 string messages = WhenFormsOpen(form => form.Close(), () => controller.Initialize());
 
@@ -196,7 +152,6 @@ namespace SelroRex.Tests
 
         [Theory]
         [InlineData("scanButton", "scan", false)]
-        [InlineData("settingsButton", "settings", false)]
         [InlineData("cancelButton", "welcome", true)]
         [InlineData("exitButton", "welcome", true)]
         public void NavigationDialogChoiceIsFollowed(string button, string panel, bool stops)

@@ -62,15 +62,25 @@ namespace SelroRex.Tests
 		public string StateDir { get; private set; }
 
 		/// <summary>
-		/// Sets a URL setting of a generated (internal) Settings class, e.g.
-		/// PointSetting(typeof(SelroRexService).Assembly, "SelroRex.Communication.Properties.Settings",
-		/// "SelroRex_Communication_WSSelroRex_SecureService", server.Url + "secure/SecureService.asmx").
-		/// Proxies created afterwards use it.
+		/// Sets a URL setting of a generated (internal) Settings class; proxies created afterwards use it.
 		/// </summary>
 		public static void PointSetting(Assembly assembly, string settingsClass, string setting, string url)
 		{
 			SettingsBase settings = (SettingsBase)assembly.GetType(settingsClass, true).GetProperty("Default").GetValue(null, null);
 			settings[setting] = url;
+		}
+
+		/// <summary>Points the secure service proxy (SelroRexService) at the server of <paramref name="url"/>.</summary>
+		public static void PointSecureService(string url)
+		{
+			PointSetting(typeof(SelroRex.Services.SelroRexService).Assembly, "SelroRex.Communication.Properties.Settings", "SelroRex_Communication_WSSelroRex_SecureService", url + "secure/SecureService.asmx");
+		}
+
+		/// <summary>Points the SyteVia API service proxies (driver, manufacturer, ping) at the server of <paramref name="url"/>.</summary>
+		public static void PointApiServices(string url)
+		{
+			foreach (string service in new[] { "DriverService", "ManufacturerService", "PingService" })
+				PointSetting(typeof(SyteVia.API.Types.Device).Assembly, "SyteVia.API.Properties.Settings", "SyteVia_API_" + service, url + "SyteVia.API/" + service + ".asmx");
 		}
 
 		public void Dispose()

@@ -10,25 +10,6 @@ namespace SelroRex.Tests
     /// <summary>The navigation rules of the wizard framework (opens a form: run under xvfb-run).</summary>
     public class WizardTests
     {
-        /// <summary>A panel that records what the controller did to it.</summary>
-        private class TestPanel : UserControl, IWizardPanel
-        {
-            public TestPanel(string name, string previous, string next, List<string> log)
-            {
-                NavigateName = name; PreviousName = previous; NextName = next; Log = log;
-            }
-
-            public string NavigateName { get; }
-            public string PreviousName { get; }
-            public string NextName { get; }
-            public object Arguments { get; set; }
-            public bool MayLeave = true;
-            private List<string> Log { get; }
-            public void PanelShown() { Log.Add("shown " + NavigateName); }
-            public void PanelHidden() { Log.Add("hidden " + NavigateName); }
-            public bool QueryNavigateFrom(NavigateFromReasons reason) { Log.Add("leave? " + reason); return MayLeave; }
-        }
-
         private static WizardController CreateWizard(List<string> log)
         {
             var controller = new WizardController();

@@ -8,13 +8,13 @@ namespace Microsoft.SqlServer.MessageBox
     /// <summary>The buttons of the box.</summary>
     public enum ExceptionMessageBoxButtons
     {
-        OK = 0
+        OK = (int)MessageBoxButtons.OK
     }
 
     /// <summary>The symbol of the box.</summary>
     public enum ExceptionMessageBoxSymbol
     {
-        Error = 0
+        Error = (int)MessageBoxIcon.Error
     }
 
     /// <summary>
@@ -32,8 +32,8 @@ namespace Microsoft.SqlServer.MessageBox
         public ExceptionMessageBox(Exception exception, ExceptionMessageBoxButtons buttons, ExceptionMessageBoxSymbol symbol)
         {
             _exception = exception;
-            _buttons = MessageBoxButtons.OK;
-            _icon = MessageBoxIcon.Error;
+            _buttons = (MessageBoxButtons)buttons;
+            _icon = (MessageBoxIcon)symbol;
         }
 
         /// <summary>

@@ -34,7 +34,6 @@ namespace SelroRex.StubServer
 					line = l;
 			}
 			answer.Append(Element("MatchType", man == null ? "NoMatch" : mod == null ? "Partial" : "Full"));
-			answer.Append(Element("Manufacturer", manufacturer)).Append(Element("Model", model));
 			if (man != null)
 			{
 				answer.Append(Data("ManufacturerData", man, false));

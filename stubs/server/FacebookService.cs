@@ -3,7 +3,6 @@
 // password) and redirects to redirect_uri with the account's facebookAccessToken in the fragment, or with an error
 // in the query; /facebook/me answers the account of an access token as JSON (id, email).
 using System;
-using System.Linq;
 using System.Net;
 using System.Security;
 using System.Text;
@@ -29,14 +28,14 @@ namespace SelroRex.StubServer
 						+ "<input type=\"submit\" value=\"Log In\"/></form></body></html>");
 					return;
 				case "/facebook/login":
-					XmlElement account = Account(dataDir, a => string.Equals(a.GetAttribute("email"), query["email"], StringComparison.OrdinalIgnoreCase)
+					XmlElement account = StubServices.Account(dataDir, a => string.Equals(a.GetAttribute("email"), query["email"], StringComparison.OrdinalIgnoreCase)
 						&& a.GetAttribute("password") == query["pass"]);
 					context.Response.Redirect(redirect + (account != null
 						? "#access_token=" + Uri.EscapeDataString(account.GetAttribute("facebookAccessToken")) + "&expires_in=0"
 						: "?error=access_denied&error_description=" + Uri.EscapeDataString("The email or password is wrong.")));
 					return;
 				case "/facebook/me":
-					account = Account(dataDir, a => a.GetAttribute("facebookAccessToken") == (query["access_token"] ?? ""));
+					account = StubServices.Account(dataDir, a => a.GetAttribute("facebookAccessToken") == (query["access_token"] ?? ""));
 					if (account == null)
 						Write(context.Response, 400, "application/json", "{\"error\":{\"message\":\"Invalid OAuth access token.\",\"type\":\"OAuthException\"}}");
 					else
@@ -49,13 +48,6 @@ namespace SelroRex.StubServer
 			}
 		}
 
-		private static XmlElement Account(string dataDir, Func<XmlElement, bool> match)
-		{
-			XmlDocument accounts = new XmlDocument();
-			accounts.Load(System.IO.Path.Combine(dataDir, "accounts.xml"));
-			return accounts.DocumentElement.ChildNodes.OfType<XmlElement>().FirstOrDefault(match);
-		}
-
 		private static string Json(string value)
 		{
 			return value.Replace("\\", "\\\\").Replace("\"", "\\\"");
@@ -63,11 +55,7 @@ namespace SelroRex.StubServer
 
 		private static void Write(HttpListenerResponse response, int status, string contentType, string content)
 		{
-			byte[] bytes = Encoding.UTF8.GetBytes(content);
-			response.StatusCode = status;
-			response.ContentType = contentType + "; charset=utf-8";
-			response.ContentLength64 = bytes.Length;
-			response.OutputStream.Write(bytes, 0, bytes.Length);
+			Program.Write(response, status, contentType + "; charset=utf-8", Encoding.UTF8.GetBytes(content));
 		}
 	}
 }

@@ -136,7 +136,7 @@ namespace SelroRex.StubServer
 			}
 		}
 
-		private static void Write(HttpListenerResponse response, int status, string contentType, byte[] content)
+		internal static void Write(HttpListenerResponse response, int status, string contentType, byte[] content)
 		{
 			response.StatusCode = status;
 			response.ContentType = contentType;

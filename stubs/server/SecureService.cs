@@ -88,10 +88,16 @@ namespace SelroRex.StubServer
 		#region Helpers
 		private static string UserToken(SoapCall call, Func<XmlElement, bool> match)
 		{
-			XmlDocument accounts = new XmlDocument();
-			accounts.Load(call.Data("accounts.xml"));
-			XmlElement account = accounts.DocumentElement.ChildNodes.OfType<XmlElement>().FirstOrDefault(match);
+			XmlElement account = Account(call.DataDir, match);
 			return account == null ? "" : account.GetAttribute("userToken");
+		}
+
+		/// <summary>The first account of data/accounts.xml that matches, or null (also used by FacebookService).</summary>
+		internal static XmlElement Account(string dataDir, Func<XmlElement, bool> match)
+		{
+			XmlDocument accounts = new XmlDocument();
+			accounts.Load(Path.Combine(dataDir, "accounts.xml"));
+			return accounts.DocumentElement.ChildNodes.OfType<XmlElement>().FirstOrDefault(match);
 		}
 
 		private static XmlElement DriverFile(SoapCall call, string driverGuid)

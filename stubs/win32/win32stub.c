@@ -7,10 +7,8 @@
  * Errors are set in errno, which Mono keeps for Marshal.GetLastWin32Error after a SetLastError import.
  * Build: stubs/win32/build.sh
  */
-#include <ctype.h>
 #include <dlfcn.h>
 #include <errno.h>
-#include <stddef.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -57,7 +55,6 @@ typedef struct {
 #define ERROR_FILE_NOT_FOUND 2
 #define ERROR_INVALID_HANDLE 6
 #define ERROR_INVALID_DATA 13
-#define ERROR_INVALID_PARAMETER 87
 #define ERROR_INSUFFICIENT_BUFFER 122
 #define ERROR_INVALID_LEVEL 124
 #define ERROR_NO_MORE_ITEMS 259
@@ -72,8 +69,6 @@ typedef struct {
 #define E_INVALIDARG ((HRESULT)0x80070057)
 #define E_FAIL ((HRESULT)0x80004005)
 #define DIGCF_PRESENT 2
-#define DIGCF_ALLCLASSES 4
-#define CM_LOCATE_DEVNODE_PHANTOM 1
 #define PRINTER_ENUM_LOCAL 2
 #define PRINTER_ENUM_CONNECTIONS 4
 #define PRINTER_ATTRIBUTE_NETWORK 0x10
@@ -194,21 +189,16 @@ static BOOL copy_out(const char *value, DWORD len, BYTE *buf, DWORD size, DWORD 
 
 /* ---- setupapi ---- */
 
-/* The Enumerator argument is not read: the caller's import passes it as a 32-bit integer 0. */
+/* The Enumerator argument is not read: the caller's import passes it as a 32-bit integer 0. The callers ask
+   for all classes (DIGCF_ALLCLASSES), so the class GUID is not read either. */
 Machine *SetupDiGetClassDevsA(const GUID *ClassGuid, const char *Enumerator, void *hwndParent, DWORD Flags)
 {
-    (void)Enumerator; (void)hwndParent;
+    (void)ClassGuid; (void)Enumerator; (void)hwndParent;
     Machine *m = load_machine();
     if (!m) return (Machine *)(intptr_t)-1;
-    char want[40] = "";
-    if (!(Flags & DIGCF_ALLCLASSES)) {
-        if (!ClassGuid) { free_machine(m); errno = ERROR_INVALID_PARAMETER; return (Machine *)(intptr_t)-1; }
-        guid_text(ClassGuid, want);
-    }
     for (int r = 0; r < m->n; r++) {
         if (!is_kind(m, r, "device")) continue;
         if ((Flags & DIGCF_PRESENT) && strcmp(F(m, r, D_PRESENT), "1") != 0) continue;
-        if (*want && strcasecmp(want, F(m, r, D_GUID)) != 0) continue;
         m->member[m->count++] = r;
     }
     return m;
@@ -298,59 +288,22 @@ BOOL SetupDiGetClassDescriptionA(GUID ClassGuid, char *ClassDescription, DWORD C
     return copy_out(start, (DWORD)(end - start) + 1, (BYTE *)ClassDescription, ClassDescriptionSize, RequiredSize);
 }
 
-BOOL SetupDiClassGuidsFromNameA(const char *ClassName, GUID *ClassGuidList, DWORD ClassGuidListSize, DWORD *RequiredSize)
-{
-    Machine *m = load_machine();
-    if (!m) return FALSE;
-    GUID found[MAXREC];
-    DWORD count = 0;
-    for (int r = 0; r < m->n; r++) {
-        GUID g;
-        if (!is_kind(m, r, "device") || strcasecmp(F(m, r, D_CLASS), ClassName ? ClassName : "") != 0 || !parse_guid(F(m, r, D_GUID), &g)) continue;
-        DWORD i = 0;
-        while (i < count && memcmp(&found[i], &g, sizeof g) != 0) i++;
-        if (i == count) found[count++] = g;
-    }
-    free_machine(m);
-    if (RequiredSize) *RequiredSize = count;
-    if (count > ClassGuidListSize) return fail(ERROR_INSUFFICIENT_BUFFER);
-    if (count) memcpy(ClassGuidList, found, count * sizeof *found);
-    return TRUE;
-}
-
 /* ---- cfgmgr32 ---- */
 
+/* The callers locate the root node (a NULL device ID); other nodes are not looked up. */
 CONFIGRET CM_Locate_DevNodeW(DWORD *pdnDevInst, const WCHAR *pDeviceID, DWORD ulFlags)
 {
-    char id[512];
-    size_t n = 0;
-    for (; pDeviceID && pDeviceID[n] && n < sizeof id - 1; n++) id[n] = pDeviceID[n] < 0x80 ? (char)pDeviceID[n] : '?';
-    id[n] = 0;
-    if (!n || strcasecmp(id, "HTREE\\ROOT\\0") == 0) { *pdnDevInst = ROOT_DEVINST; return CR_SUCCESS; }
-    Machine *m = load_machine();
-    CONFIGRET result = CR_NO_SUCH_DEVNODE;
-    for (int r = 0; m && r < m->n; r++) {
-        if (!is_kind(m, r, "device") || strcasecmp(F(m, r, D_ID), id) != 0) continue;
-        if (strcmp(F(m, r, D_PRESENT), "1") == 0 || (ulFlags & CM_LOCATE_DEVNODE_PHANTOM)) {
-            *pdnDevInst = devinst_of(m, r);
-            result = CR_SUCCESS;
-        }
-        break;
-    }
-    free_machine(m);
-    return result;
+    (void)ulFlags;
+    if (pDeviceID && *pDeviceID) return CR_NO_SUCH_DEVNODE;
+    *pdnDevInst = ROOT_DEVINST;
+    return CR_SUCCESS;
 }
 
 /* The device list is read afresh by every enumeration, so only the node is checked here. */
 CONFIGRET CM_Reenumerate_DevNode(DWORD dnDevInst, DWORD ulFlags)
 {
     (void)ulFlags;
-    Machine *m = load_machine();
-    CONFIGRET result = dnDevInst == ROOT_DEVINST ? CR_SUCCESS : CR_INVALID_DEVNODE;
-    for (int r = 0; m && r < m->n; r++)
-        if (is_kind(m, r, "device") && devinst_of(m, r) == dnDevInst) result = CR_SUCCESS;
-    free_machine(m);
-    return result;
+    return dnDevInst == ROOT_DEVINST ? CR_SUCCESS : CR_INVALID_DEVNODE;
 }
 
 /* ---- winspool ---- */
@@ -418,7 +371,7 @@ static FILETIME file_time(const char *date)
 
 static int driver_listed(Machine *m, int r, const char *env)
 {
-    return is_kind(m, r, "printer") && (strcasecmp(env, "all") == 0 || strcasecmp(env, F(m, r, P_ENV)) == 0);
+    return is_kind(m, r, "printer") && strcasecmp(env, F(m, r, P_ENV)) == 0;
 }
 
 /* Writes the strings of a driver record at out (out NULL: only counts them); returns the WCHARs used. */
@@ -505,40 +458,19 @@ intptr_t SendMessageA(void *hWnd, DWORD Msg, uintptr_t wParam, intptr_t lParam) 
 
 /* ---- kernel32 ---- */
 
-/* The stand-in machine has no device interfaces to open. */
-void *CreateFileA(const char *lpFileName, DWORD dwDesiredAccess, DWORD dwShareMode, void *lpSecurityAttributes,
-                  DWORD dwCreationDisposition, DWORD dwFlagsAndAttributes, void *hTemplateFile)
-{
-    (void)lpFileName; (void)dwDesiredAccess; (void)dwShareMode; (void)lpSecurityAttributes;
-    (void)dwCreationDisposition; (void)dwFlagsAndAttributes; (void)hTemplateFile;
-    errno = ERROR_FILE_NOT_FOUND;
-    return (void *)(intptr_t)-1;
-}
-
-BOOL DeviceIoControl(void *hDevice, DWORD dwIoControlCode, void *lpInBuffer, DWORD nInBufferSize, void *lpOutBuffer,
-                     DWORD nOutBufferSize, DWORD *lpBytesReturned, void *lpOverlapped)
-{
-    (void)hDevice; (void)dwIoControlCode; (void)lpInBuffer; (void)nInBufferSize; (void)lpOutBuffer;
-    (void)nOutBufferSize; (void)lpOverlapped;
-    if (lpBytesReturned) *lpBytesReturned = 0;
-    return fail(ERROR_INVALID_HANDLE);
-}
-
 /* The version of the stand-in machine: its "os|major.minor.build|product type" line. */
 BOOL GetVersionExW(OSVERSIONINFOEXW *info)
 {
-    if (!info || (info->dwOSVersionInfoSize != sizeof *info && info->dwOSVersionInfoSize != offsetof(OSVERSIONINFOEXW, wServicePackMajor)))
-        return fail(ERROR_INSUFFICIENT_BUFFER);
+    if (!info || info->dwOSVersionInfoSize != sizeof *info) return fail(ERROR_INSUFFICIENT_BUFFER);
     Machine *m = load_machine();
     int r = 0;
     while (m && r < m->n && !is_kind(m, r, "os")) r++;
     if (!m || r == m->n) { free_machine(m); return fail(ERROR_FILE_NOT_FOUND); }
-    DWORD size = info->dwOSVersionInfoSize;
-    memset(info, 0, size);
-    info->dwOSVersionInfoSize = size;
+    memset(info, 0, sizeof *info);
+    info->dwOSVersionInfoSize = sizeof *info;
     sscanf(F(m, r, O_VERSION), "%u.%u.%u", &info->dwMajorVersion, &info->dwMinorVersion, &info->dwBuildNumber);
     info->dwPlatformId = 2;  /* VER_PLATFORM_WIN32_NT */
-    if (size == sizeof *info) info->wProductType = (BYTE)atoi(F(m, r, O_PRODUCT));
+    info->wProductType = (BYTE)atoi(F(m, r, O_PRODUCT));
     free_machine(m);
     return TRUE;
 }

@@ -27,10 +27,5 @@ namespace SelroRex.Client.Scan
         /// Adds a handler called when the scan ends.
         /// </summary>
         void AddCompletedHandler(ScanCompletedHandler handler);
-
-        /// <summary>
-        /// Removes a handler added by <see cref="AddCompletedHandler"/>.
-        /// </summary>
-        void RemoveCompletedHandler(ScanCompletedHandler handler);
     }
 }

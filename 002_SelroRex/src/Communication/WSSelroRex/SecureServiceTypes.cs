@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 
 // Message and enum types of the SOAP service contract named by Reference.cs and WebServiceReference.cs
-// (the request types SelroRexService fills; the others as InstallNorton's WSSelroRex.cs declares them, or empty).
+// (the request types SelroRexService fills; the others empty: nothing uses their members).
 namespace SelroRex.Communication.WSSelroRex
 {
 	#region Requests
@@ -46,28 +46,13 @@ namespace SelroRex.Communication.WSSelroRex
 	}
 
 	[XmlType(Namespace = "http://api.sytevia.types/2010/9")]
-	public class SearchManProdModRequest : APIMessageRequest
-	{
-		[XmlElement(IsNullable = true)]
-		public int? ManufacturerID { get; set; }
-		[XmlElement(IsNullable = true)]
-		public int? ProductLineID { get; set; }
-		public string ModelFullName { get; set; }
-		public string FullTextSearch { get; set; }
-	}
+	public class SearchManProdModRequest : APIMessageRequest { }
 
 	[XmlType(Namespace = "http://api.sytevia.types/2010/9")]
-	public class MachineHeuristicsRequest : APIMessageRequest
-	{
-		public string ManufacturerName { get; set; }
-		public string ModelName { get; set; }
-	}
+	public class MachineHeuristicsRequest : APIMessageRequest { }
 
 	[XmlType(Namespace = "http://api.sytevia.types/2010/9")]
-	public class MachineDataRequest : APIMessageRequest
-	{
-		public MachineData MachineData { get; set; }
-	}
+	public class MachineDataRequest : APIMessageRequest { }
 
 	[XmlType(Namespace = "http://api.sytevia.types/2010/9")]
 	public class WhiteLabelMetaDataRequest : APIMessageRequest { }
@@ -107,15 +92,15 @@ namespace SelroRex.Communication.WSSelroRex
 
 	#region Enums
 	[XmlType(Namespace = "http://api.sytevia.types/2010/9")]
-	public enum OperatingSystems { Unknown, Win2000, Win2000_x64, WinXP, WinXP_x64, Win2003, Win2003_x64, Vista, Vista_x64, Win7, Win7_x64, Win2008, Win2008_x64, Win2008R2, Win2008R2_x64, AllOperatingSystems }
+	public enum OperatingSystems { }
 
 	[XmlType(Namespace = "http://api.sytevia.types/2010/9")]
-	public enum ManProdModTypes { Manufacturer, ProductLine, Model }
+	public enum ManProdModTypes { }
 
 	[XmlType(Namespace = "http://api.sytevia.types/2010/9")]
-	public enum MatchTypes { None, Model, ProductLine, Manufacturer }
+	public enum MatchTypes { }
 
 	[XmlType(Namespace = "http://api.sytevia.types/2010/9")]
-	public enum IntelligenceTypes { None, OEM, MB }
+	public enum IntelligenceTypes { }
 	#endregion
 }

@@ -1,7 +1,5 @@
-using System;
 using System.IO;
-using System.Security.AccessControl;
-using System.Security.Principal;
+using SyteVia.ClientUpdater.Library;
 
 namespace SyteVia.Common
 {
@@ -53,10 +51,7 @@ namespace SyteVia.Common
         /// </summary>
         public static void FileEnsureNormalAttributes(string path)
         {
-            if (File.Exists(path))
-            {
-                File.SetAttributes(path, FileAttributes.Normal);
-            }
+            LaunchParms.ClearReadOnly(path);
         }
 
         /// <summary>
@@ -64,9 +59,7 @@ namespace SyteVia.Common
         /// </summary>
         public static void FileSetAccessControl(string path)
         {
-            var security = File.GetAccessControl(path);
-            security.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null), FileSystemRights.FullControl, AccessControlType.Allow));
-            File.SetAccessControl(path, security);
+            LaunchParms.GrantUsersFullControlByPath(path);
         }
 
         /// <summary>

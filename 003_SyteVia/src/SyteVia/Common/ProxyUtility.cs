@@ -1,6 +1,5 @@
 namespace SyteVia.Common
 {
-    using System;
     using System.Net;
     using System.Net.Sockets;
     using SyteVia.API.Services.Proxies;

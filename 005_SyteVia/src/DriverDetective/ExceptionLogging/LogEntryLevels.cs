@@ -6,7 +6,6 @@ namespace SyteVia.DriverDetective.ExceptionLogging
     public enum LogEntryLevels
     {
         Information = 0,
-        Warning = 1,
-        Error = 2
+        Error = 1
     }
 }

@@ -110,12 +110,6 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 
 		#region ...Functions...
 
-		/// <summary>Gets the settings panel showing the page.</summary>
-		protected Wizard.SettingsPanel GetOwner()
-		{
-			return _owner;
-		}
-
 		/// <summary>Gets the controller.</summary>
 		protected ClientWizardController Host()
 		{

@@ -21,12 +21,6 @@ namespace SyteVia.API.Types
         /// <summary>How the machine matched.</summary>
         public MatchTypes MatchType { get; set; }
 
-        /// <summary>The manufacturer name given.</summary>
-        public string Manufacturer { get; set; }
-
-        /// <summary>The model name given.</summary>
-        public string Model { get; set; }
-
         /// <summary>The catalog manufacturer (null when unknown).</summary>
         public MachineHeuristicsData ManufacturerData { get; set; }
 

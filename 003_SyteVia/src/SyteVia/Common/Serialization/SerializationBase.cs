@@ -2,7 +2,6 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using System.Xml.Schema;
-using System.Xml.Serialization;
 
 namespace SyteVia.Common.Serialization
 {
@@ -44,14 +43,6 @@ namespace SyteVia.Common.Serialization
         public static void Save<T>(T value, string path)
         {
             File.WriteAllText(path, ToXML<T>(value), Encoding.UTF8);
-        }
-
-        /// <summary>
-        /// Loads an object from an XML file.
-        /// </summary>
-        public static T Load<T>(string path)
-        {
-            return FromXML<T>(File.ReadAllText(path));
         }
 
         #endregion

@@ -1,17 +1,13 @@
 namespace SyteVia.API.Services.Messages
 {
 	/// <summary>
-	/// Base of the API request messages: the API key and the caller's user and machine tokens.
+	/// Base of the API request messages (the API key and the caller's user and machine tokens are not read by any caller).
 	/// </summary>
 	public class APIMessageRequest
 	{
 		public APIMessageRequest() { }
-		public APIMessageRequest(string apiKey) { APIKey = apiKey; }
-		public APIMessageRequest(string apiKey, string userToken, string machineToken) : this(apiKey) { UserToken = userToken; MachineToken = machineToken; }
-
-		public string APIKey { get; set; }
-		public string UserToken { get; set; }
-		public string MachineToken { get; set; }
+		public APIMessageRequest(string apiKey) { }
+		public APIMessageRequest(string apiKey, string userToken, string machineToken) { }
 	}
 
 	/// <summary>
