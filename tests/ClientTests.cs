@@ -26,13 +26,14 @@ namespace SelroRex.Tests
 				Directory.Delete(SettingsDir, true);
 		}
 
-		/// <summary>Starts the client as Program.Main does (without an update manifest: no update check).</summary>
+		/// <summary>Starts the client as Program.Main does, its window shown as Application.Run shows it (without an update manifest: no update check).</summary>
 		private static ClientWizardController Start()
 		{
 			CALNELIOConfig config = CALNELIOConfig.CreateInstance(Distributor, "SelroRex");
 			config.ManifestURL = string.Empty;
 			var controller = new ClientWizardController(config);
 			Assert.True(controller.Initialize());
+			controller.WizardForm.Show();
 			return controller;
 		}
 

@@ -23,7 +23,7 @@ namespace SelroRex.Tests
         [Fact]
         public void CalnelioConfigIsSavedAndLoadedAgain()
         {
-            var path = TempFile();
+            var path = Path.GetFileName(TempFile());   // a bare file name: the file is in the current folder
             System.IO.File.WriteAllText(path, "<config><productName>Calnelio</productName></config>");
             var config = CALNELIOConfig.Load(path);
             Assert.Equal("Calnelio", config.ProductName);
@@ -36,7 +36,8 @@ namespace SelroRex.Tests
             Assert.Equal("key-1", loaded.APIKey);
             Assert.Equal(250, loaded.ScanDelay);
             Assert.Equal("http://127.0.0.1:1/manifest.xml", loaded.ManifestURL);
-            Assert.Equal(path, loaded.FileFullName);
+            Assert.Equal(Path.GetFullPath(path), loaded.FileFullName);
+            File.Delete(path);
         }
 
         [Fact]

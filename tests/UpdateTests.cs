@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Threading;
+using System.Windows.Forms;
+using SelroRex.Client;
 using SelroRex.Configuration;
 using SyteVia.ClientUpdater.Library;
 using SyteVia.Common.Communication;
@@ -73,6 +75,35 @@ namespace SelroRex.Tests
 			Assert.Equal(1, found);
 			Assert.True(File.Exists(ClientUpdaterEngine.B()));
 			Assert.Equal("update of notes.txt", File.ReadAllText(Path.Combine(CacheFolder, "notes.txt")));
+
+			// the client run as Program.Main runs it offers the update when its window is shown; Update Now starts
+			// the updater (beside the program) and ends the client without an unhandled exception
+			StubServerFixture.PointApiServices(_server.Url);
+			string configFile = Path.Combine(_www, "calnelio.config.dat");
+			File.WriteAllText(configFile, "<config><distributorName>SelroRexUpdateTest</distributorName><productName>SelroRex</productName><manifestURL>" +
+				_server.Url + _folder + "/manifest.xml</manifestURL></config>");
+			CALNELIOConfig clientConfig = CALNELIOConfig.Load(configFile);
+			string updater = Path.Combine(Application.StartupPath, "SyteVia.ClientUpdater.exe");
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SyteVia.ClientUpdater.exe"), updater, true);
+			string log = Path.Combine(Path.GetDirectoryName(CacheFolder), "updater.log");
+			long logLength = File.Exists(log) ? new FileInfo(log).Length : 0;
+			Form offered = null;
+			try
+			{
+				using (var client = new ClientWizardController(clientConfig))
+				{
+					FormsHelper.WhenFormsOpen(form => { offered = form; form.AcceptButton.PerformClick(); }, () => { Assert.True(client.Initialize()); Application.Run(client); });
+					Assert.True(client.WizardForm.IsDisposed);
+				}
+			}
+			finally
+			{
+				File.Delete(updater);
+			}
+			Assert.IsType<UpdateConfirm>(offered);
+			for (int i = 0; i < 100 && (!File.Exists(log) || new FileInfo(log).Length == logLength); i++)
+				Thread.Sleep(100);
+			Assert.Contains("update SelroRex from " + clientConfig.ManifestURL + " (config " + configFile + ")", File.ReadAllText(log).Substring((int)logLength));
 		}
 
 		[Fact]

@@ -30,6 +30,8 @@ namespace SelroRex.Tests
             {
                 wizard.StartWizard();
                 Assert.True(wizard.IsNavigatedTo("welcome"));
+                Assert.False(wizard.IsWizardDialogShown);   // the message loop shows it
+                wizard.WizardForm.Show();
                 Assert.True(wizard.IsWizardDialogShown);
 
                 wizard.NavigateTo("settings", typeof(string));

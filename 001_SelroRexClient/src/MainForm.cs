@@ -677,7 +677,7 @@ namespace SelroRex.Client
             if (!string.IsNullOrEmpty(GetController().GetConfig().PremiumUpgradeUrl))
             {
                 // upgrade url
-                Process.Start(GetController().GetConfig().PremiumUpgradeUrl);
+                WindowsUtility.OpenDefaultBrowser(GetController().GetConfig().PremiumUpgradeUrl);
             }
         }
 
@@ -750,7 +750,7 @@ namespace SelroRex.Client
                 return;
             }
 
-            Process.Start(GetController().GetConfig().DistributorURL);
+            WindowsUtility.OpenDefaultBrowser(GetController().GetConfig().DistributorURL);
         }
         #endregion
 

@@ -91,7 +91,7 @@ namespace SyteVia.Common.Client
                 return null;
             }
             var config = (T)Activator.CreateInstance(typeof(T), true);
-            config._fileFullName = path;
+            config._fileFullName = Path.GetFullPath(path);
             config.Reload();
             return config;
         }

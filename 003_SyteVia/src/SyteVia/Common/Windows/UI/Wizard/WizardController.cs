@@ -99,7 +99,8 @@ namespace SyteVia.Common.Windows.UI.Wizard
             dialog.Shown += (sender, e) =>
             {
                 IsWizardDialogShown = true;
-                OnWizardDialogShown();
+                //what the shown work throws goes to Application.ThreadException, as from the message loop on Windows
+                try { OnWizardDialogShown(); } catch (Exception ex) { Application.OnThreadException(ex); }
             };
             dialog.FormClosing += (sender, e) =>
             {
@@ -129,7 +130,7 @@ namespace SyteVia.Common.Windows.UI.Wizard
         }
 
         /// <summary>
-        /// Starts the wizard on the named panel and shows the dialog.
+        /// Starts the wizard on the named panel; the message loop (Application.Run) shows the dialog.
         /// </summary>
         /// <param name="panelName">The name of the first panel.</param>
         /// <param name="arguments">The arguments for the first panel.</param>
@@ -140,7 +141,6 @@ namespace SyteVia.Common.Windows.UI.Wizard
             if (e.Cancel) return;
 
             NavigateTo(panelName, arguments);
-            _dialog.Show();
             OnWizardStarted();
         }
 
@@ -238,7 +238,7 @@ namespace SyteVia.Common.Windows.UI.Wizard
         }
 
         /// <summary>
-        /// Called when the wizard has started and its dialog is visible.
+        /// Called when the wizard has started, before the message loop shows its dialog.
         /// </summary>
         protected virtual void OnWizardStarted()
         {
