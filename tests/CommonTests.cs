@@ -32,6 +32,21 @@ namespace SelroRex.Tests
         }
 
         [Fact]
+        public void SupportedAndAllOperatingSystemsAreListedApart()
+        {
+            Assert.DoesNotContain(OperatingSystemInfo.GetOperatingSystems(true).Values, os => !os.IsSupported);
+            Assert.Contains(OperatingSystems.Win95, OperatingSystemInfo.GetOperatingSystems().Keys);
+        }
+
+        [Fact]
+        public void GenericConvertsEnumNamesAndFallsBackToTheTypeDefault()
+        {
+            Assert.Equal(OperatingSystems.Win7, SafeValue.Generic<OperatingSystems>("Win7"));
+            Assert.Equal(OperatingSystems.Win7, SafeValue.Generic("Win7", typeof(OperatingSystems)));
+            Assert.Equal(0, SafeValue.Generic("x", typeof(int)));
+        }
+
+        [Fact]
         public void XmlReaderHelperReadsElements()
         {
             var reader = XmlReader.Create(new StringReader("<a><name>x</name><count>3</count><kind>Complete</kind></a>"));

@@ -86,7 +86,7 @@ namespace SyteVia.Common
 
         public static int Integer(object value)
         {
-            return Integer(value, 0);
+            return Integer(value, DefaultInteger);
         }
 
         public static int Integer(object value, int defaultValue)
@@ -123,7 +123,7 @@ namespace SyteVia.Common
 
         public static long Long(object value)
         {
-            return Long(value, 0);
+            return Long(value, DefaultLong);
         }
 
         public static long Long(object value, long defaultValue)

@@ -149,7 +149,7 @@ namespace SyteVia.Common
 
         public static OperatingSystems GetOperatingSystemEnum()
         {
-            return OSUtility.GetOperatingSystemEnum(Environment.OSVersion.Platform.ToString(), Environment.OSVersion.Version.Major, Environment.OSVersion.Version.Minor, OSHelper.Is64BitOperatingSystem);
+            return OSUtility.GetOperatingSystemEnum(Environment.OSVersion.Platform.ToString(), Environment.OSVersion.Version.Major, Environment.OSVersion.Version.Minor, OSHelper.ProductType, OSHelper.Is64BitOperatingSystem);
         }
 
         public static OperatingSystems GetOperatingSystemEnum(string funkyString)

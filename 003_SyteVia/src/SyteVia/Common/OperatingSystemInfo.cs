@@ -14,7 +14,8 @@ namespace SyteVia.Common
 
         private static readonly object _SyncLock = new object();
 
-        private static Dictionary<OperatingSystems, OperatingSystemInfo> _OperatingSystemMap;
+        private static volatile Dictionary<OperatingSystems, OperatingSystemInfo> _OperatingSystemMap;
+        private static volatile Dictionary<OperatingSystems, OperatingSystemInfo> _SupportedOperatingSystemMap;
         private static OperatingSystems[] _OperatingSystemEnums;
         private static OperatingSystems? _AllSupportedOperatingSystems = null;
 
@@ -132,13 +133,15 @@ namespace SyteVia.Common
 
         public static Dictionary<OperatingSystems, OperatingSystemInfo> GetOperatingSystems(bool supportedOnly)
         {
-            if (_OperatingSystemMap == null)
+            Dictionary<OperatingSystems, OperatingSystemInfo> operatingSystemMap = supportedOnly ? _SupportedOperatingSystemMap : _OperatingSystemMap;
+            if (operatingSystemMap == null)
             {
                 lock (_SyncLock)
                 {
-                    if (_OperatingSystemMap == null)
+                    operatingSystemMap = supportedOnly ? _SupportedOperatingSystemMap : _OperatingSystemMap;
+                    if (operatingSystemMap == null)
                     {
-                        _OperatingSystemMap = new Dictionary<OperatingSystems, OperatingSystemInfo>();
+                        operatingSystemMap = new Dictionary<OperatingSystems, OperatingSystemInfo>();
                         foreach (OperatingSystems os in OperatingSystemInfo.GetOperatingSystemEnums())
                         {
                             OperatingSystemInfo osInfo = null;
@@ -160,14 +163,15 @@ namespace SyteVia.Common
                             {
                                 if (!supportedOnly || (supportedOnly && (osInfo.IsSupported && (osInfo.OperatingSystemEnum != OperatingSystems.Unknown) && (osInfo.OperatingSystemEnum != OperatingSystems.AllOperatingSystems))))
                                 {
-                                    _OperatingSystemMap.Add(os, osInfo);
+                                    operatingSystemMap.Add(os, osInfo);
                                 }
                             }
                         }
+                        if (supportedOnly) _SupportedOperatingSystemMap = operatingSystemMap; else _OperatingSystemMap = operatingSystemMap;
                     }
                 }
             }
-            return _OperatingSystemMap;
+            return operatingSystemMap;
         }
 
         public static Dictionary<OperatingSystems, OperatingSystemInfo> GetOperatingSystems(OperatingSystems? os)

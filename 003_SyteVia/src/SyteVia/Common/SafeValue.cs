@@ -512,7 +512,7 @@ namespace SyteVia.Common
 
             try
             {
-                return (float)Convert.ToDecimal(value);
+                return Convert.ToSingle(value);
             }
             catch (Exception exp)
             {
@@ -896,7 +896,7 @@ namespace SyteVia.Common
 
             try
             {
-                return (T)System.Enum.ToObject(typeof(T), value);
+                return (T)(value is string ? System.Enum.Parse(typeof(T), (string)value, true) : System.Enum.ToObject(typeof(T), value));
             }
             catch (Exception exp)
             {
@@ -947,7 +947,7 @@ namespace SyteVia.Common
         {
             try
             {
-                return System.Enum.ToObject(enumType, value);
+                return value is string ? System.Enum.Parse(enumType, (string)value, true) : System.Enum.ToObject(enumType, value);
             }
             catch (Exception exp)
             {
@@ -970,7 +970,7 @@ namespace SyteVia.Common
         /// <returns>Converted type if null or unable to convert returned source type.</returns>
         public static object Generic(object value, Type convertToType)
         {
-            return SafeValue.Generic(value, null, convertToType);
+            return SafeValue.Generic(value, convertToType != null && convertToType.IsValueType ? Activator.CreateInstance(convertToType) : null, convertToType);
         }
 
         /// <summary>

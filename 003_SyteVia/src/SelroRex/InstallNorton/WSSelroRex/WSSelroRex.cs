@@ -237,7 +237,7 @@ namespace SyteVia.Common {
     [OperatingSystemInfo(4L, "ME", "Windows Me", "Me", PlatformID.Win32Windows, 4, 90, true, WindowsProductTypes.Unknown, false, false, OperatingSystems.Unknown, OperatingSystems.Win98, false)]
     WinMe = 0x0004L,
 
-    [OperatingSystemInfo(8L, "NT351", "Windows NT 3.51", "NT 3.51", PlatformID.Win32Windows, 3, -1, false, WindowsProductTypes.Unknown, false, false, OperatingSystems.WinNT40, OperatingSystems.Unknown, false)]
+    [OperatingSystemInfo(8L, "NT351", "Windows NT 3.51", "NT 3.51", PlatformID.Win32NT, 3, -1, false, WindowsProductTypes.Unknown, false, false, OperatingSystems.WinNT40, OperatingSystems.Unknown, false)]
     WinNT35 = 0x0008L,
 
     [OperatingSystemInfo(16L, "NT40", "Windows NT 4.0", "NT 4.0", PlatformID.Win32NT, 4, -1, false, WindowsProductTypes.Unknown, false, false, OperatingSystems.Win2000, OperatingSystems.WinNT35, false)]
