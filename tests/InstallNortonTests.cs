@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using Microsoft.Win32;
 using SelroRex.InstallNorton;
 using Xunit;
 
@@ -7,13 +9,16 @@ namespace SelroRex.Tests
 {
     /// <summary>
     /// InstallNorton's verbs through Install, against the stand-in server; HKCU is Mono's registry of the test user,
-    /// the Norton uninstall key is absent from the test machine's HKLM; /bin/sh stands in for the setup and stub programs.
+    /// the Norton uninstall key is absent from the test machine's HKLM unless a test writes it; /bin/sh stands in for the
+    /// setup and stub programs.
     /// </summary>
     public class InstallNortonTests : IClassFixture<StubServerFixture>, IDisposable
     {
         private readonly StubServerFixture _server;
         private readonly string _marker = Path.Combine(Path.GetTempPath(), "norton-" + Guid.NewGuid().ToString("N"));
         private readonly Install _install = new Install();
+        private const string NortonKey = @"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Uninstall\Norton PC Checkup_is1";
+        private const string RootKey = @"SOFTWARE\Wow6432Node\SelroRex";
 
         public InstallNortonTests(StubServerFixture server)
         {
@@ -25,6 +30,9 @@ namespace SelroRex.Tests
         public void Dispose()
         {
             File.Delete(_marker);
+            File.Delete(_marker + ".exe");
+            Registry.LocalMachine.DeleteSubKeyTree(NortonKey, false);
+            Registry.CurrentUser.DeleteSubKeyTree(RootKey, false);
         }
 
         private string Touch { get { return "-c \"touch '" + _marker + "'\""; } }
@@ -44,6 +52,16 @@ namespace SelroRex.Tests
         }
 
         [Fact]
+        public void RemoveKeepsOtherKeysUnderTheRootKey()
+        {
+            Registry.CurrentUser.CreateSubKey(RootKey + @"\Other").Close();
+            _install.InstallNorton("/bin/sh", Touch, "cfg", "7");
+            _install.RemoveNortonInstalledFlag2("cfg");
+            Assert.Equal(0, _install.CheckIsInstalled2("cfg"));
+            Assert.NotNull(Registry.CurrentUser.OpenSubKey(RootKey + @"\Other"));
+        }
+
+        [Fact]
         public void RequirementsAddsTheServerBitsFromItsThresholds()
         {
             // 1|2|4 here; the server adds disk space (32) and RAM (64); OS Unknown under Linux is not valid
@@ -56,6 +74,19 @@ namespace SelroRex.Tests
             _install.UnInstallNorton2("/bin/sh", Touch, "cfg");
             Assert.True(File.Exists(_marker));
             Assert.Contains("InstallStatus=-1&", Hits);
+        }
+
+        [Fact]
+        public void UninstallRunsAQuotedUninstallStringWithArguments()
+        {
+            File.WriteAllText(_marker + ".exe", "#!/bin/sh\ntouch \"$1\"\n");
+            Process.Start("chmod", "+x " + _marker + ".exe").WaitForExit();
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(NortonKey))
+            {
+                key.SetValue("UninstallString", "\"" + _marker + ".exe\" " + _marker);
+            }
+            _install.UnInstallNorton2("", "", "cfg");
+            Assert.True(File.Exists(_marker));
         }
 
         [Fact]

@@ -84,6 +84,7 @@ namespace SelroRex.InstallNorton
             Process p = Process.Start(psi);
 
             p.WaitForExit();
+            p.Close();
 
             if (string.IsNullOrEmpty(currentStatus))
             {
@@ -247,7 +248,7 @@ namespace SelroRex.InstallNorton
             }
             catch { }
 
-            nortonUnInstallPath = unInstallCommand;
+            nortonUnInstallPath = unInstallCommand.Trim('"');
 
             if (!string.IsNullOrEmpty(nortonUnInstallPath))
             {
@@ -262,6 +263,7 @@ namespace SelroRex.InstallNorton
                     }
                     Process p = Process.Start(psi);
                     p.WaitForExit();
+                    p.Close();
                     isUninstallExecuted = true;
                 }
                 catch (Exception ex)
@@ -303,6 +305,7 @@ namespace SelroRex.InstallNorton
                         }
                         Process p = Process.Start(psi);
                         p.WaitForExit();
+                        p.Close();
                     }
                 }
                 catch (Exception ex)
@@ -348,7 +351,7 @@ namespace SelroRex.InstallNorton
                 (currentPrincipal.IsInRole(WindowsBuiltInRole.Administrator) ? "Yes" : "No")));
 
             OperatingSystemInfo osi = OSUtility.GetOperatingSystemInfo();
-            sb.AppendLine(string.Format("Operating System: {0}", osi.OperatingSystemEnum.ToString()));
+            sb.AppendLine(string.Format("Operating System: {0}", (osi == null ? "Unknown" : osi.OperatingSystemEnum.ToString())));
 
             ComputerInfo ci = new ComputerInfo();
             string myProgramFilesPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
@@ -466,6 +469,7 @@ namespace SelroRex.InstallNorton
             else
             {
                 myRet = true;
+                myRegKey.Close();
             }
 
             return myRet;
@@ -481,7 +485,9 @@ namespace SelroRex.InstallNorton
             {
                 return string.Empty;
             }
-            return SafeValue.String(myRegKey.GetValue("UninstallString"));
+            string myRet = SafeValue.String(myRegKey.GetValue("UninstallString"));
+            myRegKey.Close();
+            return myRet;
         }
 
         #endregion
@@ -572,6 +578,11 @@ namespace SelroRex.InstallNorton
                 if ((rk == null) || (rk.ValueCount == 0))
                 {
                     string myRegKeyPath = this.GetRootRegistryKeyPath(configPath);
+                    RegistryKey root = Registry.CurrentUser.OpenSubKey(myRegKeyPath, false);
+                    bool isNothingElse = (root != null) && (root.ValueCount == 0) && (root.SubKeyCount == ((rk == null) ? 0 : 1));
+                    if (root != null) root.Close();
+                    if (rk != null) rk.Close();
+                    if (!isNothingElse) return false;
                     Registry.CurrentUser.DeleteSubKeyTree(myRegKeyPath);
                     return true;
                 }
