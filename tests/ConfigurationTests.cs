@@ -113,6 +113,16 @@ namespace SelroRex.Tests
         }
 
         [Fact]
+        public void DownloadListKeepsOneEntryPerDriver()
+        {
+            var path = TempFile();
+            FileDownloadEx a = NewFile("a"), b = NewFile("b");
+            b.DriverGuid = a.DriverGuid;
+            DmHelper.SaveDownloadManagerFiles(path, new List<FileDownloadEx> { a, b });
+            Assert.Equal("a", Assert.Single(DmHelper.GetDownloadManagerFiles(path)).Name);
+        }
+
+        [Fact]
         public void DownloadFilesListIsKeptInItsConfigFile()
         {
             string product = "Test" + Guid.NewGuid().ToString("N");

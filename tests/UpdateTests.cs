@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using SelroRex.Client;
 using SelroRex.Configuration;
@@ -169,6 +170,22 @@ namespace SelroRex.Tests
 			for (int i = 0; i < 100 && (!File.Exists(log) || new FileInfo(log).Length == logLength); i++)
 				Thread.Sleep(100);
 			Assert.Contains("apply update " + parmsFile + " to " + AppDomain.CurrentDomain.BaseDirectory + "; wait for " + running, File.ReadAllText(log).Substring((int)logLength));
+		}
+
+		[Fact]
+		public void FileIsCopiedIntoANewDottedFolderAndADeniedDeleteEnds()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), _folder, "v1.2");
+			try
+			{
+				Assert.Equal(Path.Combine(folder, "SelroRex.Library.dll"), UpdaterHelper.CopyFileToDirectory("SelroRex.Library.dll", folder));
+			}
+			finally
+			{
+				Directory.Delete(Path.GetDirectoryName(folder), true);
+			}
+			// a system file that access is denied to delete, held by no process of its name
+			Assert.True(Task.Run(() => UpdaterHelper.ForceDeleteFile("/proc/version")).Wait(10000));
 		}
 
 		[Fact]

@@ -68,7 +68,7 @@ namespace SelroRex.Logging
                 }
                 #endregion
 
-                SelroRexService.WriteLogEntry(staticConfig.APIKey, UserToken, MachineToken, logEntry);
+                SelroRexService.WriteLogEntry(staticConfig != null ? staticConfig.APIKey : string.Empty, UserToken, MachineToken, logEntry);
             }
             catch (Exception ex)
             {

@@ -60,6 +60,8 @@ namespace SyteVia.DownloadManager.Library
             catch (Exception ex)
             {
                 ex.HandleException("Other");
+                // keep the file that could not be read: the empty list is not saved over it
+                instance = CreateInstance<DmFileDownloads>(distributorName, productName);
             }
 
 

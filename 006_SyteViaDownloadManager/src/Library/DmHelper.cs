@@ -274,7 +274,7 @@ namespace SyteVia.DownloadManager.Library
                             }
 
                             if (files != null)
-                                files.ForEach(delegate(FileDownloadEx file) { files.RemoveAll((f) => (f != file && f.DriverGuid == file.DriverGuid)); });
+                                new List<FileDownloadEx>(files).ForEach(delegate(FileDownloadEx file) { if (files.Contains(file)) files.RemoveAll((f) => (f != file && f.DriverGuid == file.DriverGuid)); });
                         }
                         catch (Exception ex)
                         {

@@ -144,6 +144,7 @@ namespace SyteVia.DownloadManager.Library
                     this.DriverGuid = fileDownloadEx.DriverGuid;
                     this.Sequence = fileDownloadEx.Sequence;
                     this.DownloadException = fileDownloadEx.DownloadException;
+                    this.DownloadMessage = fileDownloadEx.DownloadMessage;
                 }
                 else
                 {

@@ -109,13 +109,14 @@ namespace SyteVia.ClientUpdater.Library
             // Delete the existing file.
             if (System.IO.File.Exists(filePath))
             {
+                ClearReadOnly(filePath);
                 System.IO.File.Delete(filePath);
             }
 
             // Create a new, empty file.
             System.IO.File.CreateText(filePath).Close();
 
-            // Now, make sure the file can be opened by anyone.
+            // Now, make sure the file can be read by anyone.
             // Wrap in a Try/Catch to break out in case this function
             // fails somehow.
             try
@@ -123,8 +124,8 @@ namespace SyteVia.ClientUpdater.Library
                 // First, clear the attributes on the file in case 
                 // it's read-only or something.
                 ClearReadOnly(filePath);
-                // Next, make sure all users have rights.
-                GrantUsersFullControlByPath(filePath);
+                // Next, make sure all users can read it.
+                GrantUsersAccess(new FileInfo(filePath), FileSystemRights.Read);
             }
             catch
             {

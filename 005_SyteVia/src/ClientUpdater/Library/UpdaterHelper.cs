@@ -259,7 +259,7 @@ namespace SyteVia.ClientUpdater.Library
       FileInfo fileInfo = new FileInfo(fileName);
       if (string.IsNullOrEmpty(fileInfo.Extension))
         return fileInfo.Name;
-      return fileInfo.Name.Replace(fileInfo.Extension, "");
+      return fileInfo.Name.Substring(0, fileInfo.Name.Length - fileInfo.Extension.Length);
     }
 
     public static string[] GetUniqueBaseNames(string[] fileNames)
@@ -311,7 +311,6 @@ namespace SyteVia.ClientUpdater.Library
               if (isLive)
               {
                 intList.Add(process.Id);
-                break;
               }
             }
             catch (Exception)
@@ -393,6 +392,10 @@ namespace SyteVia.ClientUpdater.Library
           flag = true;
         else
           flag = UpdaterHelper.IsFileInUse(process.MainModule.FileName);
+      }
+      catch (Exception) when (process.HasExited)
+      {
+        flag = false;
       }
       catch (Exception)
       {
@@ -517,7 +520,7 @@ namespace SyteVia.ClientUpdater.Library
     {
       FileInfo fileInfo = new FileInfo(directoryPath);
       string path;
-      if (string.IsNullOrEmpty(fileInfo.Extension))
+      if (!fileInfo.Exists)
         path = fileInfo.FullName;
       else
         path = fileInfo.Directory.FullName;
@@ -552,6 +555,8 @@ namespace SyteVia.ClientUpdater.Library
               foreach (Process process in processes)
                 process.Kill();
             }
+            else
+              break;
           }
           catch (Exception)
           {

@@ -204,7 +204,7 @@ namespace SyteVia.DriverDetective.ExceptionLogging
                     System.Uri uData = (System.Uri)objWebData;
 
                     System.Net.IWebProxy proxy = System.Net.WebRequest.DefaultWebProxy;
-                    System.Uri uProxy = proxy.GetProxy(uData);
+                    System.Uri uProxy = proxy == null ? uData : proxy.GetProxy(uData);
 
                     this.HasProxy = (uData != uProxy);
                 }
