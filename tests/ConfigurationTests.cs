@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Xml;
 using SelroRex.Configuration;
 using SelroRex.Library;
 using SyteVia.API.Types;
+using SyteVia.Common.Client;
+using SyteVia.Common.Serialization;
 using SyteVia.DownloadManager.Configuration;
 using SyteVia.DownloadManager.Library;
 using Xunit;
@@ -120,6 +124,53 @@ namespace SelroRex.Tests
             list.AddFileDownload(NewFile("d"));
             var again = DmFileDownloads.Load("SelroRex", product);
             Assert.Equal("d", Assert.Single(again.FileDownloads).Name);
+        }
+
+        [Fact]
+        public void CopyOfAListLoadedFromAPathIsSavedToThatPath()
+        {
+            var path = TempFile();
+            File.WriteAllText(path, "<config />");
+            var copy = new DmFileDownloads(ClientConfigBase.Load<DmFileDownloads>(path));
+            copy.AddFileDownload(NewFile("e"));
+            Assert.Equal("e", Assert.Single(ClientConfigBase.Load<DmFileDownloads>(path).FileDownloads).Name);
+        }
+
+        [Fact]
+        public void XmlReaderHelperReadsTextContentAndObjectsUpToTheirEnd()
+        {
+            var reader = XmlReader.Create(new StringReader("<v>text</v><b><string>x</string></b><c />"), new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment });
+            var helper = new XmlReaderHelper(reader);
+            reader.MoveToContent();
+            Assert.Equal("text", helper.ReadElementContentAsObject("v"));
+            helper.ReadStartElement("b");
+            Assert.Equal("x", helper.ReadElementAsObject("string", typeof(string)));
+            Assert.Equal("EndElement b", reader.NodeType + " " + reader.Name);   // the end of b is left to its reader
+        }
+
+        [Fact]
+        public void SafeXmlTextWriterWritesANullValueAsEmpty()
+        {
+            var text = new StringWriter();
+            using (var writer = new SafeXmlTextWriter(text))
+            {
+                writer.WriteStartElement("a");
+                writer.WriteAttributeString("b", null);
+                writer.WriteEndElement();
+            }
+            Assert.Equal("<a b=\"\" />", text.ToString());
+        }
+
+        [Fact]
+        public void SerializerLoadsOnlyTheTypeAsked()
+        {
+            var path = TempFile();
+            var saved = new ApplicationException("outer", new IOException("inner"));
+            saved.Data["URI"] = new Uri("http://127.0.0.1/");
+            Serializer.Serialize(saved, path);
+            Assert.Equal("http://127.0.0.1/", Serializer.Deserialize<Exception>(path).Data["URI"].ToString());
+            Serializer.Serialize(new Version(1, 2), path);
+            Assert.Throws<SerializationException>(() => Serializer.Deserialize<Exception>(path));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using SyteVia.Common.Windows.UI.Controls;
 using SyteVia.Common.Windows.UI.Wizard;
 using Xunit;
 
@@ -65,6 +66,19 @@ namespace SelroRex.Tests
                 Assert.True(wizard.IsNavigatedTo("welcome"));
                 wizard.NavigateHistoryBack();
                 Assert.True(wizard.IsNavigatedTo("welcome"));
+            }
+        }
+
+        [Fact]
+        public void ImageButtonAsAcceptButtonClosesTheDialogWithItsResult()
+        {
+            using (var dialog = new Form())
+            {
+                var button = new ImageButton { DialogResult = DialogResult.OK };
+                dialog.Controls.Add(button);
+                dialog.AcceptButton = button;
+                dialog.Shown += (s, e) => { dialog.AcceptButton.PerformClick(); if (dialog.DialogResult == DialogResult.None) dialog.Close(); };
+                Assert.Equal(DialogResult.OK, dialog.ShowDialog());
             }
         }
 

@@ -54,10 +54,12 @@ namespace SyteVia.Common.Client
         }
 
         /// <summary>
-        /// Initializes a new instance as a copy of another.
+        /// Initializes a new instance as a copy of another, kept in the same file.
         /// </summary>
         protected ClientConfigBase(ClientConfigBase clone) : this(clone._fileName)
         {
+            _fileDirectory = clone._fileDirectory;
+            _fileFullName = clone._fileFullName;
             CopyFrom(clone, null);
         }
 

@@ -16,6 +16,7 @@ namespace SyteVia.Common.Serialization
 
         #region Private Variables
         private Encoding _utfEncoder = null;
+        private Encoding _encoding = null;
         private object _utfEncoderSyncLock = new object();
         #endregion Private Variables
 
@@ -38,6 +39,7 @@ namespace SyteVia.Common.Serialization
         public SafeXmlTextWriter(Stream stream, Encoding encoding)
             : base(stream, encoding)
         {
+            this._encoding = encoding;
         }
 
         /// <summary>
@@ -49,6 +51,7 @@ namespace SyteVia.Common.Serialization
         public SafeXmlTextWriter(string file, Encoding encoding)
             : base(file, encoding)
         {
+            this._encoding = encoding;
         }
         #endregion Constructors
 
@@ -63,7 +66,7 @@ namespace SyteVia.Common.Serialization
                     {
                         if (null == this._utfEncoder)
                         {
-                            Encoding utfEncoder = DEFAULT_ENCODING;
+                            Encoding utfEncoder = this._encoding ?? DEFAULT_ENCODING;
                             if (this.Settings != null)
                             {
                                 if (null != this.Settings.Encoding)
@@ -84,7 +87,7 @@ namespace SyteVia.Common.Serialization
         #region Public members
         public override void WriteString(string text)
         {
-            byte[] bytes = this.UtfEncoder.GetBytes(text);
+            byte[] bytes = this.UtfEncoder.GetBytes(text ?? string.Empty);
             string toWriteString = this.UtfEncoder.GetString(bytes);
             base.WriteString(toWriteString);
         }

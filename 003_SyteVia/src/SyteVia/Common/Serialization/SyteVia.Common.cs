@@ -177,7 +177,7 @@ namespace SyteVia.Common.Serialization
 			}
 			object result = null;
 			this.ReadStartElement( name );
-			if ( this.XmlReader.NodeType == System.Xml.XmlNodeType.Element )
+			if ( this.XmlReader.NodeType == System.Xml.XmlNodeType.Text || this.XmlReader.NodeType == System.Xml.XmlNodeType.CDATA )
 			{
 				this.XmlReader.MoveToContent();
 				result = this.XmlReader.ReadContentAsObject();
@@ -192,6 +192,7 @@ namespace SyteVia.Common.Serialization
 				return null;
 			}
 			object result = null;
+			bool startElementRead = false;
 			try
 			{
 				if ( this.LocalName != name )
@@ -201,6 +202,7 @@ namespace SyteVia.Common.Serialization
 					{
 						this.XmlReader.MoveToContent();
 					}
+					startElementRead = true;
 				}
 			}
 			catch
@@ -211,7 +213,10 @@ namespace SyteVia.Common.Serialization
 				System.Xml.Serialization.XmlSerializer serializer = XmlSerializerCache.Create( objectType );
 				result = serializer.Deserialize( this.XmlReader );
 			}
-			this.ReadEndElement();
+			if ( startElementRead )
+			{
+				this.ReadEndElement();
+			}
 			return result;
 		}
 		public object ReadElementAsObject( System.Xml.Serialization.XmlRootAttribute rootAttribute, System.Type objectType )
@@ -472,6 +477,10 @@ namespace SyteVia.Common.Serialization
 		public T ReadElementAsEnum< T >( string name ) where T : struct
 		{
 			string value = this.ReadElementAsString( name );
+			if ( string.IsNullOrEmpty( value ) )
+			{
+				return default( T );
+			}
 			return ( T )System.Enum.Parse( typeof( T ), value );
 		}
 		public T? ReadElementAsNullableEnum< T >() where T : struct

@@ -87,7 +87,11 @@ namespace SyteVia.Common.Windows.ClientUpdate
                         string cacheFolder = Path.GetDirectoryName(cacheFile);
                         Directory.CreateDirectory(cacheFolder);
                         foreach (FileManifest file in manifest.Files)
+                        {
+                            if (!Path.GetFullPath(Path.Combine(cacheFolder, file.Source)).StartsWith(cacheFolder + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
+                                throw new InvalidDataException("The update file " + file.Source + " is outside the update cache.");
                             client.DownloadFile(new Uri(manifestUri, file.Source), Path.Combine(cacheFolder, file.Source));
+                        }
                         document.Save(cacheFile);
                     }
                 }

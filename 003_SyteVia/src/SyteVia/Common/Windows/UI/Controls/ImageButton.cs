@@ -56,6 +56,19 @@ namespace SyteVia.Common.Windows.UI.Controls
 
         #region Overrides
 
+        /// <summary>
+        /// Passes <see cref="DialogResult"/> to the form, as a button does, then raises the click event.
+        /// </summary>
+        protected override void OnClick(EventArgs e)
+        {
+            Form form = FindForm();
+            if (form != null && DialogResult != DialogResult.None)
+            {
+                form.DialogResult = DialogResult;
+            }
+            base.OnClick(e);
+        }
+
         protected override void OnMouseEnter(EventArgs e)
         {
             _isMouseOver = true;
