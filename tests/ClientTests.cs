@@ -1,8 +1,10 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
 using SelroRex.Client;
 using SelroRex.Configuration;
+using SyteVia.Common.Windows;
 using Xunit;
 
 namespace SelroRex.Tests
@@ -62,6 +64,20 @@ namespace SelroRex.Tests
 			using (ClientWizardController second = Start())
 			{
 				Assert.Equal(new Point(123, 45), second.WizardForm.Location);
+			}
+		}
+
+		[Fact]
+		public void DraggingTheWindowKeepsItUnderTheMouse()
+		{
+			using (ClientWizardController controller = Start())
+			{
+				Form form = controller.WizardForm;
+				form.Location = new Point(100, 100);
+				var drag = FormsHelper.Field<DragDropHandler>(form, "dragDropHandler");
+				drag.MouseDown(form, new MouseEventArgs(MouseButtons.Left, 1, 50, 20, 0));
+				drag.MouseMove(form, new MouseEventArgs(MouseButtons.Left, 0, 80, 60, 0));
+				Assert.Equal(new Point(130, 140), form.Location);
 			}
 		}
 	}

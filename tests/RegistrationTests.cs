@@ -93,8 +93,8 @@ namespace SelroRex.Tests
                 Assert.Equal(new[]
                 {
                     "http://download.cnet.com/SelroRex/3000-18512_4-75548155.html#rateit",
-                    "http://twitter.com/share?url=" + Site,
-                    "http://www.facebook.com/sharer/sharer.php?u=" + Site,
+                    "http://twitter.com/share?url=http%3A%2F%2Fwww.selrorex.example%2F",
+                    "http://www.facebook.com/sharer/sharer.php?u=http%3A%2F%2Fwww.selrorex.example%2F",
                     "http://www.facebook.com/selrorex",
                     "http://www.twitter.com/SelroRex",
                     "https://secure.selrorex.example/secure/userLogin.aspx?action=create",

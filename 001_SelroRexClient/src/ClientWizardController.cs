@@ -957,9 +957,9 @@ namespace SelroRex.Client
 
             //Set other initial stuff from config
             string mainFormRectangle = GetUserSettings().LastRectangle;
-            string[] wRect = mainFormRectangle.Split(','); //Need top, left, width, height
-            int windowTop = Convert.ToInt32(wRect[0]);
-            int windowLeft = Convert.ToInt32(wRect[1]);
+            string[] wRect = mainFormRectangle.Split(','); //Need left, top, width, height
+            int windowTop = Convert.ToInt32(wRect[1]);
+            int windowLeft = Convert.ToInt32(wRect[0]);
             int windowWidth = Convert.ToInt32(wRect[2]);
             int windowHeight = Convert.ToInt32(wRect[3]);
         }
@@ -1118,6 +1118,7 @@ namespace SelroRex.Client
                 }
                 catch (Exception ex)
                 {
+                    ExceptionUtility.HandleException(ex, "Client");
                     connectedException = ex;
                 }
 

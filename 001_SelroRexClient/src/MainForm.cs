@@ -65,13 +65,16 @@ namespace SelroRex.Client
 
             UserInterfaceContainerControl = this.contentPanel;
 
-            GetController().AddConnected(new EventHandler(Controller_Connected));
-            GetController().AddValidatedRegistrationKey(new ValidateRegistrationKeyCompleteEventHandler(Controller_ValidateRegistrationKeyComplete));
+            if (c != null)
+            {
+                GetController().AddConnected(new EventHandler(Controller_Connected));
+                GetController().AddValidatedRegistrationKey(new ValidateRegistrationKeyCompleteEventHandler(Controller_ValidateRegistrationKeyComplete));
 
-            Controller.NavigatingFromPanel += Controller_OnNavigatingFromPanel;
-            Controller.NavigatedFromPanel += Controller_OnNavigatedFromPanel;
-            Controller.NavigatingToPanel += Controller_OnNavigatingToPanel;
-            Controller.NavigatedToPanel += Controller_OnNavigatedToPanel;
+                Controller.NavigatingFromPanel += Controller_OnNavigatingFromPanel;
+                Controller.NavigatedFromPanel += Controller_OnNavigatedFromPanel;
+                Controller.NavigatingToPanel += Controller_OnNavigatingToPanel;
+                Controller.NavigatedToPanel += Controller_OnNavigatedToPanel;
+            }
 
             dragDropHandler = new DragDropHandler();
             dragDropHandler.AllowLeftButtonDrag = true;
@@ -490,6 +493,7 @@ namespace SelroRex.Client
         /// <param name="e">Event arguments</param>
         protected override void OnEnabledChanged(EventArgs e)
         {
+            base.OnEnabledChanged(e);
             SetPanelEnabled(this.Enabled);
 
             return;
@@ -506,8 +510,7 @@ namespace SelroRex.Client
 
             // set the new form location, relative to the mouse
             newMouseLocation.Offset(dragDropHandler.MouseDownLocation.X * -1,
-                                    (dragDropHandler.MouseDownLocation.Y + SystemInformation.CaptionHeight +
-                                     SystemInformation.BorderSize.Height) * -1);
+                                    dragDropHandler.MouseDownLocation.Y * -1);
 
             this.Location = newMouseLocation;
         }

@@ -709,7 +709,7 @@ namespace SelroRex.Client.Dialogs
 			try
 			{
 				WindowsUtility.OpenDefaultBrowser(string.Format("http://twitter.com/share?url={0}",
-					Uri.EscapeUriString(GetSession().GetConfig().DistributorURL)));
+					Uri.EscapeDataString(GetSession().GetConfig().DistributorURL)));
 			}
 			catch(Exception ex)
 			{
@@ -723,7 +723,7 @@ namespace SelroRex.Client.Dialogs
 			try
 			{
 				WindowsUtility.OpenDefaultBrowser(string.Format("http://www.facebook.com/sharer/sharer.php?u={0}",
-					Uri.EscapeUriString(GetSession().GetConfig().DistributorURL)));
+					Uri.EscapeDataString(GetSession().GetConfig().DistributorURL)));
 			}
 			catch(Exception ex)
 			{
@@ -746,9 +746,10 @@ namespace SelroRex.Client.Dialogs
 				
 				email.StartInfo.FileName = string.Format("mailto:?Subject={0}&Body={1}", 
                     Uri.EscapeUriString(subject),
-                    Uri.EscapeUriString(body));
+                    Uri.EscapeDataString(body));
 
 				email.Start();
+				email.Dispose();
 			}
 			catch(Exception ex)
 			{

@@ -42,6 +42,7 @@ namespace SelroRex.Client.Controls.Wizard
 				lblItemCountDesc.Text = "";
 				lblItemCounter.Text = "";
 				pbScanner.Value = 0;
+				_isScanCanceled = false;
 
 				var thread = new Thread(StartScan);
 				thread.Start();
@@ -67,7 +68,8 @@ namespace SelroRex.Client.Controls.Wizard
             {
                 try
                 {
-                    _isScanCanceled = false;
+                    if (_isScanCanceled)
+                        return;
 
                     if (Dialog() != null)
                     {
@@ -159,6 +161,12 @@ namespace SelroRex.Client.Controls.Wizard
             try
             {
                 Scanner.ScanError -= _scanner_ScanError;
+            }
+            catch
+            { }
+            try
+            {
+                Scanner.ViewLog -= _scanner_ViewLog;
             }
             catch
             { }

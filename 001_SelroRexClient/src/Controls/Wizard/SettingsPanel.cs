@@ -352,6 +352,10 @@ namespace SelroRex.Client.Controls.Wizard
 			if (disposing && components != null)
 				components.Dispose();
 
+			if (disposing)
+				foreach (Settings.SettingsPanel settingsPanel in _settingsPanels.Values)
+					settingsPanel.Dispose();
+
 			base.Dispose(disposing);
 		}
 
