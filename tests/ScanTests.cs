@@ -1,9 +1,11 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using Microsoft.Win32;
 using SelroRex.Client;
+using SelroRex.Client.Collections;
 using SelroRex.Client.Controls.ResultListBox;
 using SelroRex.Client.Properties;
 using SelroRex.Client.Scan;
@@ -134,6 +136,36 @@ namespace SelroRex.Tests
                 key.Close();
                 Directory.Delete(windows, true);
             }
+        }
+
+        [Fact]
+        public void SavedDeviceReplacesItsStoredDuplicate()
+        {
+            Func<string, Device> camera = port => new Device { InstanceID = @"USB\VID_046D&PID_082D\" + port, HardwareIDs = new[] { @"USB\VID_046D&PID_082D" }, DriverVersion = "1.0", DriverUpdateValues = new DriverUpdate() };
+            var config = new DeviceConfig(Path.GetTempPath(), "devices");
+            config.SetDevices(new DeviceDictionary());
+            config.GetDevices().Add("Camera", camera("1"));
+            var current = new DeviceDictionary();
+            var replugged = camera("2");
+            current.Add("Camera", replugged);
+
+            config.AddDevice(current, replugged);
+            Assert.Same(replugged, Assert.Single(config.GetDevices().Devices));
+        }
+
+        [Fact]
+        public void ArrayListMapIgnoresKeyCaseAndItsComparerRanksStringsFirst()
+        {
+            var map = new ArrayListMap();
+            map.Add2("Display", new ArrayList { new ScanSettings("display") });
+            Assert.True(map.ContainsKey("DISPLAY"));
+            Assert.True(map.HasEntry("display"));
+            map.Remove2("display");
+            Assert.False(map.ContainsKey("Display"));
+
+            var items = new ArrayList { "b", 2, "a", 1 };
+            items.Sort(new ArrayListMap.StringSafeComparer());
+            Assert.Equal(new object[] { "a", "b", 1, 2 }, items.ToArray());
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using SelroRex.Client;
 using SelroRex.Client.Controls.Wizard.Settings;
+using SelroRex.Client.Utility;
 using SelroRex.Configuration;
 using SelroRex.Library;
 using SyteVia.API.Types;
@@ -148,6 +149,21 @@ namespace SelroRex.Tests
             Click("OnBackButtonClick");
             Assert.True(_controller.IsNavigatedTo("welcome"));
             Assert.Equal("", _controller.GetUserSettings().DownloadManagerSettings.DownloadLocation);
+        }
+
+        [Fact]
+        public void StateTrackerAttachedAgainReportsAMaskedTextBoxChange()
+        {
+            Panel page = new Panel();
+            MaskedTextBox phone = new MaskedTextBox { Name = "phone", Text = "12" };
+            page.Controls.Add(phone);
+            ControlStateTracker tracker = new ControlStateTracker(page);
+            tracker.AttachTo(page);
+
+            phone.Text = "34";
+            Assert.True(tracker.HasChanges);
+            tracker.ApplySavedValues();
+            Assert.False(tracker.HasChanges);
         }
 
         [Theory]

@@ -10,7 +10,7 @@ namespace SelroRex.Client.Collections
     class ArrayListMap
     {
 
-        private OrderedDictionary _dictionary = new OrderedDictionary();
+        private OrderedDictionary _dictionary = new OrderedDictionary(System.StringComparer.OrdinalIgnoreCase);
         
         /// <summary>
         /// private ordered dictionary to store values in the class
@@ -136,7 +136,7 @@ namespace SelroRex.Client.Collections
         }
 
         /// <summary>
-        /// comparer that ranks any string before any other string and
+        /// comparer that ranks any string before any other object and
         /// falls back to the default comparer otherwise
         /// </summary>
         public class StringSafeComparer : IComparer
@@ -144,8 +144,8 @@ namespace SelroRex.Client.Collections
 
             public int Compare(object x, object y)
             {
-                if (x is string && y is string)
-                    return -1;
+                if ((x is string) != (y is string))
+                    return x is string ? -1 : 1;
 
                 return Comparer.Default.Compare(x, y);
             }

@@ -93,8 +93,11 @@ namespace SelroRex.Client.Scan
             {
                 return;
             }
-            Device[] device = CurrentDevices[key];
-            DeviceDictionary.GetDuplicateDevices(device, deviceToChange);
+            Device[] device = this.GetDevices()[key];
+            foreach (Device duplicate in DeviceDictionary.GetDuplicateDevices(device, deviceToChange))
+            {
+                this.GetDevices().Remove(duplicate);
+            }
             this.GetDevices().Add(key, deviceToChange);
         }
 

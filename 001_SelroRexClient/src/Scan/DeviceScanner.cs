@@ -103,6 +103,9 @@ namespace SelroRex.Client.Scan
         [DllImport("setupapi.dll")]
         public static extern bool SetupDiGetDeviceInstanceId(IntPtr deviceInfoSet, DeviceInfoData deviceInfoData, StringBuilder deviceInstanceId, int deviceInstanceIdSize, out int requiredSize);
 
+        [DllImport("kernel32.dll", SetLastError = true)]
+        private static extern bool CloseHandle(int handle);
+
         private ScanCompletedHandler _completedHandler;
 
         public void AddCompletedHandler(ScanCompletedHandler handler)
@@ -550,6 +553,8 @@ namespace SelroRex.Client.Scan
                             ExceptionProvider.HandleException(ex, "Other");
                         }
                     }
+                    Marshal.FreeHGlobal(buffer);
+                    DeviceScanner.CloseHandle(handle);
                 }
                 list.Add(device);
                 index = 0U;
@@ -603,6 +608,11 @@ namespace SelroRex.Client.Scan
                 }
                 catch (SecurityException)
                 {
+                }
+                catch (Exception)
+                {
+                    DeviceScanner.SetupDiDestroyDeviceInfoList(ptrDeviceInfoSet);
+                    throw;
                 }
             }
             if (hidden)
@@ -679,6 +689,7 @@ namespace SelroRex.Client.Scan
             }
             classDescription = Convert.ToString(registryKey.GetValue(string.Empty));
             classKeyName = registryKey.Name;
+            registryKey.Close();
             return !string.IsNullOrEmpty(classDescription);
         }
 
@@ -757,7 +768,10 @@ namespace SelroRex.Client.Scan
                 else
                 {
                     classDescription = buffer.ToString();
-                    classKeyName = this.ClassesKey.OpenSubKey(classGuid).Name;
+                    using (RegistryKey classKey = this.ClassesKey.OpenSubKey(classGuid))
+                    {
+                        classKeyName = classKey.Name;
+                    }
                 }
             }
             catch
@@ -836,6 +850,7 @@ namespace SelroRex.Client.Scan
                 else
                 {
                     driverKey = this.GetDeviceProperty(deviceInfoSet, deviceInfoData, SPDRP_DRIVER, PropertyBufferSize);
+                    registryKey.Close();
                     try
                     {
                         registryKey = this.ClassesKey.OpenSubKey(driverKey);
@@ -863,6 +878,7 @@ namespace SelroRex.Client.Scan
             }
             device.DriverProvider = Convert.ToString(registryKey.GetValue("ProviderName"));
             device.DriverDescription = Convert.ToString(registryKey.GetValue("DriverDesc"));
+            registryKey.Close();
             return device;
         }
 

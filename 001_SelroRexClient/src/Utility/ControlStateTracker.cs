@@ -125,7 +125,7 @@ namespace SelroRex.Client.Utility
             {
                 Control ROL = control.Controls[a];
 
-                if (stateTable.ContainsKey(ROL.Name))
+                if (CMP.ContainsKey(ROL.Name))
                 {
                     //跳过重名的Name,不过一般不会发生重名的问题.与控件类型有关.
 
@@ -150,6 +150,7 @@ namespace SelroRex.Client.Utility
                         //记录控件
                         this.RecordControl(ROL);
 
+                        REC.TextChanged -= OnTextBoxTextChanged;
                         REC.TextChanged += handler1 ?? (handler1 = OnTextBoxTextChanged);
                     }
                     else if (ROL is MaskedTextBox)
@@ -161,6 +162,7 @@ namespace SelroRex.Client.Utility
                         //记录控件
                         this.RecordControl(ROL);
 
+                        MCT.TextChanged -= OnMaskedTextBoxTextChanged;
                         MCT.TextChanged += handler2 ?? (handler2 = OnMaskedTextBoxTextChanged);
                     }
                     else if (ROL is ListControl)
@@ -172,6 +174,7 @@ namespace SelroRex.Client.Utility
                         //记录控件
                         this.RecordControl(ROL);
 
+                        LSC.SelectedValueChanged -= OnListControlSelectedValueChanged;
                         LSC.SelectedValueChanged += handler3 ?? (handler3 = OnListControlSelectedValueChanged);
                     }
                     else if (ROL is CheckBox)
@@ -183,6 +186,7 @@ namespace SelroRex.Client.Utility
                         //记录控件
                         this.RecordControl(ROL);
 
+                        CKB.CheckedChanged -= OnCheckBoxCheckedChanged;
                         CKB.CheckedChanged += handler4 ?? (handler4 = OnCheckBoxCheckedChanged);
                     }
                     else if (ROL is NumericUpDown)
@@ -194,6 +198,7 @@ namespace SelroRex.Client.Utility
                         //记录控件
                         this.RecordControl(ROL);
 
+                        NUD.ValueChanged -= OnNumericUpDownValueChanged;
                         NUD.ValueChanged += handler5 ?? (handler5 = OnNumericUpDownValueChanged);
                     }
                     else if (ROL is RadioButton)
@@ -205,6 +210,7 @@ namespace SelroRex.Client.Utility
                         //记录控件
                         this.RecordControl(ROL);
 
+                        RAB.CheckedChanged -= OnRadioButtonCheckedChanged;
                         RAB.CheckedChanged += handler6 ?? (handler6 = OnRadioButtonCheckedChanged);
                     }
                 }
@@ -286,7 +292,7 @@ namespace SelroRex.Client.Utility
                 else if (CNR is NumericUpDown)
                 {
                     NumericUpDown DUD = (NumericUpDown)CNR;
-                    DUD.Value = (int)ctrlValue;
+                    DUD.Value = (decimal)ctrlValue;
                 }
                 else if (CNR is RadioButton)
                 {
@@ -320,6 +326,10 @@ namespace SelroRex.Client.Utility
                 else if (CNR is TextBox)
                 {
                     if (IEC.ToString() == (((TextBox)CNR).Text)) continue;
+                }
+                else if (CNR is MaskedTextBox)
+                {
+                    if (IEC.ToString() == (((MaskedTextBox)CNR).Text)) continue;
                 }
                 else if (CNR is CheckBox)
                 {
@@ -367,6 +377,8 @@ namespace SelroRex.Client.Utility
             this.TargetControl = control;
 
             isDirty = false;
+
+            this.RemoveControlStates(control);
 
             this.CaptureControls(control);
         }
