@@ -103,9 +103,6 @@ namespace SelroRex.Client.Scan
         [DllImport("setupapi.dll")]
         public static extern bool SetupDiGetDeviceInstanceId(IntPtr deviceInfoSet, DeviceInfoData deviceInfoData, StringBuilder deviceInstanceId, int deviceInstanceIdSize, out int requiredSize);
 
-        [DllImport("kernel32.dll", SetLastError = true)]
-        private static extern bool CloseHandle(int handle);
-
         private ScanCompletedHandler _completedHandler;
 
         public void AddCompletedHandler(ScanCompletedHandler handler)
@@ -554,7 +551,7 @@ namespace SelroRex.Client.Scan
                         }
                     }
                     Marshal.FreeHGlobal(buffer);
-                    DeviceScanner.CloseHandle(handle);
+                    NativeMethods.CloseHandle(handle);
                 }
                 list.Add(device);
                 index = 0U;

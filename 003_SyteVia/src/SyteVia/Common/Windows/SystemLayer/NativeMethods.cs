@@ -77,6 +77,13 @@ namespace SyteVia.Common.Windows.SystemLayer
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool DeviceIoControl(int hDevice, uint ioControlCode, IntPtr inBuffer, uint inBufferSize, IntPtr outBuffer, uint outBufferSize, out int bytesReturned, int overlapped);
 
+        /// <summary>
+        /// Closes a handle that <see cref="CreateFile"/> opened.
+        /// </summary>
+        [DllImport("kernel32.dll", SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool CloseHandle(int handle);
+
         #endregion
 
         #region shell32
