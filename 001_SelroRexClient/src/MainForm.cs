@@ -65,16 +65,13 @@ namespace SelroRex.Client
 
             UserInterfaceContainerControl = this.contentPanel;
 
-            if (c != null)
-            {
-                GetController().AddConnected(new EventHandler(Controller_Connected));
-                GetController().AddValidatedRegistrationKey(new ValidateRegistrationKeyCompleteEventHandler(Controller_ValidateRegistrationKeyComplete));
+            GetController().AddConnected(new EventHandler(Controller_Connected));
+            GetController().AddValidatedRegistrationKey(new ValidateRegistrationKeyCompleteEventHandler(Controller_ValidateRegistrationKeyComplete));
 
-                Controller.NavigatingFromPanel += Controller_OnNavigatingFromPanel;
-                Controller.NavigatedFromPanel += Controller_OnNavigatedFromPanel;
-                Controller.NavigatingToPanel += Controller_OnNavigatingToPanel;
-                Controller.NavigatedToPanel += Controller_OnNavigatedToPanel;
-            }
+            Controller.NavigatingFromPanel += Controller_OnNavigatingFromPanel;
+            Controller.NavigatedFromPanel += Controller_OnNavigatedFromPanel;
+            Controller.NavigatingToPanel += Controller_OnNavigatingToPanel;
+            Controller.NavigatedToPanel += Controller_OnNavigatedToPanel;
 
             dragDropHandler = new DragDropHandler();
             dragDropHandler.AllowLeftButtonDrag = true;
