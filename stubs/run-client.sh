@@ -9,16 +9,16 @@ cd "$(dirname "$0")/.."
 root=$PWD
 port=8731
 url="http://127.0.0.1:$port"
-bin=001_SelroRexClient/bin/Debug/net48
+bin=SelroRex/Client/bin/Debug/net48
 exe=$bin/SelroRex.Client.exe
 
 # build the Windows stand-in and the programs when a source is newer than the client
 if [ ! -f stubs/win32/libwin32stub.so ] || [ stubs/win32/win32stub.c -nt stubs/win32/libwin32stub.so ]; then
     bash stubs/win32/build.sh || exit 1
 fi
-if [ ! -f "$exe" ] || [ -n "$(find 00* stubs Library -newer "$exe" \( -name '*.cs' -o -name '*.resx' -o -name '*.config' -o -name '*.so' -o -name '*.csproj' -o -name '*.png' -o -name '*.ico' \) -not -path '*/obj/*' -not -path '*/bin/*' | head -1)" ]; then
+if [ ! -f "$exe" ] || [ -n "$(find SelroRex SyteVia stubs Library -newer "$exe" \( -name '*.cs' -o -name '*.resx' -o -name '*.config' -o -name '*.so' -o -name '*.csproj' -o -name '*.png' -o -name '*.ico' \) -not -path '*/obj/*' -not -path '*/bin/*' | head -1)" ]; then
     mkdir -p run
-    for project in 001_SelroRexClient/SelroRex.Client.csproj stubs/*/*.csproj; do
+    for project in SelroRex/Client/SelroRex.Client.csproj stubs/*/*.csproj; do
         dotnet build "$project" -nologo -v q > run/build.log || { cat run/build.log; exit 1; }
     done
 fi

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace SelroRex.Tests
 {
-    /// <summary>SyteVia.Common and the exception data of 005.</summary>
+    /// <summary>SyteVia.Common and the exception data.</summary>
     public class CommonTests
     {
         [Theory]

@@ -15,7 +15,7 @@ using DmLaunchParms = SyteVia.DownloadManager.Library.LaunchParms;
 
 namespace SelroRex.Tests
 {
-    /// <summary>Configuration, user settings and the download manager file list (004, 006).</summary>
+    /// <summary>Configuration, user settings and the download manager file list.</summary>
     public class ConfigurationTests
     {
         private static string TempFile()
