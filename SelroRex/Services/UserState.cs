@@ -35,15 +35,15 @@ namespace SelroRex.Services
         {
             get
             {
-                return _AdditionSate;
+                return _AdditionalState;
             }
             set
             {
-                _AdditionSate = value;
+                _AdditionalState = value;
             }
         }
         private ArrayList _Arguments = new ArrayList();
         private Guid _Guid;
-        private object _AdditionSate;
+        private object _AdditionalState;
     }
 }
