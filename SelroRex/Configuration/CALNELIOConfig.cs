@@ -16,7 +16,7 @@ namespace SelroRex.Configuration
     public sealed class CALNELIOConfig : APIConfig
     {
         private const string configFileName = "calnelio.config.dat";
-        private static readonly string webAppConfigFullPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), configFileName);
+        private static readonly string configFullPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), configFileName);
       
         #region Instance
 
@@ -32,7 +32,7 @@ namespace SelroRex.Configuration
 
         private static CALNELIOConfig Load()
         {
-            return Load(webAppConfigFullPath);
+            return Load(configFullPath);
         }
 
         /// <summary>
