@@ -136,7 +136,7 @@ namespace SyteVia.DownloadManager.Library
 
             List<FileDownloadEx> items = CreateList(FileDownloads);
             {
-                items = CreateList(items, files);
+                items = AddToList(items, files);
 
                 FileDownloads = ToArray(items);
                 Save();
@@ -152,7 +152,7 @@ namespace SyteVia.DownloadManager.Library
 
             List<FileDownloadEx> items = CreateList(FileDownloads);
             {
-                items = CreateList(items, file);
+                items = RemoveFromList(items, file);
 
                 FileDownloads = ToArray(items);
                 Save();
@@ -168,7 +168,7 @@ namespace SyteVia.DownloadManager.Library
 
             List<FileDownloadEx> items = CreateList(FileDownloads);
             {
-                items = CreateList(items, driverGuid);
+                items = RemoveFromList(items, driverGuid);
 
                 FileDownloads = ToArray(items);
                 Save();
@@ -179,7 +179,7 @@ namespace SyteVia.DownloadManager.Library
         {
             List<FileDownloadEx> items = CreateList(FileDownloads);
             {
-                items = CreateList(items, file, 0);
+                items = MoveInList(items, file, 0);
 
                 FileDownloads = ToArray(items);
                 Save();
@@ -190,7 +190,7 @@ namespace SyteVia.DownloadManager.Library
         {
             List<FileDownloadEx> items = CreateList(FileDownloads);
             {
-                items = CreateList(items, file, items.Count - 1);
+                items = MoveInList(items, file, items.Count - 1);
                 FileDownloads = ToArray(items);
                 Save();
             }
@@ -200,7 +200,7 @@ namespace SyteVia.DownloadManager.Library
         {
             List<FileDownloadEx> items = CreateList(FileDownloads);
             {
-                items = CreateList(items, file, file.Sequence - 1);
+                items = MoveInList(items, file, file.Sequence - 1);
 
                 FileDownloads = ToArray(items);
                 Save();
@@ -211,7 +211,7 @@ namespace SyteVia.DownloadManager.Library
         {
             List<FileDownloadEx> items = CreateList(FileDownloads);
             {
-                items = CreateList(items, file, file.Sequence + 1);
+                items = MoveInList(items, file, file.Sequence + 1);
                 FileDownloads = ToArray(items);
                 Save();
             }
@@ -246,7 +246,7 @@ namespace SyteVia.DownloadManager.Library
             return list;
         }
 
-        private List<FileDownloadEx> CreateList(List<FileDownloadEx> list, IEnumerable<FileDownloadEx> items)
+        private List<FileDownloadEx> AddToList(List<FileDownloadEx> list, IEnumerable<FileDownloadEx> items)
         {
             if (list == null)
             {
@@ -284,12 +284,12 @@ namespace SyteVia.DownloadManager.Library
             return list;
         }
 
-        private List<FileDownloadEx> CreateList(List<FileDownloadEx> list, FileDownloadEx file)
+        private List<FileDownloadEx> RemoveFromList(List<FileDownloadEx> list, FileDownloadEx file)
         {
-            return CreateList(list, file.DriverGuid);
+            return RemoveFromList(list, file.DriverGuid);
         }
 
-        private List<FileDownloadEx> CreateList(List<FileDownloadEx> list, Guid driverGuid)
+        private List<FileDownloadEx> RemoveFromList(List<FileDownloadEx> list, Guid driverGuid)
         {
             FileDownloadEx item = FileDownloadEx.FindFileDownload(list, driverGuid);
 
@@ -305,18 +305,17 @@ namespace SyteVia.DownloadManager.Library
             return list;
         }
 
-        private List<FileDownloadEx> CreateList(List<FileDownloadEx> list, FileDownloadEx file, int newIndex)
+        private List<FileDownloadEx> MoveInList(List<FileDownloadEx> list, FileDownloadEx file, int newIndex)
         {
             if (file == null)
             {
                 return list;
             }
 
-            Guid driverGuid = file.DriverGuid;
-            return CreateList(list, driverGuid, newIndex);
+            return MoveInList(list, file.DriverGuid, newIndex);
         }
 
-        private List<FileDownloadEx> CreateList(List<FileDownloadEx> list, Guid driverGuid, int newIndex)
+        private List<FileDownloadEx> MoveInList(List<FileDownloadEx> list, Guid driverGuid, int newIndex)
         {
             if (list == null)
             {
