@@ -111,7 +111,7 @@ namespace SyteVia.DownloadManager.Library
             string path = Path.Combine(Path.GetTempPath(), Path.GetTempFileName());
             try { IOUtility.FileDelete(path); }
             catch { }
-            path = Path.ChangeExtension(path, string.Format(".{0}", "dwnldmgr"));
+            path = Path.ChangeExtension(path, string.Format(".{0}", LaunchParms.FileExtension));
 
             return CreateDownloadManagerStarterFile(driverGuids, path);
         }
@@ -472,9 +472,7 @@ namespace SyteVia.DownloadManager.Library
 
                 existingFiles = SortFileDownloadList(existingFiles);
 
-                List<FileDownloadEx> sortedFiles = existingFiles;
-                
-                return sortedFiles;
+                return existingFiles;
             }
         }
 
@@ -671,7 +669,7 @@ namespace SyteVia.DownloadManager.Library
 
         public static string GetDefaultDownloadFolder(string distributorName, string productName)
         {
-            string distributorDrivedFolder = string.Empty;
+            string downloadsFolder = string.Empty;
             string path = string.Empty;
 
             if (string.Compare(distributorName, productName, true) == 0)
@@ -686,7 +684,7 @@ namespace SyteVia.DownloadManager.Library
                     int result = SyteVia.Common.Windows.SystemLayer.NativeMethods.SHGetKnownFolderPath(SyteVia.Common.Windows.SystemLayer.NativeTypes.KnownFolder.Downloads, 0, IntPtr.Zero, out pPath);
                     if (result == 0)
                     {
-                        distributorDrivedFolder = System.Runtime.InteropServices.Marshal.PtrToStringUni(pPath);
+                        downloadsFolder = System.Runtime.InteropServices.Marshal.PtrToStringUni(pPath);
                         System.Runtime.InteropServices.Marshal.FreeCoTaskMem(pPath);
                     }
                 }
@@ -701,12 +699,12 @@ namespace SyteVia.DownloadManager.Library
 
                     string currentUserMyDocumentsFolder = pathString.ToString();
 
-                    distributorDrivedFolder = Path.Combine(currentUserMyDocumentsFolder, "Downloads");
+                    downloadsFolder = Path.Combine(currentUserMyDocumentsFolder, "Downloads");
                 }
 
-                if (!string.IsNullOrEmpty(distributorDrivedFolder))
+                if (!string.IsNullOrEmpty(downloadsFolder))
                 {
-                    path = distributorDrivedFolder;
+                    path = downloadsFolder;
 
                     if (!string.IsNullOrEmpty(distributorName))
                     {
