@@ -11,13 +11,13 @@ using SyteVia.ClientUpdater.Library;
 using SyteVia.Common.Communication;
 using SyteVia.Common.Windows.ClientUpdate;
 using Xunit;
-using ClientUpdaterEngine = SyteVia.ClientUpdater.Library.A;
+using ClientUpdaterEngine = SyteVia.ClientUpdater.Library.UpdaterEngine;
 
 namespace SelroRex.Tests
 {
 	/// <summary>
 	/// The update check (UpdateManager against manifests the test puts under the stand-in server's www folder) and
-	/// the self-update before start (A(), B(), the host stand-in stubs/updater). Uses the real update cache and
+	/// the self-update before start (ApplyUpdate(), GetCacheFilePath(), the host stand-in stubs/updater). Uses the real update cache and
 	/// updater log under the user's application data, and clears the cache.
 	/// </summary>
 	public class UpdateTests : IClassFixture<StubServerFixture>, IDisposable
@@ -25,7 +25,7 @@ namespace SelroRex.Tests
 		private readonly StubServerFixture _server;
 		private readonly string _folder = "update-test-" + Guid.NewGuid().ToString("N");
 		private readonly string _www;
-		private static readonly string CacheFolder = Path.GetDirectoryName(ClientUpdaterEngine.B());
+		private static readonly string CacheFolder = Path.GetDirectoryName(ClientUpdaterEngine.GetCacheFilePath());
 
 		public UpdateTests(StubServerFixture server)
 		{
@@ -74,7 +74,7 @@ namespace SelroRex.Tests
 			UpdateManager manager = Poll(_server.Url + _folder + "/manifest.xml", m => m.UpdateFound += (s, e) => found++);
 			Assert.True(manager.HasUpdate);
 			Assert.Equal(1, found);
-			Assert.True(File.Exists(ClientUpdaterEngine.B()));
+			Assert.True(File.Exists(ClientUpdaterEngine.GetCacheFilePath()));
 			Assert.Equal("update of notes.txt", File.ReadAllText(Path.Combine(CacheFolder, "notes.txt")));
 
 			// the client run as Program.Main runs it offers the update when its window is shown; Update Now starts
@@ -115,7 +115,7 @@ namespace SelroRex.Tests
 			UpdateManager manager = Poll(_server.Url + _folder + "/manifest.xml", m => m.UpdateFound += (s, e) => found++);
 			Assert.False(manager.HasUpdate);
 			Assert.Equal(0, found);
-			Assert.False(File.Exists(ClientUpdaterEngine.B()));
+			Assert.False(File.Exists(ClientUpdaterEngine.GetCacheFilePath()));
 		}
 
 		[Fact]
@@ -132,7 +132,7 @@ namespace SelroRex.Tests
 		[Fact]
 		public void NoCachedUpdateIsNothingToApply()
 		{
-			Assert.Null(ClientUpdaterEngine.A());
+			Assert.Null(ClientUpdaterEngine.ApplyUpdate());
 		}
 
 		[Fact]
@@ -142,9 +142,9 @@ namespace SelroRex.Tests
 			WriteManifest(CacheFolder, "9.0.0.0", _folder + ".txt", "");
 			try
 			{
-				Assert.Null(ClientUpdaterEngine.A());
+				Assert.Null(ClientUpdaterEngine.ApplyUpdate());
 				Assert.Equal("update of " + _folder + ".txt", File.ReadAllText(target));
-				Assert.False(File.Exists(ClientUpdaterEngine.B()));
+				Assert.False(File.Exists(ClientUpdaterEngine.GetCacheFilePath()));
 			}
 			finally
 			{
@@ -160,13 +160,13 @@ namespace SelroRex.Tests
 			string log = Path.Combine(Path.GetDirectoryName(CacheFolder), "updater.log");
 			long logLength = File.Exists(log) ? new FileInfo(log).Length : 0;
 
-			Assert.Null(ClientUpdaterEngine.A());
+			Assert.Null(ClientUpdaterEngine.ApplyUpdate());
 
 			string parmsFile = Path.Combine(CacheFolder, "update." + LaunchParms.FileExtension);
 			LaunchParms parms = LaunchParms.LoadFile<LaunchParms>(parmsFile);
 			Assert.Equal(new[] { running }, parms.FileNamesToWait);
 			Assert.Equal(new[] { running, "Helper.exe" }, parms.ExecutableFilesToStart);
-			Assert.False(File.Exists(ClientUpdaterEngine.B()));
+			Assert.False(File.Exists(ClientUpdaterEngine.GetCacheFilePath()));
 			for (int i = 0; i < 100 && (!File.Exists(log) || new FileInfo(log).Length == logLength); i++)
 				Thread.Sleep(100);
 			Assert.Contains("apply update " + parmsFile + " to " + AppDomain.CurrentDomain.BaseDirectory + "; wait for " + running, File.ReadAllText(log).Substring((int)logLength));

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
-using ClientUpdaterEngine = SyteVia.ClientUpdater.Library.A;
+using ClientUpdaterEngine = SyteVia.ClientUpdater.Library.UpdaterEngine;
 using ClientUtility = SyteVia.Common.Client.ClientUtility;
 using ExceptionUtility = SyteVia.Common.ExceptionUtility;
 using IOUtility = SyteVia.Common.IOUtility;
@@ -85,7 +85,7 @@ namespace SelroRex.Client
             try
             {
                 //update self before the program runs
-                var ex = ClientUpdaterEngine.A();
+                var ex = ClientUpdaterEngine.ApplyUpdate();
                 if (ex != null)
                 {
                     ExceptionUtility.HandleException(ex, "Other");
@@ -93,7 +93,7 @@ namespace SelroRex.Client
                     //if our update failed, remove the temporary downloaded cache file, just in case it is partially corrupt
                     //by not deleting it next time we check for updates we will think an update has occurred 
                     //when it actually hasn't and will download it again,
-                    IOUtility.FileDelete(ClientUpdaterEngine.B());
+                    IOUtility.FileDelete(ClientUpdaterEngine.GetCacheFilePath());
                 }
             }
             catch

@@ -1,6 +1,6 @@
 // Stand-in for SyteVia.ClientUpdater.exe, the vendor's host program that installs client updates (it cannot be had).
 // It reads its argument, the client's configuration file (update from the manifest it names) or a LaunchParms
-// (*.updatemgr) file that ClientUpdater.Library.A wrote (replace files in use), and appends what it was asked to do
+// (*.updatemgr) file that ClientUpdater.Library.UpdaterEngine wrote (replace files in use), and appends what it was asked to do
 // to <application data>/SyteVia/ClientUpdater/updater.log. It changes no files.
 using System;
 using System.IO;

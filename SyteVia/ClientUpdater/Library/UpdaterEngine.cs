@@ -8,7 +8,7 @@ namespace SyteVia.ClientUpdater.Library
 {
     /// <summary>
     /// Applies the update the client's UpdateManager downloaded into the update cache: the saved manifest
-    /// (the cache file <see cref="B"/> names) and the manifest's files beside it.
+    /// (the cache file <see cref="GetCacheFilePath"/> names) and the manifest's files beside it.
     /// </summary>
     public class UpdaterEngine
     {
@@ -27,11 +27,11 @@ namespace SyteVia.ClientUpdater.Library
         /// starts the host program with it. The cache file is removed once the update is applied or handed over.
         /// </summary>
         /// <returns>Null when the update was applied or there is none; otherwise the error.</returns>
-        public static Exception A()
+        public static Exception ApplyUpdate()
         {
             try
             {
-                string cacheFile = B();
+                string cacheFile = GetCacheFilePath();
                 if (!File.Exists(cacheFile))
                     return null;
 
@@ -69,19 +69,11 @@ namespace SyteVia.ClientUpdater.Library
         /// Gets the cache file: the manifest of a downloaded update, in the update cache folder of the user's
         /// application data.
         /// </summary>
-        public static string B()
+        public static string GetCacheFilePath()
         {
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SyteVia", "ClientUpdater", "Cache", "manifest.xml");
         }
 
         #endregion
-    }
-
-    /// <summary>
-    /// The client updater engine the client runs before it starts (A() and B() are inherited: a class cannot
-    /// hold members named like itself).
-    /// </summary>
-    public class A : UpdaterEngine
-    {
     }
 }

@@ -15,7 +15,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
     /// <summary>
     /// Checks the update manifest at the configuration's manifest address for a newer version of the running
     /// client. An update it finds is downloaded into the update cache (the manifest's files, then the manifest
-    /// itself as the cache file <see cref="UpdaterEngine.B"/> names), where the client updater applies it.
+    /// itself as the cache file <see cref="UpdaterEngine.GetCacheFilePath"/> names), where the client updater applies it.
     /// A failure to reach the server is offered to the <see cref="CommBase.Retry"/> handlers.
     /// </summary>
     public class UpdateManager : CommBase
@@ -83,7 +83,7 @@ namespace SyteVia.Common.Windows.ClientUpdate
                     HasUpdate = new Version(manifest.Version) > running;
                     if (HasUpdate)
                     {
-                        string cacheFile = UpdaterEngine.B();
+                        string cacheFile = UpdaterEngine.GetCacheFilePath();
                         string cacheFolder = Path.GetDirectoryName(cacheFile);
                         Directory.CreateDirectory(cacheFolder);
                         foreach (FileManifest file in manifest.Files)
