@@ -30,20 +30,20 @@ namespace SyteVia.ClientUpdater.Library
 
     public static bool IsMachineListed(string machineName)
     {
-      string s1 = ConfigurationManager.AppSettings["DebugMachineNames"];
-      return !string.IsNullOrEmpty(s1) && s1.Split(';', ',').Any(n => string.Compare(n, machineName, true) == 0);
+      string machineNames = ConfigurationManager.AppSettings["DebugMachineNames"];
+      return !string.IsNullOrEmpty(machineNames) && machineNames.Split(';', ',').Any(n => string.Compare(n, machineName, true) == 0);
     }
 
     public static bool HasDebugArgument()
     {
       if (UpdaterHelper.IsDebugEnabled())
         return UpdaterHelper.IsDebugMachine();
-      string[] strArray;
-      if ((strArray = Environment.GetCommandLineArgs()) == null || strArray.Length <= 0)
+      string[] args;
+      if ((args = Environment.GetCommandLineArgs()) == null || args.Length <= 0)
         return false;
-      foreach (string str in strArray)
+      foreach (string arg in args)
       {
-        if (string.Compare(str, UpdaterHelper.DebugArgument, true) == 0)
+        if (string.Compare(arg, UpdaterHelper.DebugArgument, true) == 0)
           return true;
       }
       return false;
@@ -147,7 +147,7 @@ namespace SyteVia.ClientUpdater.Library
     public static string[] GetExecutableFiles(Manifest manifest)
     {
       List<string> stringList = new List<string>();
-      string[] strArray1 = new string[4]
+      string[] extensions = new string[4]
       {
         ".exe",
         ".com",
@@ -158,9 +158,9 @@ namespace SyteVia.ClientUpdater.Library
       {
         bool isExecutable = false;
         FileInfo fileInfo = new FileInfo(file.Source);
-        foreach (string str1 in strArray1)
+        foreach (string extension in extensions)
         {
-          if (string.Compare(fileInfo.Extension, str1, true) == 0)
+          if (string.Compare(fileInfo.Extension, extension, true) == 0)
           {
             isExecutable = true;
             break;
@@ -169,11 +169,11 @@ namespace SyteVia.ClientUpdater.Library
         if (isExecutable)
           stringList = UpdaterHelper.AddDistinct(fileInfo.Name, stringList);
       }
-      string[] strArray3;
-      if ((strArray3 = UpdaterHelper.GetManifestEntryPoints(manifest)) != null && strArray3.Length > 0)
+      string[] entryPoints;
+      if ((entryPoints = UpdaterHelper.GetManifestEntryPoints(manifest)) != null && entryPoints.Length > 0)
       {
-        foreach (string str2 in strArray3)
-          stringList = UpdaterHelper.AddDistinct(str2, stringList);
+        foreach (string entryPoint in entryPoints)
+          stringList = UpdaterHelper.AddDistinct(entryPoint, stringList);
       }
       return stringList.ToArray();
     }
@@ -205,22 +205,22 @@ namespace SyteVia.ClientUpdater.Library
     {
       if (element == null)
         return null;
-      List<XmlElement> xmlElementList1 = new List<XmlElement>();
+      List<XmlElement> elements = new List<XmlElement>();
       if (includeSelf)
-        xmlElementList1.Add(element);
+        elements.Add(element);
       if (element.ChildNodes != null && element.ChildNodes.Count > 0)
       {
         foreach (XmlNode childNode in element.ChildNodes)
         {
           if (childNode is XmlElement)
           {
-            List<XmlElement> xmlElementList2 = UpdaterHelper.CollectElements((XmlElement) childNode, true);
-            if (xmlElementList2 != null && xmlElementList2.Count > 0)
-              xmlElementList1.AddRange(xmlElementList2);
+            List<XmlElement> childElements = UpdaterHelper.CollectElements((XmlElement) childNode, true);
+            if (childElements != null && childElements.Count > 0)
+              elements.AddRange(childElements);
           }
         }
       }
-      return xmlElementList1;
+      return elements;
     }
 
     private static List<string> CollectEntryPoints(XmlElement element, List<string> entryPoints)
@@ -286,10 +286,10 @@ namespace SyteVia.ClientUpdater.Library
       int id = Process.GetCurrentProcess().Id;
       if (fileNames == null || fileNames.Length <= 0)
         return null;
-      foreach (string s in fileNames)
+      foreach (string fileName in fileNames)
       {
         Process[] processesByName;
-        if ((processesByName = Process.GetProcessesByName(UpdaterHelper.GetFileNameWithoutExtension(s))) != null && processesByName.Length > 0)
+        if ((processesByName = Process.GetProcessesByName(UpdaterHelper.GetFileNameWithoutExtension(fileName))) != null && processesByName.Length > 0)
         {
           foreach (Process process in processesByName)
           {
@@ -332,9 +332,9 @@ namespace SyteVia.ClientUpdater.Library
         return null;
       foreach (string name in fileNames)
       {
-        string str = UpdaterHelper.GetFileNameWithoutExtension(name);
+        string processName = UpdaterHelper.GetFileNameWithoutExtension(name);
         Process[] processesByName;
-        if ((processesByName = Process.GetProcessesByName(str)) == null || processesByName.Length <= 0)
+        if ((processesByName = Process.GetProcessesByName(processName)) == null || processesByName.Length <= 0)
         {
           if (UpdaterHelper.IsFileInUse(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), name)))
             stringList.Add(name);
@@ -410,10 +410,10 @@ namespace SyteVia.ClientUpdater.Library
     {
       if (!file.Exists)
         return false;
-      string str1 = file.FullName;
+      string filePath = file.FullName;
       try
       {
-        using (File.Open(str1, FileMode.Open, FileAccess.ReadWrite))
+        using (File.Open(filePath, FileMode.Open, FileAccess.ReadWrite))
         {
         }
       }
@@ -424,7 +424,7 @@ namespace SyteVia.ClientUpdater.Library
       try
       {
         bool attributesChanged = false;
-        FileAttributes attributes = File.GetAttributes(str1);
+        FileAttributes attributes = File.GetAttributes(filePath);
         if ((attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
         {
           attributes &= ~FileAttributes.ReadOnly;
@@ -436,14 +436,14 @@ namespace SyteVia.ClientUpdater.Library
           attributesChanged = true;
         }
         if (attributesChanged)
-          File.SetAttributes(str1, attributes);
+          File.SetAttributes(filePath, attributes);
       }
       catch
       {
       }
-      string fileName = Path.GetFileName(str1);
-      string str2 = Path.GetDirectoryName(str1);
-      string path = Path.Combine(str2, "UpdaterTemp");
+      string fileName = Path.GetFileName(filePath);
+      string directory = Path.GetDirectoryName(filePath);
+      string path = Path.Combine(directory, "UpdaterTemp");
       try
       {
         UpdaterHelper.EnsureDirectoryExists(path);
@@ -455,41 +455,41 @@ namespace SyteVia.ClientUpdater.Library
         return false;
       try
       {
-        string str3 = Path.Combine(path, string.Format("{0}.bak", fileName));
+        string backupPath = Path.Combine(path, string.Format("{0}.bak", fileName));
         try
         {
-          File.Copy(str1, str3);
+          File.Copy(filePath, backupPath);
         }
         catch
         {
         }
-        if (!File.Exists(str3))
+        if (!File.Exists(backupPath))
           return true;
         try
         {
-          string path1 = Path.Combine(path, fileName);
+          string movedPath = Path.Combine(path, fileName);
           try
           {
-            File.Move(str1, path1);
+            File.Move(filePath, movedPath);
           }
           catch
           {
           }
-          if (!File.Exists(path1))
+          if (!File.Exists(movedPath))
             return true;
           try
           {
-            return File.Exists(str1);
+            return File.Exists(filePath);
           }
           finally
           {
             try
             {
-              File.Move(path1, str1);
+              File.Move(movedPath, filePath);
             }
             catch
             {
-              File.Copy(str3, str1);
+              File.Copy(backupPath, filePath);
             }
           }
         }
@@ -497,7 +497,7 @@ namespace SyteVia.ClientUpdater.Library
         {
           try
           {
-            File.Delete(str3);
+            File.Delete(backupPath);
           }
           catch
           {
@@ -578,12 +578,12 @@ namespace SyteVia.ClientUpdater.Library
       if (string.IsNullOrEmpty(targetFileName))
         targetFileName = fileName;
       UpdaterHelper.EnsureDirectoryExists(targetDirectory);
-      string path2 = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), fileName);
+      string sourcePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), fileName);
       string targetPath = Path.Combine(targetDirectory, targetFileName);
-      if (!File.Exists(path2))
+      if (!File.Exists(sourcePath))
         return string.Empty;
       UpdaterHelper.ForceDeleteFile(targetPath);
-      File.Copy(path2, targetPath, true);
+      File.Copy(sourcePath, targetPath, true);
       FileAttributes attributes = File.GetAttributes(targetPath);
       if ((attributes & FileAttributes.Normal) != FileAttributes.Normal)
         File.SetAttributes(targetPath, FileAttributes.Normal);
@@ -592,13 +592,13 @@ namespace SyteVia.ClientUpdater.Library
 
     public static string ExtractResourceToFile(string resourceName, string targetDirectory, string targetFileName)
     {
-      string str = Path.Combine(targetDirectory, targetFileName);
-      UpdaterHelper.ForceDeleteFile(str);
-      if (File.Exists(str))
+      string targetPath = Path.Combine(targetDirectory, targetFileName);
+      UpdaterHelper.ForceDeleteFile(targetPath);
+      if (File.Exists(targetPath))
         return string.Empty;
       using (Stream resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
       {
-        using (FileStream fileStream = new FileStream(str, FileMode.Create, FileAccess.Write))
+        using (FileStream fileStream = new FileStream(targetPath, FileMode.Create, FileAccess.Write))
         {
           using (BinaryWriter binaryWriter = new BinaryWriter(fileStream))
           {
@@ -613,10 +613,10 @@ namespace SyteVia.ClientUpdater.Library
           }
         }
       }
-      FileAttributes attributes = File.GetAttributes(str);
+      FileAttributes attributes = File.GetAttributes(targetPath);
       if ((attributes & FileAttributes.Normal) != FileAttributes.Normal)
-        File.SetAttributes(str, FileAttributes.Normal);
-      return str;
+        File.SetAttributes(targetPath, FileAttributes.Normal);
+      return targetPath;
     }
   }
 }
