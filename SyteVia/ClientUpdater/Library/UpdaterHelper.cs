@@ -373,7 +373,7 @@ namespace SyteVia.ClientUpdater.Library
       return stringList.ToArray();
     }
 
-    public static string[] GetRunningFilePaths(string[] fileNames, bool excludeCurrentProcess)
+    public static string[] GetRunningProcessNames(string[] fileNames, bool excludeCurrentProcess)
     {
       string[] runningFiles = UpdaterHelper.GetRunningProcessFiles(fileNames, excludeCurrentProcess);
       if (runningFiles != null && runningFiles.Length > 0)
