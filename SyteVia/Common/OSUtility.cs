@@ -11,19 +11,19 @@ namespace SyteVia.Common
             return OSUtility.GetFriendlyOSName(Environment.OSVersion.Platform.ToString(), Environment.OSVersion.Version.Major, Environment.OSVersion.Version.Minor, OSHelper.ProductType, OSHelper.Is64BitOperatingSystem);
         }
 
-        public static string GetFriendlyOSName(string funkyString)
+        public static string GetFriendlyOSName(string platformString)
         {
             lock (_SyncLock)
             {
-                string[] arrTemp = funkyString.Split('-');
+                string[] parts = platformString.Split('-');
 
-                if (arrTemp.Length == 3)
+                if (parts.Length == 3)
                 {
                     try
                     {
-                        string platformID = arrTemp[0];
-                        Version version = new Version(arrTemp[1]);
-                        int intPtrSize = Convert.ToInt32(arrTemp[2]);
+                        string platformID = parts[0];
+                        Version version = new Version(parts[1]);
+                        int intPtrSize = Convert.ToInt32(parts[2]);
 
                         return OSUtility.GetFriendlyOSName(platformID, version.Major, version.Minor, intPtrSize);
                     }
@@ -32,7 +32,7 @@ namespace SyteVia.Common
                     }
                 }
 
-                return funkyString;
+                return platformString;
             }
         }
 
@@ -71,19 +71,19 @@ namespace SyteVia.Common
             return OSUtility.GetOperatingSystemInfo(Environment.OSVersion.Platform.ToString(), Environment.OSVersion.Version.Major, Environment.OSVersion.Version.Minor, OSHelper.ProductType, OSHelper.Is64BitOperatingSystem);
         }
 
-        public static OperatingSystemInfo GetOperatingSystemInfo(string funkyString)
+        public static OperatingSystemInfo GetOperatingSystemInfo(string platformString)
         {
             lock (_SyncLock)
             {
-                string[] arrTemp = funkyString.Split('-');
+                string[] parts = platformString.Split('-');
 
-                if (arrTemp.Length == 3)
+                if (parts.Length == 3)
                 {
                     try
                     {
-                        string platformID = arrTemp[0];
-                        Version version = new Version(arrTemp[1]);
-                        int intPtrSize = Convert.ToInt32(arrTemp[2]);
+                        string platformID = parts[0];
+                        Version version = new Version(parts[1]);
+                        int intPtrSize = Convert.ToInt32(parts[2]);
 
                         return OSUtility.GetOperatingSystemInfo(platformID, version.Major, version.Minor, intPtrSize);
                     }
@@ -152,19 +152,19 @@ namespace SyteVia.Common
             return OSUtility.GetOperatingSystemEnum(Environment.OSVersion.Platform.ToString(), Environment.OSVersion.Version.Major, Environment.OSVersion.Version.Minor, OSHelper.ProductType, OSHelper.Is64BitOperatingSystem);
         }
 
-        public static OperatingSystems GetOperatingSystemEnum(string funkyString)
+        public static OperatingSystems GetOperatingSystemEnum(string platformString)
         {
             lock (_SyncLock)
             {
-                string[] arrTemp = funkyString.Split('-');
+                string[] parts = platformString.Split('-');
 
-                if (arrTemp.Length == 3)
+                if (parts.Length == 3)
                 {
                     try
                     {
-                        string platformID = arrTemp[0];
-                        Version version = new Version(arrTemp[1]);
-                        int intPtrSize = Convert.ToInt32(arrTemp[2]);
+                        string platformID = parts[0];
+                        Version version = new Version(parts[1]);
+                        int intPtrSize = Convert.ToInt32(parts[2]);
 
                         return OSUtility.GetOperatingSystemEnum(platformID, version.Major, version.Minor, intPtrSize);
                     }

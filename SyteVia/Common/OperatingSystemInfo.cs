@@ -707,7 +707,7 @@ namespace SyteVia.Common
         }
         public bool IsSupported { get { return _IsSupported; } }
 
-        public string FunkyString
+        public string PlatformString
         {
             get
             {
