@@ -141,9 +141,7 @@ namespace SyteVia.Common
 
                 OperatingSystemInfo operatingSystemInfo = OperatingSystemInfo.GetOperatingSystemInfo(platform, majorVersion, minorVersion, actualProductType, is64Bit);
 
-                OperatingSystemInfo returnOperatingSystemInfo = operatingSystemInfo ?? OperatingSystemInfo.GetOperatingSystemInfo(OperatingSystems.Unknown);
-
-                return returnOperatingSystemInfo;
+                return operatingSystemInfo ?? OperatingSystemInfo.GetOperatingSystemInfo(OperatingSystems.Unknown);
             }
         }
 
