@@ -160,7 +160,7 @@ namespace SyteVia.Common
 
         public static bool Boolean(object value)
         {
-            return Boolean(value, (bool)false);
+            return Boolean(value, DefaultBoolean);
         }
 
         public static bool Boolean(object value, bool defaultValue)
