@@ -151,10 +151,10 @@ namespace SyteVia.Common
                                 System.Reflection.MemberInfo[] memberInfo = type.GetMember(os.ToString());
                                 if (memberInfo != null && memberInfo.Length > 0)
                                 {
-                                    var attribites = memberInfo[0].GetCustomAttributes(typeof(OperatingSystemInfo), true);
-                                    if (attribites != null && attribites.Length > 0)
+                                    var attributes = memberInfo[0].GetCustomAttributes(typeof(OperatingSystemInfo), true);
+                                    if (attributes != null && attributes.Length > 0)
                                     {
-                                        osInfo = (OperatingSystemInfo)attribites[0];
+                                        osInfo = (OperatingSystemInfo)attributes[0];
                                     }
                                 }
                             }

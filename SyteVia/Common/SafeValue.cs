@@ -856,10 +856,10 @@ namespace SyteVia.Common
             {
                 try
                 {
-                    AssemblyName asseblyName = SafeValue.AssemblyName(value);
-                    if (!SafeValue.ReferenceEquals(asseblyName, DefaultAssemblyName))
+                    AssemblyName assemblyName = SafeValue.AssemblyName(value);
+                    if (!SafeValue.ReferenceEquals(assemblyName, DefaultAssemblyName))
                     {
-                        return NullableAssembly(asseblyName, defaultValue);
+                        return NullableAssembly(assemblyName, defaultValue);
                     }
                 }
                 catch (Exception exp)
