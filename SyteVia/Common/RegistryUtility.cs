@@ -4,9 +4,9 @@ namespace SyteVia.Common
 {
     public static class RegistryUtility
     {
-        public static T GetKey<T>(string registryKey, string keyName)
+        public static T GetKey<T>(string registryKey, string valueName)
         {
-            return (T)Registry.GetValue(registryKey, keyName, null);
+            return (T)Registry.GetValue(registryKey, valueName, null);
         }
 
         public static bool SubKeyContainsValue(RegistryKey registryKey, string valueName)
