@@ -26,7 +26,7 @@ namespace SyteVia.Common.Serialization
 		private System.Text.StringBuilder _loggingStringBuilder;
 		private System.Xml.XmlWriter _loggingXmlWriter;
 		private string _lastLoggingAttributeName;
-		private string _lastLogingElementName;
+		private string _lastLoggingElementName;
 		public static bool IsNodeTypeWhitespace( System.Xml.XmlNodeType nodeType )
 		{
 			return nodeType == System.Xml.XmlNodeType.Whitespace || nodeType == System.Xml.XmlNodeType.SignificantWhitespace || nodeType == System.Xml.XmlNodeType.Comment;
@@ -226,8 +226,7 @@ namespace SyteVia.Common.Serialization
 				return null;
 			}
 			System.Xml.Serialization.XmlSerializer serializer = XmlSerializerCache.Create( objectType, rootAttribute );
-			object result = serializer.Deserialize( this.XmlReader );
-			return result;
+			return serializer.Deserialize( this.XmlReader );
 		}
 		public T ReadElementAsObject< T >() where T : class
 		{
@@ -282,8 +281,7 @@ namespace SyteVia.Common.Serialization
 				return default( T );
 			}
 			System.Xml.Serialization.XmlSerializer serializer = XmlSerializerCache.Create( typeof( T ), rootAttribute );
-			T result = ( T )serializer.Deserialize( this.XmlReader );
-			return result;
+			return ( T )serializer.Deserialize( this.XmlReader );
 		}
 		public void ReadNextNode()
 		{
@@ -1021,10 +1019,9 @@ namespace SyteVia.Common.Serialization
 				string key = type.ToString();
 				if ( extraTypes != null )
 				{
-					System.Type[] array = extraTypes;
-					for ( int i = 0; i < array.Length; i++ )
+					for ( int i = 0; i < extraTypes.Length; i++ )
 					{
-						System.Type extraType = array[ i ];
+						System.Type extraType = extraTypes[ i ];
 						key += string.Format( System.Globalization.CultureInfo.InvariantCulture, ":{0}", new object[]
 						{
 							extraType.ToString()
