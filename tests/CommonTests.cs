@@ -15,9 +15,9 @@ namespace SelroRex.Tests
         [Theory]
         [InlineData("Win32NT-6.1-8", OperatingSystems.Win7_x64)]
         [InlineData("nonsense", OperatingSystems.Unknown)]
-        public void OperatingSystemIsDetectedFromItsPlatformString(string funkyString, OperatingSystems expected)
+        public void OperatingSystemIsDetectedFromItsPlatformString(string platformString, OperatingSystems expected)
         {
-            Assert.Equal(expected, OSUtility.GetOperatingSystemEnum(funkyString));
+            Assert.Equal(expected, OSUtility.GetOperatingSystemEnum(platformString));
         }
 
         [Fact]
