@@ -32,7 +32,7 @@ namespace SelroRex.Tests
 		{
 			using (ManufacturerServiceClientRetry service = ManufacturerServiceClientRetry.CreateManufacturerService())
 			{
-				MachineHeuristics heuristics = service.GetMachineHeuristicsA("key", "", "machine", manufacturer, model);
+				MachineHeuristics heuristics = service.GetMachineHeuristics("key", "", "machine", manufacturer, model);
 				Assert.Equal(match, heuristics.MatchType);
 				Assert.Equal(isLaptop, heuristics.ProductLineData != null && heuristics.ProductLineData.IsLaptop);
 				Assert.Equal(modelID, heuristics.ModelData == null ? 0 : heuristics.ModelData.Key);

@@ -1456,7 +1456,7 @@ namespace SelroRex.Client
 
                     if (GetUserSettings().MachineHeuristics == null)
                     {
-                        GetUserSettings().MachineHeuristics = GetManufacturerService().GetMachineHeuristicsA(ApiKey, GetComputer().UserToken, GetComputer().MachineToken, GetComputer().Manufacturer, GetComputer().Model);
+                        GetUserSettings().MachineHeuristics = GetManufacturerService().GetMachineHeuristics(ApiKey, GetComputer().UserToken, GetComputer().MachineToken, GetComputer().Manufacturer, GetComputer().Model);
 
                         if (base.ActivePanel is SystemInfoPanel)
                         {

@@ -9,7 +9,7 @@ namespace SyteVia.API.Services.ClientRetry
     public class ManufacturerServiceClientRetry : ClientRetryBase<ManufacturerService>
     {
         #region Delegate Definitions
-        private delegate MachineHeuristics GetMachineHeuristicsADelegate(string apiKey, string userToken, string machineToken, string manufacturer, string model);
+        private delegate MachineHeuristics GetMachineHeuristicsDelegate(string apiKey, string userToken, string machineToken, string manufacturer, string model);
         private delegate MachineHeuristicsData[] GetManufacturersDelegate();
         private delegate MachineHeuristicsData[] GetProductLinesDelegate(int manufacturerID);
         private delegate MachineHeuristicsData[] GetModelsDelegate(int productLineID);
@@ -26,9 +26,9 @@ namespace SyteVia.API.Services.ClientRetry
         /// <summary>
         /// Matches a machine's manufacturer and model against the catalog.
         /// </summary>
-        public MachineHeuristics GetMachineHeuristicsA(string apiKey, string userToken, string machineToken, string manufacturer, string model)
+        public MachineHeuristics GetMachineHeuristics(string apiKey, string userToken, string machineToken, string manufacturer, string model)
         {
-            return (MachineHeuristics)Call(new GetMachineHeuristicsADelegate(GetMachineHeuristicsA),
+            return (MachineHeuristics)Call(new GetMachineHeuristicsDelegate(GetMachineHeuristics),
                 () => Proxy.GetMachineHeuristics(apiKey, userToken, machineToken, manufacturer, model), apiKey, userToken, machineToken, manufacturer, model);
         }
 

@@ -65,7 +65,7 @@ namespace SelroRex.Client.Controls.Wizard.Settings
 			userSettings.Model = model.Value;
 			userSettings.ModelID = model.Key;
 			userSettings.HasModelID = true;
-			userSettings.MachineHeuristics = Host().GetManufacturerService().GetMachineHeuristicsA(Host().ApiKey, computer.UserToken, computer.MachineToken, manufacturer.Value, model.Value);
+			userSettings.MachineHeuristics = Host().GetManufacturerService().GetMachineHeuristics(Host().ApiKey, computer.UserToken, computer.MachineToken, manufacturer.Value, model.Value);
 
 			return true;
 		}
