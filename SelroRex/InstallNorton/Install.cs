@@ -128,7 +128,7 @@ namespace SelroRex.InstallNorton
                 {
                     return currentStatus;
                 }
-                currentStatus |= 1;
+                currentStatus |= (int)NortonInstallStatuses.CheckedNotInstalled;
 
                 //Check Admin Rights
                 WindowsIdentity currentIdentity = WindowsIdentity.GetCurrent();
@@ -137,7 +137,7 @@ namespace SelroRex.InstallNorton
                 {
                     return currentStatus;
                 }
-                currentStatus |= 2;
+                currentStatus |= (int)NortonInstallStatuses.CheckedIsAdministrator;
 
                 //Get OS Version
                 OperatingSystemInfo myOS = OSUtility.GetOperatingSystemInfo();
@@ -156,7 +156,7 @@ namespace SelroRex.InstallNorton
                 {
                     myServicePack = osvi.wServicePackMajor;
                 }
-                currentStatus |= 4;
+                currentStatus |= (int)NortonInstallStatuses.CheckedOperatingSystemKnown;
 
                 //Free Drive space
                 ComputerInfo ci = new ComputerInfo();
