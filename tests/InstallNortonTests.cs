@@ -44,11 +44,11 @@ namespace SelroRex.Tests
         {
             _install.InstallNorton("/bin/sh", Touch, "cfg", "7");
             Assert.True(File.Exists(_marker));
-            Assert.Equal(1, _install.CheckIsInstalled2("cfg"));
+            Assert.Equal(1, _install.CheckIsInstalled("cfg"));
             Assert.Contains("InstallStatus=135&", Hits); // 7 | CheckedUserAccepted, not Installed: no Norton key
 
-            _install.RemoveNortonInstalledFlag2("cfg");
-            Assert.Equal(0, _install.CheckIsInstalled2("cfg"));
+            _install.RemoveNortonInstalledFlag("cfg");
+            Assert.Equal(0, _install.CheckIsInstalled("cfg"));
         }
 
         [Fact]
@@ -56,8 +56,8 @@ namespace SelroRex.Tests
         {
             Registry.CurrentUser.CreateSubKey(RootKey + @"\Other").Close();
             _install.InstallNorton("/bin/sh", Touch, "cfg", "7");
-            _install.RemoveNortonInstalledFlag2("cfg");
-            Assert.Equal(0, _install.CheckIsInstalled2("cfg"));
+            _install.RemoveNortonInstalledFlag("cfg");
+            Assert.Equal(0, _install.CheckIsInstalled("cfg"));
             Assert.NotNull(Registry.CurrentUser.OpenSubKey(RootKey + @"\Other"));
         }
 
@@ -65,13 +65,13 @@ namespace SelroRex.Tests
         public void RequirementsAddsTheServerBitsFromItsThresholds()
         {
             // 1|2|4 here; the server adds disk space (32) and RAM (64); OS Unknown under Linux is not valid
-            Assert.Equal(103, _install.CheckNortonRequirements2("SelroRex"));
+            Assert.Equal(103, _install.CheckNortonRequirements("SelroRex"));
         }
 
         [Fact]
         public void UninstallWithoutUninstallStringRunsTheStub()
         {
-            _install.UnInstallNorton2("/bin/sh", Touch, "cfg");
+            _install.UnInstallNorton("/bin/sh", Touch, "cfg");
             Assert.True(File.Exists(_marker));
             Assert.Contains("InstallStatus=-1&", Hits);
         }
@@ -85,7 +85,7 @@ namespace SelroRex.Tests
             {
                 key.SetValue("UninstallString", "\"" + _marker + ".exe\" " + _marker);
             }
-            _install.UnInstallNorton2("", "", "cfg");
+            _install.UnInstallNorton("", "", "cfg");
             Assert.True(File.Exists(_marker));
         }
 

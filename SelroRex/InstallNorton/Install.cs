@@ -110,15 +110,15 @@ namespace SelroRex.InstallNorton
         /// <summary>
         /// This checks the requirements of a Norton PC Checkup install
         /// </summary>
-        public int CheckNortonRequirements1(string configFileFolder, string productName)
+        public int CheckNortonRequirements(string configFileFolder, string productName)
         {
-            return this.CheckNortonRequirements2(productName);
+            return this.CheckNortonRequirements(productName);
         }
 
         /// <summary>
         /// This checks the requirements of a Norton PC Checkup install
         /// </summary>
-        public int CheckNortonRequirements2(string productName)
+        public int CheckNortonRequirements(string productName)
         {
             int currentStatus = 0;
 
@@ -184,7 +184,7 @@ namespace SelroRex.InstallNorton
             }
             catch (Exception ex)
             {
-                ShowMessage("CheckNortonRequirements2 Exception:", ex);
+                ShowMessage("CheckNortonRequirements Exception:", ex);
                 return currentStatus;
             }
 
@@ -194,15 +194,15 @@ namespace SelroRex.InstallNorton
         /// <summary>
         /// This indicates if the Norton Product is Installed
         /// </summary>
-        public int CheckIsInstalled1(string configFileFolder, string configFileName)
+        public int CheckIsInstalled(string configFileFolder, string configFileName)
         {
-            return this.CheckIsInstalled2(Path.Combine(configFileFolder, configFileName));
+            return this.CheckIsInstalled(Path.Combine(configFileFolder, configFileName));
         }
 
         /// <summary>
         /// This indicates if the Norton Product is Installed
         /// </summary>
-        public int CheckIsInstalled2(string configPath)
+        public int CheckIsInstalled(string configPath)
         {
             int retVal = (this.GetInstalledDate(configPath).HasValue) ? 1 : 0;
             ShowMessage(string.Format("Norton Installed? {0}", retVal.ToString()));
@@ -212,17 +212,17 @@ namespace SelroRex.InstallNorton
         /// <summary>
         /// This uninstalls the Norton Product
         /// </summary>
-        public void UnInstallNorton1(string nortonStubPath, string nortonStubArguments, string configFileFolder, string configFileName)
+        public void UnInstallNorton(string nortonStubPath, string nortonStubArguments, string configFileFolder, string configFileName)
         {
-            this.UnInstallNorton2(nortonStubPath, nortonStubArguments, Path.Combine(configFileFolder, configFileName));
+            this.UnInstallNorton(nortonStubPath, nortonStubArguments, Path.Combine(configFileFolder, configFileName));
         }
 
         /// <summary>
         /// This uninstalls the Norton Product
         /// </summary>
-        public void UnInstallNorton2(string nortonStubPath, string nortonStubArguments, string configPath)
+        public void UnInstallNorton(string nortonStubPath, string nortonStubArguments, string configPath)
         {
-            string myMessage = string.Format("Starting UnInstallNorton2:{0}NortonStubPath: {1}{0}NortonStubArguments: {2}{0}ConfigPath: {3}", 
+            string myMessage = string.Format("Starting UnInstallNorton:{0}NortonStubPath: {1}{0}NortonStubArguments: {2}{0}ConfigPath: {3}", 
                 System.Environment.NewLine, nortonStubPath, nortonStubArguments, configPath);
             ShowMessage(myMessage);
 
@@ -314,22 +314,22 @@ namespace SelroRex.InstallNorton
                 }
             }
 
-            RemoveNortonInstalledFlag2(configPath);
+            RemoveNortonInstalledFlag(configPath);
             TrackHit(TOOLBAR_ID, "-1", configPath);
         }
 
         /// <summary>
         /// This indicates that the Norton product should be considered as Removed
         /// </summary>
-        public void RemoveNortonInstalledFlag1(string configFileFolder, string configFileName)
+        public void RemoveNortonInstalledFlag(string configFileFolder, string configFileName)
         {
-            RemoveNortonInstalledFlag2(Path.Combine(configFileFolder, configFileName));
+            RemoveNortonInstalledFlag(Path.Combine(configFileFolder, configFileName));
         }
 
         /// <summary>
         /// This indicates that the Norton product should be considered as Removed
         /// </summary>
-        public void RemoveNortonInstalledFlag2(string configPath)
+        public void RemoveNortonInstalledFlag(string configPath)
         {
             RemoveInstalledRegistryKey(configPath);
 

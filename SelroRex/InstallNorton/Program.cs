@@ -35,15 +35,15 @@ namespace SelroRex.InstallNorton
                 }
                 else if (args[0].ToUpper() == "REQUIREMENTS")
                 {
-                    nortonInstall.CheckNortonRequirements2(args[1]);
+                    nortonInstall.CheckNortonRequirements(args[1]);
                 }
                 else if (args[0].ToUpper() == "ISINSTALLED")
                 {
-                    nortonInstall.CheckIsInstalled2(args[1]);
+                    nortonInstall.CheckIsInstalled(args[1]);
                 }
                 else if (args[0].ToUpper() == "UNINSTALL")
                 {
-                    nortonInstall.UnInstallNorton2(args[1], args[2], args[3]);
+                    nortonInstall.UnInstallNorton(args[1], args[2], args[3]);
                 }
                 else if (args[0].ToUpper() == "DISPLAY")
                 {
@@ -51,7 +51,7 @@ namespace SelroRex.InstallNorton
                 }
                 else if (args[0].ToUpper() == "REMOVE")
                 {
-                    nortonInstall.RemoveNortonInstalledFlag2(args[1]);
+                    nortonInstall.RemoveNortonInstalledFlag(args[1]);
                 }
             }
             catch (Exception ex)
