@@ -16,7 +16,7 @@ namespace SelroRex.Client.Controls.ResultListBox
         }
 
         private ResultListBoxImages listImage;
-        public ResultListBoxImages Images
+        public ResultListBoxImages Image
         {
             get { return listImage; }
         }

@@ -49,7 +49,7 @@ namespace SelroRex.Client.Controls.ResultListBox
         {
             listBox.Clear();
             devices.Sort = true;
-            listBox.Options = devices;
+            listBox.Devices = devices;
             listBox.BeginUpdate();
 
             // Get all classes (groups)
@@ -63,7 +63,7 @@ namespace SelroRex.Client.Controls.ResultListBox
 
                 // Add group's header
                 Device[] groupDevices = devices[className];
-                groupDevices = Populate(new ArrayList(groupDevices));
+                groupDevices = MergeAndSort(new ArrayList(groupDevices));
 
                 object[] itemsToAdd = new object[groupDevices.Length + 1];
                 itemsToAdd[0] = new ClassHeaderItem(className, null);
@@ -90,7 +90,7 @@ namespace SelroRex.Client.Controls.ResultListBox
         /// Merges duplicate out of date devices and sorts the list
         /// </summary>
         /// <param name="list">Device's list</param>
-        private static Device[] Populate(ArrayList list)
+        private static Device[] MergeAndSort(ArrayList list)
         {
             // Get all out of date devices
             foreach (Device device in list)
@@ -110,7 +110,7 @@ namespace SelroRex.Client.Controls.ResultListBox
                     device.Description = "(" + (duplicates.Length + 1).ToString() + ") " + device.Description;
 
                     // Merge the remaining devices
-                    Populate(list);
+                    MergeAndSort(list);
                     break;
                 }
             }

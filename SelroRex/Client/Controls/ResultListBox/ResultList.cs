@@ -49,7 +49,7 @@ namespace SelroRex.Client.Controls.ResultListBox
         /// <summary>
         /// The devices listed
         /// </summary>
-        public DeviceDictionary Options { get; set; }
+        public DeviceDictionary Devices { get; set; }
         #endregion
 
         #region Methods
@@ -59,7 +59,7 @@ namespace SelroRex.Client.Controls.ResultListBox
         public void Clear()
         {
             Items.Clear();
-            Options = null;
+            Devices = null;
         }
 
         /// <summary>
