@@ -22,8 +22,8 @@ namespace SelroRex.Client.Controls.Wizard
         {
         }
 
-        public ResultsPanel(ClientWizardController host, string name, string title, string description, bool isEnabled)
-            : base(host, name, title, description, isEnabled)
+        public ResultsPanel(ClientWizardController host, string name, string previousName, string nextName, bool numbered)
+            : base(host, name, previousName, nextName, numbered)
         {
             InitializeComponent();
         }

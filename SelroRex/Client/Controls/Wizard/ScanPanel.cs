@@ -15,8 +15,8 @@ namespace SelroRex.Client.Controls.Wizard
         {
         }
 
-        public ScanPanel(ClientWizardController host, string name, string title, string description, bool isEnabled)
-            : base(host, name, title, description, isEnabled)
+        public ScanPanel(ClientWizardController host, string name, string previousName, string nextName, bool numbered)
+            : base(host, name, previousName, nextName, numbered)
         {
             InitializeComponent();
         }

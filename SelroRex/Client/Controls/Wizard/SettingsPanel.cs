@@ -49,8 +49,8 @@ namespace SelroRex.Client.Controls.Wizard
 		public SettingsPanel()
 		{}
 
-		public SettingsPanel(ClientWizardController owner, string name, string title, string description, bool numbered) :
-			base(owner, name, title, description, numbered)
+		public SettingsPanel(ClientWizardController owner, string name, string previousName, string nextName, bool numbered) :
+			base(owner, name, previousName, nextName, numbered)
 		{
 			InitializeComponent();
 

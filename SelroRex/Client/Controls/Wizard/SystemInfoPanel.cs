@@ -14,8 +14,8 @@ namespace SelroRex.Client.Controls.Wizard
         {
         }
 
-        public SystemInfoPanel(ClientWizardController host, string name, string title, string description, bool isEnabled)
-            : base(host, name, title, description, isEnabled)
+        public SystemInfoPanel(ClientWizardController host, string name, string previousName, string nextName, bool numbered)
+            : base(host, name, previousName, nextName, numbered)
         {
             InitializeComponent();
         }
