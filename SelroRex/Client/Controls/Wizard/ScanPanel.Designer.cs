@@ -45,10 +45,10 @@ namespace SelroRex.Client.Controls.Wizard
 			skinnedPanel1 = new CustomPanel();
 			lblStatusLabel = new System.Windows.Forms.Label();
 			lblStatusCaption = new System.Windows.Forms.Label();
-			lblItemCountDesc = new System.Windows.Forms.Label();
-			lblItemCounter = new System.Windows.Forms.Label();
-			lblItemNameDesc = new System.Windows.Forms.Label();
+			lblItemCount = new System.Windows.Forms.Label();
 			lblItemName = new System.Windows.Forms.Label();
+			lblItemNameDesc = new System.Windows.Forms.Label();
+			lblItemCountDesc = new System.Windows.Forms.Label();
 			btnStop = new System.Windows.Forms.Button();
 			pbScanner = new System.Windows.Forms.ProgressBar();
 			contentPanel.SuspendLayout();
@@ -93,10 +93,10 @@ namespace SelroRex.Client.Controls.Wizard
 			skinnedPanel1.BorderWidth = 1;
 			skinnedPanel1.Controls.Add(this.lblStatusLabel);
 			skinnedPanel1.Controls.Add(this.lblStatusCaption);
-			skinnedPanel1.Controls.Add(this.lblItemCountDesc);
-			skinnedPanel1.Controls.Add(this.lblItemCounter);
-			skinnedPanel1.Controls.Add(this.lblItemNameDesc);
+			skinnedPanel1.Controls.Add(this.lblItemCount);
 			skinnedPanel1.Controls.Add(this.lblItemName);
+			skinnedPanel1.Controls.Add(this.lblItemNameDesc);
+			skinnedPanel1.Controls.Add(this.lblItemCountDesc);
 			skinnedPanel1.Controls.Add(btnStop);
 			skinnedPanel1.Controls.Add(pbScanner);
 			brCurvature.All = 30;
@@ -138,22 +138,22 @@ namespace SelroRex.Client.Controls.Wizard
 			lblStatusCaption.TabIndex = 68;
 			lblStatusCaption.Text = "Status:";
 
-			lblItemCountDesc.AutoSize = true;
-			lblItemCountDesc.Font = new System.Drawing.Font("Arial", 8.25F);
-			lblItemCountDesc.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-			lblItemCountDesc.Location = new System.Drawing.Point(130, 130);
-			lblItemCountDesc.Name = "itemCountLabel";
-			lblItemCountDesc.Size = new System.Drawing.Size(0, 14);
-			lblItemCountDesc.TabIndex = 67;
+			lblItemCount.AutoSize = true;
+			lblItemCount.Font = new System.Drawing.Font("Arial", 8.25F);
+			lblItemCount.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+			lblItemCount.Location = new System.Drawing.Point(130, 130);
+			lblItemCount.Name = "itemCountLabel";
+			lblItemCount.Size = new System.Drawing.Size(0, 14);
+			lblItemCount.TabIndex = 67;
 
-			lblItemCounter.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
-			lblItemCounter.AutoEllipsis = true;
-			lblItemCounter.Font = new System.Drawing.Font("Arial", 8.25F);
-			lblItemCounter.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-			lblItemCounter.Location = new System.Drawing.Point(130, 150);
-			lblItemCounter.Name = "itemNameLabel";
-			lblItemCounter.Size = new System.Drawing.Size(516, 14);
-			lblItemCounter.TabIndex = 66;
+			lblItemName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+			lblItemName.AutoEllipsis = true;
+			lblItemName.Font = new System.Drawing.Font("Arial", 8.25F);
+			lblItemName.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+			lblItemName.Location = new System.Drawing.Point(130, 150);
+			lblItemName.Name = "itemNameLabel";
+			lblItemName.Size = new System.Drawing.Size(516, 14);
+			lblItemName.TabIndex = 66;
 
 			lblItemNameDesc.AutoSize = true;
 			lblItemNameDesc.Font = new System.Drawing.Font("Arial", 8.25F);
@@ -164,14 +164,14 @@ namespace SelroRex.Client.Controls.Wizard
 			lblItemNameDesc.TabIndex = 65;
 			lblItemNameDesc.Text = "Item:";
 
-			lblItemName.AutoSize = true;
-			lblItemName.Font = new System.Drawing.Font("Arial", 8.25F);
-			lblItemName.ImeMode = System.Windows.Forms.ImeMode.NoControl;
-			lblItemName.Location = new System.Drawing.Point(46, 130);
-			lblItemName.Name = "label4";
-			lblItemName.Size = new System.Drawing.Size(80, 14);
-			lblItemName.TabIndex = 64;
-			lblItemName.Text = "Items scanned:";
+			lblItemCountDesc.AutoSize = true;
+			lblItemCountDesc.Font = new System.Drawing.Font("Arial", 8.25F);
+			lblItemCountDesc.ImeMode = System.Windows.Forms.ImeMode.NoControl;
+			lblItemCountDesc.Location = new System.Drawing.Point(46, 130);
+			lblItemCountDesc.Name = "label4";
+			lblItemCountDesc.Size = new System.Drawing.Size(80, 14);
+			lblItemCountDesc.TabIndex = 64;
+			lblItemCountDesc.Text = "Items scanned:";
 
 			btnStop.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
 			btnStop.Location = new System.Drawing.Point(603, 59);
@@ -218,9 +218,9 @@ namespace SelroRex.Client.Controls.Wizard
         private System.Windows.Forms.ProgressBar pbScanner;
         private System.Windows.Forms.Label lblStatusLabel;
         private System.Windows.Forms.Label lblStatusCaption;
-        private System.Windows.Forms.Label lblItemCountDesc;
-        private System.Windows.Forms.Label lblItemCounter;
-        private System.Windows.Forms.Label lblItemNameDesc;
+        private System.Windows.Forms.Label lblItemCount;
         private System.Windows.Forms.Label lblItemName;
+        private System.Windows.Forms.Label lblItemNameDesc;
+        private System.Windows.Forms.Label lblItemCountDesc;
     }
 }

@@ -39,8 +39,8 @@ namespace SelroRex.Client.Controls.Wizard
 
 				//Finally, initialize...
 				lblStatusLabel.Text = "Initializing";
-				lblItemCountDesc.Text = "";
-				lblItemCounter.Text = "";
+				lblItemCount.Text = "";
+				lblItemName.Text = "";
 				pbScanner.Value = 0;
 				_isScanCanceled = false;
 
@@ -282,11 +282,11 @@ namespace SelroRex.Client.Controls.Wizard
                     return;
                 }
 
-                lblItemCounter.Text = ((Scanner)sender).ItemName;
-                lblItemCounter.Refresh();
+                lblItemName.Text = ((Scanner)sender).ItemName;
+                lblItemName.Refresh();
 
-                lblItemCountDesc.Text = ((Scanner)sender).ItemCount.ToString();
-                lblItemCountDesc.Refresh();
+                lblItemCount.Text = ((Scanner)sender).ItemCount.ToString();
+                lblItemCount.Refresh();
 
                 if (pbScanner.Style == ProgressBarStyle.Marquee)
                 {
