@@ -9,26 +9,25 @@ namespace SelroRex.Client.Dialogs
 
     internal class DebugDialog : Form
     {
-        private MachineData _MachineData;
-        private string _Source;
+        private MachineData _machineData;
+        private string _machineToken;
         private IContainer components;
         private TextBox txtDebugInfo;
         private Button btnCopy;
         private Button btnClose;
 
-        public DebugDialog(MachineData MachineData, string Source)
+        public DebugDialog(MachineData machineData, string machineToken)
         {
-            this._MachineData = MachineData;
-            this._Source = Source;
+            this._machineData = machineData;
+            this._machineToken = machineToken;
             this.InitializeComponent();
             this.BuildDebugInfo();
         }
 
         private void BuildDebugInfo()
         {
-            this.txtDebugInfo.Text = "Machine Token: " + this._Source.ToString() + "\r\n";
-            TextBox local2 = this.txtDebugInfo;
-            local2.Text = local2.Text + "Unformatted Post Data:" + this._MachineData.ToXML();
+            this.txtDebugInfo.Text = "Machine Token: " + this._machineToken.ToString() + "\r\n";
+            this.txtDebugInfo.Text = this.txtDebugInfo.Text + "Unformatted Post Data:" + this._machineData.ToXML();
         }
 
         private void btnCopy_Click(object sender, EventArgs e)
