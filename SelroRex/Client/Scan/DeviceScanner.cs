@@ -17,7 +17,6 @@ using SyteVia.DriverDetective.ExceptionLogging;
 using SyteVia.DriverDetective.ExceptionLogging.CustomExceptions;
 using Microsoft.Win32;
 using SelroRex.Client.Properties;
-using ExceptionProvider = SyteVia.Common.ExceptionUtility;
 
 namespace SelroRex.Client.Scan
 {
@@ -546,8 +545,8 @@ namespace SelroRex.Client.Scan
                         }
                         catch (Exception ex)
                         {
-                            ExceptionProvider.SetExceptionData(ex, "IEEE1284", deviceId);
-                            ExceptionProvider.HandleException(ex, "Other");
+                            ExceptionUtility.SetExceptionData(ex, "IEEE1284", deviceId);
+                            ExceptionUtility.HandleException(ex, "Other");
                         }
                     }
                     Marshal.FreeHGlobal(buffer);
@@ -597,7 +596,7 @@ namespace SelroRex.Client.Scan
                     if (error != ERROR_NO_MORE_ITEMS)
                     {
                         var scanException = new Exception(Resources.ScanError);
-                        ExceptionProvider.SetExceptionData(scanException, "Win32Error", error.ToString());
+                        ExceptionUtility.SetExceptionData(scanException, "Win32Error", error.ToString());
                         throw scanException;
                     }
                     DeviceScanner.SetupDiDestroyDeviceInfoList(ptrDeviceInfoSet);
@@ -661,8 +660,8 @@ namespace SelroRex.Client.Scan
             }
             catch (Exception ex)
             {
-                ExceptionProvider.SetExceptionData(ex, "Linecount", lineCount.ToString());
-                ExceptionProvider.HandleException(ex, "Other");
+                ExceptionUtility.SetExceptionData(ex, "Linecount", lineCount.ToString());
+                ExceptionUtility.HandleException(ex, "Other");
             }
             return deviceDictionary;
         }
