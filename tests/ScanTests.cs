@@ -120,7 +120,7 @@ namespace SelroRex.Tests
                 using (var scanner = new DeviceScanner(false))
                 {
                     scanner.AddCompletedHandler((cancelled, found, error) => { devices = found; done.Set(); });
-                    scanner.Publish(new Action<string>(name => { }));
+                    scanner.Start(new Action<string>(name => { }));
                     Assert.True(done.WaitOne(30000));
                 }
 

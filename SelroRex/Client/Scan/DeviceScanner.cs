@@ -25,7 +25,7 @@ namespace SelroRex.Client.Scan
         private const string RegistryPathEnum = @"SYSTEM\CurrentControlSet\Enum";
         private const string RegistryPathClass = @"SYSTEM\CurrentControlSet\Control\Class";
         private const string RegistryPathPrinters = @"SYSTEM\CurrentControlSet\Control\Print\Environments";
-        private const int FIELD_INSTALL_STATE = 50;
+        private const int DeviceFoundDelayMs = 50;
 
         public const int DigcfPresentFlag = 2;
         public const int ClassTimeoutMs = 1500;
@@ -138,12 +138,12 @@ namespace SelroRex.Client.Scan
             completedHandler(cancelled, devices, error);
         }
 
-        public void Publish(Delegate progressCallback)
+        public void Start(Delegate progressCallback)
         {
             this.BackgroundWorker.RunWorkerAsync(progressCallback);
         }
 
-        public void Reset()
+        public void Cancel()
         {
             if (this.BackgroundWorker == null)
             {
@@ -275,7 +275,7 @@ namespace SelroRex.Client.Scan
             {
                 device.Description
             });
-            Thread.Sleep(FIELD_INSTALL_STATE);
+            Thread.Sleep(DeviceFoundDelayMs);
         }
 
         private DeviceDictionary EnumerateDevices(BackgroundWorker worker, DoWorkEventArgs args)
@@ -942,11 +942,11 @@ namespace SelroRex.Client.Scan
             {
                 return;
             }
-            this.Dispose2(true);
+            this.Dispose(true);
             GC.SuppressFinalize(this);
         }
 
-        protected virtual void Dispose2(bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
@@ -954,7 +954,7 @@ namespace SelroRex.Client.Scan
                 {
                     try
                     {
-                        this.Reset();
+                        this.Cancel();
                     }
                     catch
                     {

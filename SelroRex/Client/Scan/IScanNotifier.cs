@@ -16,12 +16,12 @@ namespace SelroRex.Client.Scan
         /// <summary>
         /// Starts the scan; <paramref name="progressCallback"/> is called with the name of each item found.
         /// </summary>
-        void Publish(Delegate progressCallback);
+        void Start(Delegate progressCallback);
 
         /// <summary>
         /// Cancels a running scan.
         /// </summary>
-        void Reset();
+        void Cancel();
 
         /// <summary>
         /// Adds a handler called when the scan ends.

@@ -141,7 +141,7 @@ namespace SelroRex.Client.Scan
                 _isCanceled = true;
                 if (_notifier != null)
                 {
-                    _notifier.Reset();
+                    _notifier.Cancel();
                 }
             }
             Raise(ScanCanceled, null);
@@ -195,7 +195,7 @@ namespace SelroRex.Client.Scan
                     }
                     _notifier = new DeviceScanner(_host.GetUserSettings().IncludeUnPlugged);
                     _notifier.AddCompletedHandler(OnScanCompleted);
-                    _notifier.Publish(new Action<string>(OnItemFound));
+                    _notifier.Start(new Action<string>(OnItemFound));
                 }
             }
             catch (Exception ex)
