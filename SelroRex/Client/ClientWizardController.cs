@@ -182,8 +182,8 @@ namespace SelroRex.Client
         #region Fields
 
         private IWebProxy _proxy;
-        private bool _isSettingsLoaded;
-        private bool _isUpdateCheckPending;
+        private bool _isDebugRequested;
+        private bool _isStartedAfterUpdate;
         private ComputerInfo _computerInfo;
         private bool _isRegistrationValid;
         private KeyException _registrationError;
@@ -285,27 +285,27 @@ namespace SelroRex.Client
         /// <summary>
         /// Gets a value indicating whether the debug start option was requested.
         /// </summary>
-        public bool IsSettingsLoaded()
+        public bool IsDebugRequested()
         {
-            return _isSettingsLoaded;
+            return _isDebugRequested;
         }
 
-        private void SetSettingsLoaded(bool value)
+        private void SetDebugRequested(bool value)
         {
-            _isSettingsLoaded = value;
+            _isDebugRequested = value;
         }
 
         /// <summary>
         /// Gets a value indicating whether the client was started after an update.
         /// </summary>
-        public bool IsUpdateCheckPending()
+        public bool IsStartedAfterUpdate()
         {
-            return _isUpdateCheckPending;
+            return _isStartedAfterUpdate;
         }
 
-        private void SetUpdateCheckPending(bool value)
+        private void SetStartedAfterUpdate(bool value)
         {
-            _isUpdateCheckPending = value;
+            _isStartedAfterUpdate = value;
         }
 
         /// <summary>
@@ -1245,12 +1245,12 @@ namespace SelroRex.Client
 
             if (args.IndexOf("debug") != -1)
             {
-                SetSettingsLoaded(true);
+                SetDebugRequested(true);
             }
 
             if (args.IndexOf("updated") == -1) return;
 
-            SetUpdateCheckPending(true);
+            SetStartedAfterUpdate(true);
         }
 
         #endregion
@@ -1495,7 +1495,7 @@ namespace SelroRex.Client
                         GetUserSettings().HasPendingUpdate = false;
                     }
 
-                    if (IsUpdateCheckPending())
+                    if (IsStartedAfterUpdate())
                     {
                         ShowUpdateSuccessMessage();
                     }

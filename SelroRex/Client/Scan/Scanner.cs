@@ -238,7 +238,7 @@ namespace SelroRex.Client.Scan
                     }
                 }
                 machine.Devices = devices.Devices;
-                if (_host.IsSettingsLoaded())
+                if (_host.IsDebugRequested())
                 {
                     Raise(ViewLog, machine);
                 }
