@@ -1208,7 +1208,7 @@ namespace SelroRex.Client
         {
             using (var navigationDialog = new NavigationDialog(this))
             {
-                DialogResult result = navigationDialog.ShowDialog((IWin32Window)base.WizardDialog);
+                DialogResult result = navigationDialog.ShowDialog(base.WizardDialog);
 
                 switch (result)
                 {
@@ -1300,9 +1300,9 @@ namespace SelroRex.Client
                     exception = new ApplicationUpdateRequiredException(ex);
                     exception.Data.Add("NativeErrorCode", ex.NativeErrorCode);
                 }
-                catch (Exception exception2)
+                catch (Exception ex)
                 {
-                    exception = new ApplicationUpdateRequiredException(exception2);
+                    exception = new ApplicationUpdateRequiredException(ex);
                 }
             }
 

@@ -462,9 +462,8 @@ namespace SelroRex.Client
             RefreshRegistrationState();
 
             float scaleFactor = GetController().GetDpiMultiple();
-            MainForm form = this;
             Size size = this.MinimumSize;
-            form.MinimumSize = new Size((int)(size.Width * scaleFactor), (int)(size.Height * scaleFactor));
+            this.MinimumSize = new Size((int)(size.Width * scaleFactor), (int)(size.Height * scaleFactor));
 
             string lastRectangle = GetController().GetUserSettings().LastRectangle;
             string[] szcoords = lastRectangle.Split(new char[] { ',' });

@@ -58,7 +58,7 @@ namespace SelroRex.Client
 
                     if (allDuplicateProcesses.Length > 0)
                     {
-                        var process = allDuplicateProcesses[0].MainWindowHandle;
+                        var mainWindowHandle = allDuplicateProcesses[0].MainWindowHandle;
                         {
                             if (existingHandle != IntPtr.Zero)
                             {
