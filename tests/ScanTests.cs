@@ -157,10 +157,10 @@ namespace SelroRex.Tests
         public void ArrayListMapIgnoresKeyCaseAndItsComparerRanksStringsFirst()
         {
             var map = new ArrayListMap();
-            map.Add2("Display", new ArrayList { new ScanSettings("display") });
+            map.Add("Display", new ArrayList { new ScanSettings("display") });
             Assert.True(map.ContainsKey("DISPLAY"));
-            Assert.True(map.HasEntry("display"));
-            map.Remove2("display");
+            Assert.True(map.IsKeyEnabled("display"));
+            map.Remove("display");
             Assert.False(map.ContainsKey("Display"));
 
             var items = new ArrayList { "b", 2, "a", 1 };

@@ -47,7 +47,7 @@ namespace SelroRex.Client.Collections
         /// <summary>
         /// permits adding key-value pairs (arraylist) 
         /// </summary>
-        public void Add2(string key, ArrayList value)
+        public void Add(string key, ArrayList value)
         {
             dictionary.Add(key, value);
         }
@@ -55,7 +55,7 @@ namespace SelroRex.Client.Collections
         /// <summary>
         /// Remove an item based on its key
         /// </summary>
-        public void Remove2(string key)
+        public void Remove(string key)
         {
             dictionary.Remove(key);
         }
@@ -79,7 +79,7 @@ namespace SelroRex.Client.Collections
         /// <summary>
         /// returns true if every setting in the arraylist paired with the key is enabled
         /// </summary>
-        public bool HasEntry(string key)
+        public bool IsKeyEnabled(string key)
         {
             foreach (ScanSettings keyval in this[key])
             {
@@ -94,7 +94,7 @@ namespace SelroRex.Client.Collections
         /// <summary>
         /// returns true if every setting in the arraylist is enabled
         /// </summary>
-        public static bool ListHasEntry(ArrayList arr)
+        public static bool IsListEnabled(ArrayList arr)
         {
             foreach (ScanSettings arg in arr)
             {
@@ -108,11 +108,11 @@ namespace SelroRex.Client.Collections
        /// <summary>
         /// returns true if every setting paired with every key is enabled
         /// </summary>
-        public bool AllKeysHaveEntries()
+        public bool AreAllKeysEnabled()
         {
             foreach (string arg in Keys)
             {
-                if (!HasEntry(arg))
+                if (!IsKeyEnabled(arg))
                     return false;
             }
 
@@ -122,14 +122,14 @@ namespace SelroRex.Client.Collections
         /// move non-functioning drivers to the front of the list
         /// so that they are presented initially
         /// </summary>
-        public void MoveKeysToFront()
+        public void MoveDisabledKeysToFront()
         {
             foreach (string arg in new ArrayList(Keys))
             {
-                if (!HasEntry(arg))
+                if (!IsKeyEnabled(arg))
                 {
                     ArrayList arr = this[arg];
-                    Remove2(arg);
+                    Remove(arg);
                     Prepend(arg, arr);
                 }
             }
