@@ -12,15 +12,15 @@ namespace SelroRex.Client.Scan
         private const string FILE_NAME = "DDSM.dat";
         private DeviceDictionary _Devices;
 
-        private DeviceConfig() : base("DDSM.dat")
+        private DeviceConfig() : base(FILE_NAME)
         {
         }
 
-        public DeviceConfig(DeviceConfig ss) : base(ss)
+        public DeviceConfig(DeviceConfig clone) : base(clone)
         {
         }
 
-        public DeviceConfig(string fileDirectory, string fileNameNoExtension) : base(fileDirectory, fileNameNoExtension, "DDSM.dat", true)
+        public DeviceConfig(string fileDirectory, string fileNameNoExtension) : base(fileDirectory, fileNameNoExtension, FILE_NAME, true)
         {
         }
 
@@ -93,8 +93,8 @@ namespace SelroRex.Client.Scan
             {
                 return;
             }
-            Device[] device = this.GetDevices()[key];
-            foreach (Device duplicate in DeviceDictionary.GetDuplicateDevices(device, deviceToChange))
+            Device[] devices = this.GetDevices()[key];
+            foreach (Device duplicate in DeviceDictionary.GetDuplicateDevices(devices, deviceToChange))
             {
                 this.GetDevices().Remove(duplicate);
             }
