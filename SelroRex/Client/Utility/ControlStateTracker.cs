@@ -111,21 +111,15 @@ namespace SelroRex.Client.Utility
         /// <param name="control">Form中的Control</param>
         private void CaptureControls(Control control)
         {
-            EventHandler handler1 = null;
-            EventHandler handler2 = null;
-            EventHandler handler3 = null;
-            EventHandler handler4 = null;
-            EventHandler handler5 = null;
-            EventHandler handler6 = null;
 
             //保存每个control的状态
-            Hashtable CMP = new Hashtable(control.Controls.Count);
+            Hashtable savedValues = new Hashtable(control.Controls.Count);
 
             for (int a = 0; a < control.Controls.Count; a++)
             {
-                Control ROL = control.Controls[a];
+                Control child = control.Controls[a];
 
-                if (CMP.ContainsKey(ROL.Name))
+                if (savedValues.ContainsKey(child.Name))
                 {
                     //跳过重名的Name,不过一般不会发生重名的问题.与控件类型有关.
 
@@ -137,88 +131,88 @@ namespace SelroRex.Client.Utility
                     //如果子控件也含有Controls.Count,递归调用
 
                     //尽量不要出现这种情况.
-                    if (ROL.Controls.Count > 0)
+                    if (child.Controls.Count > 0)
                     {
-                        CaptureControls(ROL);
+                        CaptureControls(child);
                     }
-                    else if (ROL is TextBox)
+                    else if (child is TextBox)
                     {
-                        TextBox REC = (TextBox)ROL;
+                        TextBox textBox = (TextBox)child;
 
-                        CMP.Add(ROL.Name, REC.Text);
+                        savedValues.Add(child.Name, textBox.Text);
 
                         //记录控件
-                        this.RecordControl(ROL);
+                        this.RecordControl(child);
 
-                        REC.TextChanged -= OnTextBoxTextChanged;
-                        REC.TextChanged += handler1 ?? (handler1 = OnTextBoxTextChanged);
+                        textBox.TextChanged -= OnTextBoxTextChanged;
+                        textBox.TextChanged += OnTextBoxTextChanged;
                     }
-                    else if (ROL is MaskedTextBox)
+                    else if (child is MaskedTextBox)
                     {
-                        MaskedTextBox MCT = (MaskedTextBox)ROL;
+                        MaskedTextBox maskedTextBox = (MaskedTextBox)child;
 
-                        CMP.Add(ROL.Name, MCT.Text);
+                        savedValues.Add(child.Name, maskedTextBox.Text);
 
                         //记录控件
-                        this.RecordControl(ROL);
+                        this.RecordControl(child);
 
-                        MCT.TextChanged -= OnMaskedTextBoxTextChanged;
-                        MCT.TextChanged += handler2 ?? (handler2 = OnMaskedTextBoxTextChanged);
+                        maskedTextBox.TextChanged -= OnMaskedTextBoxTextChanged;
+                        maskedTextBox.TextChanged += OnMaskedTextBoxTextChanged;
                     }
-                    else if (ROL is ListControl)
+                    else if (child is ListControl)
                     {
-                        ListControl LSC = (ListControl)ROL;
+                        ListControl listControl = (ListControl)child;
 
-                        CMP.Add(ROL.Name, LSC.Text);
+                        savedValues.Add(child.Name, listControl.Text);
 
                         //记录控件
-                        this.RecordControl(ROL);
+                        this.RecordControl(child);
 
-                        LSC.SelectedValueChanged -= OnListControlSelectedValueChanged;
-                        LSC.SelectedValueChanged += handler3 ?? (handler3 = OnListControlSelectedValueChanged);
+                        listControl.SelectedValueChanged -= OnListControlSelectedValueChanged;
+                        listControl.SelectedValueChanged += OnListControlSelectedValueChanged;
                     }
-                    else if (ROL is CheckBox)
+                    else if (child is CheckBox)
                     {
-                        CheckBox CKB = (CheckBox)ROL;
+                        CheckBox checkBox = (CheckBox)child;
 
-                        CMP.Add(ROL.Name, CKB.Checked);
+                        savedValues.Add(child.Name, checkBox.Checked);
 
                         //记录控件
-                        this.RecordControl(ROL);
+                        this.RecordControl(child);
 
-                        CKB.CheckedChanged -= OnCheckBoxCheckedChanged;
-                        CKB.CheckedChanged += handler4 ?? (handler4 = OnCheckBoxCheckedChanged);
+                        checkBox.CheckedChanged -= OnCheckBoxCheckedChanged;
+                        checkBox.CheckedChanged += OnCheckBoxCheckedChanged;
                     }
-                    else if (ROL is NumericUpDown)
+                    else if (child is NumericUpDown)
                     {
-                        NumericUpDown NUD = (NumericUpDown)ROL;
+                        NumericUpDown numericUpDown = (NumericUpDown)child;
 
-                        CMP.Add(ROL.Name, NUD.Value);
+                        savedValues.Add(child.Name, numericUpDown.Value);
 
                         //记录控件
-                        this.RecordControl(ROL);
+                        this.RecordControl(child);
 
-                        NUD.ValueChanged -= OnNumericUpDownValueChanged;
-                        NUD.ValueChanged += handler5 ?? (handler5 = OnNumericUpDownValueChanged);
+                        numericUpDown.ValueChanged -= OnNumericUpDownValueChanged;
+                        numericUpDown.ValueChanged += OnNumericUpDownValueChanged;
                     }
-                    else if (ROL is RadioButton)
+                    else if (child is RadioButton)
                     {
-                        RadioButton RAB = (RadioButton)ROL;
+                        RadioButton radioButton = (RadioButton)child;
 
-                        CMP.Add(ROL.Name, RAB.Checked);
+                        savedValues.Add(child.Name, radioButton.Checked);
 
                         //记录控件
-                        this.RecordControl(ROL);
+                        this.RecordControl(child);
 
-                        RAB.CheckedChanged -= OnRadioButtonCheckedChanged;
-                        RAB.CheckedChanged += handler6 ?? (handler6 = OnRadioButtonCheckedChanged);
+                        radioButton.CheckedChanged -= OnRadioButtonCheckedChanged;
+                        radioButton.CheckedChanged += OnRadioButtonCheckedChanged;
                     }
                 }
                 catch (Exception)
                 {
                 }
             }
-            this.States.Add(control, CMP);
+            this.States.Add(control, savedValues);
         }
 
         /// <summary>
@@ -228,13 +222,13 @@ namespace SelroRex.Client.Utility
         /// <returns>控件保存的值,如果找不到该控件返回null</returns>
         private object GetSavedValue(string controlName)
         {
-            foreach (DictionaryEntry DE in this.States)
+            foreach (DictionaryEntry entry in this.States)
             {
-                Hashtable OLS = DE.Value as Hashtable;
+                Hashtable values = entry.Value as Hashtable;
 
-                if (OLS.ContainsKey(controlName))
+                if (values.ContainsKey(controlName))
                 {
-                    return OLS[controlName];
+                    return values[controlName];
                 }
             }
 
@@ -250,54 +244,54 @@ namespace SelroRex.Client.Utility
             for (Int32 K = 0; K < this.TrackedControls.Count; K++)
             {
                 //获得当前控件
-                Control CNR = (Control)controlList[K];
+                Control control = (Control)controlList[K];
 
-                string controlName = CNR.Name;
+                string controlName = control.Name;
 
                 //获得该控件对象的值
                 object ctrlValue = GetSavedValue(controlName);
 
                 //检测Control类型,并且设置相应的值
-                if (CNR is TextBox)
+                if (control is TextBox)
                 {
-                    TextBox TXB = (TextBox)CNR;
+                    TextBox textBox = (TextBox)control;
 
-                    TXB.Text = ctrlValue.ToString();
+                    textBox.Text = ctrlValue.ToString();
                 }
-                else if (CNR is MaskedTextBox)
+                else if (control is MaskedTextBox)
                 {
-                    MaskedTextBox MKB = (MaskedTextBox)CNR;
+                    MaskedTextBox maskedTextBox = (MaskedTextBox)control;
 
-                    MKB.Text = ctrlValue.ToString();
+                    maskedTextBox.Text = ctrlValue.ToString();
                 }
-                else if (CNR is ComboBox)
+                else if (control is ComboBox)
                 {
-                    ComboBox DRC = (ComboBox)CNR;
+                    ComboBox comboBox = (ComboBox)control;
                     string theValue = ctrlValue.ToString();
 
-                    DRC.SelectedIndex = DRC.FindString(theValue);
+                    comboBox.SelectedIndex = comboBox.FindString(theValue);
                 }
-                else if (CNR is ListBox)
+                else if (control is ListBox)
                 {
-                    ListBox TBX = (ListBox)CNR;
+                    ListBox listBox = (ListBox)control;
                     string theValue = ctrlValue.ToString();
 
-                    TBX.SelectedIndex = TBX.FindString(theValue);
+                    listBox.SelectedIndex = listBox.FindString(theValue);
                 }
-                else if (CNR is CheckBox)
+                else if (control is CheckBox)
                 {
-                    CheckBox CBX = (CheckBox)CNR;
-                    CBX.Checked = (bool)ctrlValue;
+                    CheckBox checkBox = (CheckBox)control;
+                    checkBox.Checked = (bool)ctrlValue;
                 }
-                else if (CNR is NumericUpDown)
+                else if (control is NumericUpDown)
                 {
-                    NumericUpDown DUD = (NumericUpDown)CNR;
-                    DUD.Value = (decimal)ctrlValue;
+                    NumericUpDown numericUpDown = (NumericUpDown)control;
+                    numericUpDown.Value = (decimal)ctrlValue;
                 }
-                else if (CNR is RadioButton)
+                else if (control is RadioButton)
                 {
-                    RadioButton RDB = (RadioButton)CNR;
-                    RDB.Checked = (bool)ctrlValue;
+                    RadioButton radioButton = (RadioButton)control;
+                    radioButton.Checked = (bool)ctrlValue;
                 }
             }
         }
@@ -311,37 +305,37 @@ namespace SelroRex.Client.Utility
             //检查集合的大小，一般来说控件数不会很多，就这样遍历就可以了
             for (Int32 K = 0; K < this.TrackedControls.Count; K++)
             {
-                Control CNR = (Control)controlList[K];
+                Control control = (Control)controlList[K];
 
-                string ctrlValue = CNR.Name;
+                string controlName = control.Name;
 
-                object IEC = GetSavedValue(ctrlValue);
+                object savedValue = GetSavedValue(controlName);
 
-                if (IEC == null) continue;
+                if (savedValue == null) continue;
 
-                if (CNR is ListControl)
+                if (control is ListControl)
                 {
-                    if (IEC.ToString() == (((ListControl)CNR).Text)) continue;
+                    if (savedValue.ToString() == (((ListControl)control).Text)) continue;
                 }
-                else if (CNR is TextBox)
+                else if (control is TextBox)
                 {
-                    if (IEC.ToString() == (((TextBox)CNR).Text)) continue;
+                    if (savedValue.ToString() == (((TextBox)control).Text)) continue;
                 }
-                else if (CNR is MaskedTextBox)
+                else if (control is MaskedTextBox)
                 {
-                    if (IEC.ToString() == (((MaskedTextBox)CNR).Text)) continue;
+                    if (savedValue.ToString() == (((MaskedTextBox)control).Text)) continue;
                 }
-                else if (CNR is CheckBox)
+                else if (control is CheckBox)
                 {
-                    if ((bool)IEC == ((CheckBox)CNR).Checked) continue;
+                    if ((bool)savedValue == ((CheckBox)control).Checked) continue;
                 }
-                else if (CNR is RadioButton)
+                else if (control is RadioButton)
                 {
-                    if ((bool)IEC == ((RadioButton)CNR).Checked) continue;
+                    if ((bool)savedValue == ((RadioButton)control).Checked) continue;
                 }
-                else if (CNR is NumericUpDown)
+                else if (control is NumericUpDown)
                 {
-                    if (Convert.ToDecimal(IEC) == ((NumericUpDown)CNR).Value) continue;
+                    if (Convert.ToDecimal(savedValue) == ((NumericUpDown)control).Value) continue;
                 }
                 else
                 {
