@@ -17,7 +17,6 @@ using SyteVia.DriverDetective.ExceptionLogging;
 using SyteVia.DriverDetective.ExceptionLogging.CustomExceptions;
 using Microsoft.Win32;
 using SelroRex.Client.Properties;
-using ExceptionProvider = SyteVia.Common.ExceptionUtility;
 
 namespace SelroRex.Client.Scan
 {
@@ -26,7 +25,7 @@ namespace SelroRex.Client.Scan
         private const string RegistryPathEnum = @"SYSTEM\CurrentControlSet\Enum";
         private const string RegistryPathClass = @"SYSTEM\CurrentControlSet\Control\Class";
         private const string RegistryPathPrinters = @"SYSTEM\CurrentControlSet\Control\Print\Environments";
-        private const int FIELD_INSTALL_STATE = 50;
+        private const int DeviceFoundDelayMs = 50;
 
         public const int DigcfPresentFlag = 2;
         public const int ClassTimeoutMs = 1500;
@@ -139,12 +138,12 @@ namespace SelroRex.Client.Scan
             completedHandler(cancelled, devices, error);
         }
 
-        public void Publish(Delegate progressCallback)
+        public void Start(Delegate progressCallback)
         {
             this.BackgroundWorker.RunWorkerAsync(progressCallback);
         }
 
-        public void Reset()
+        public void Cancel()
         {
             if (this.BackgroundWorker == null)
             {
@@ -276,7 +275,7 @@ namespace SelroRex.Client.Scan
             {
                 device.Description
             });
-            Thread.Sleep(FIELD_INSTALL_STATE);
+            Thread.Sleep(DeviceFoundDelayMs);
         }
 
         private DeviceDictionary EnumerateDevices(BackgroundWorker worker, DoWorkEventArgs args)
@@ -546,8 +545,8 @@ namespace SelroRex.Client.Scan
                         }
                         catch (Exception ex)
                         {
-                            ExceptionProvider.SetExceptionData(ex, "IEEE1284", deviceId);
-                            ExceptionProvider.HandleException(ex, "Other");
+                            ExceptionUtility.SetExceptionData(ex, "IEEE1284", deviceId);
+                            ExceptionUtility.HandleException(ex, "Other");
                         }
                     }
                     Marshal.FreeHGlobal(buffer);
@@ -597,7 +596,7 @@ namespace SelroRex.Client.Scan
                     if (error != ERROR_NO_MORE_ITEMS)
                     {
                         var scanException = new Exception(Resources.ScanError);
-                        ExceptionProvider.SetExceptionData(scanException, "Win32Error", error.ToString());
+                        ExceptionUtility.SetExceptionData(scanException, "Win32Error", error.ToString());
                         throw scanException;
                     }
                     DeviceScanner.SetupDiDestroyDeviceInfoList(ptrDeviceInfoSet);
@@ -661,8 +660,8 @@ namespace SelroRex.Client.Scan
             }
             catch (Exception ex)
             {
-                ExceptionProvider.SetExceptionData(ex, "Linecount", lineCount.ToString());
-                ExceptionProvider.HandleException(ex, "Other");
+                ExceptionUtility.SetExceptionData(ex, "Linecount", lineCount.ToString());
+                ExceptionUtility.HandleException(ex, "Other");
             }
             return deviceDictionary;
         }
@@ -943,11 +942,11 @@ namespace SelroRex.Client.Scan
             {
                 return;
             }
-            this.Dispose2(true);
+            this.Dispose(true);
             GC.SuppressFinalize(this);
         }
 
-        protected virtual void Dispose2(bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {
@@ -955,7 +954,7 @@ namespace SelroRex.Client.Scan
                 {
                     try
                     {
-                        this.Reset();
+                        this.Cancel();
                     }
                     catch
                     {
