@@ -880,13 +880,13 @@ namespace SelroRex.Client.Scan
 
         private string GetDeviceProperty(IntPtr deviceInfoSet, DeviceInfoData deviceInfoData, int property, int bufferSize)
         {
-            var num = 0;
-            var array = new byte[bufferSize];
+            var requiredSize = 0;
+            var buffer = new byte[bufferSize];
             checked
             {
-                if (DeviceScanner.SetupDiGetDeviceRegistryProperty(deviceInfoSet, deviceInfoData, property, 0, array, bufferSize, out num))
+                if (DeviceScanner.SetupDiGetDeviceRegistryProperty(deviceInfoSet, deviceInfoData, property, 0, buffer, bufferSize, out requiredSize))
                 {
-                    return StringUtility.ByteArrayToString(array, num);
+                    return StringUtility.ByteArrayToString(buffer, requiredSize);
                 }
                 return string.Empty;
             }
@@ -894,13 +894,13 @@ namespace SelroRex.Client.Scan
 
         private string[] GetStringDevicePropertyMultiString(IntPtr deviceInfoSet, DeviceInfoData deviceInfoData, int property, int bufferSize)
         {
-            var num = 0;
-            var array = new byte[bufferSize];
+            var requiredSize = 0;
+            var buffer = new byte[bufferSize];
             checked
             {
-                if (DeviceScanner.SetupDiGetDeviceRegistryProperty(deviceInfoSet, deviceInfoData, property, 0, array, bufferSize, out num))
+                if (DeviceScanner.SetupDiGetDeviceRegistryProperty(deviceInfoSet, deviceInfoData, property, 0, buffer, bufferSize, out requiredSize))
                 {
-                    return StringUtility.ByteArrayToStringArray(array, num);
+                    return StringUtility.ByteArrayToStringArray(buffer, requiredSize);
                 }
                 return null;
             }

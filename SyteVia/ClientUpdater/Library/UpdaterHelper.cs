@@ -69,11 +69,11 @@ namespace SyteVia.ClientUpdater.Library
     {
       if (!UpdaterHelper.HasDebugArgument() && !Debugger.IsAttached)
         return arguments;
-      string str = arguments;
-      if (!string.IsNullOrEmpty(str.Trim()))
-        str += " ";
-      str += UpdaterHelper.DebugArgument;
-      return str;
+      string result = arguments;
+      if (!string.IsNullOrEmpty(result.Trim()))
+        result += " ";
+      result += UpdaterHelper.DebugArgument;
+      return result;
     }
 
     public static void LogException(Exception exception) => UpdaterHelper.ShowExceptionBox(exception, false);
@@ -129,24 +129,24 @@ namespace SyteVia.ClientUpdater.Library
 
     public static string[] GetManifestEntryPoints(Manifest manifest)
     {
-      List<string> stringList = UpdaterHelper.AddDistinct(manifest.Application.StartCommand, null);
+      List<string> entryPoints = UpdaterHelper.AddDistinct(manifest.Application.StartCommand, null);
       List<XmlElement> elements = UpdaterHelper.GetApplicationElements(manifest);
       if (elements != null && elements.Count > 0)
       {
         foreach (XmlElement element in elements)
         {
           if (string.Compare(element.Name, "additionalEntryPoints", true) == 0)
-            stringList = UpdaterHelper.CollectEntryPoints(element, stringList);
+            entryPoints = UpdaterHelper.CollectEntryPoints(element, entryPoints);
         }
       }
-      if (stringList == null)
+      if (entryPoints == null)
         return null;
-      return stringList.ToArray();
+      return entryPoints.ToArray();
     }
 
     public static string[] GetExecutableFiles(Manifest manifest)
     {
-      List<string> stringList = new List<string>();
+      List<string> executables = new List<string>();
       string[] extensions = new string[4]
       {
         ".exe",
@@ -167,15 +167,15 @@ namespace SyteVia.ClientUpdater.Library
           }
         }
         if (isExecutable)
-          stringList = UpdaterHelper.AddDistinct(fileInfo.Name, stringList);
+          executables = UpdaterHelper.AddDistinct(fileInfo.Name, executables);
       }
       string[] entryPoints;
       if ((entryPoints = UpdaterHelper.GetManifestEntryPoints(manifest)) != null && entryPoints.Length > 0)
       {
         foreach (string entryPoint in entryPoints)
-          stringList = UpdaterHelper.AddDistinct(entryPoint, stringList);
+          executables = UpdaterHelper.AddDistinct(entryPoint, executables);
       }
-      return stringList.ToArray();
+      return executables.ToArray();
     }
 
     public static List<XmlElement> GetApplicationElements(Manifest manifest)
@@ -282,7 +282,7 @@ namespace SyteVia.ClientUpdater.Library
 
     public static int[] GetRunningProcessIds(string[] fileNames, bool excludeCurrentProcess)
     {
-      List<int> intList = new List<int>();
+      List<int> processIds = new List<int>();
       int id = Process.GetCurrentProcess().Id;
       if (fileNames == null || fileNames.Length <= 0)
         return null;
@@ -297,7 +297,7 @@ namespace SyteVia.ClientUpdater.Library
             {
               if (excludeCurrentProcess && process.Id == id)
                 continue;
-              if (intList.Contains(process.Id))
+              if (processIds.Contains(process.Id))
                 continue;
               bool isLive;
               try
@@ -310,7 +310,7 @@ namespace SyteVia.ClientUpdater.Library
               }
               if (isLive)
               {
-                intList.Add(process.Id);
+                processIds.Add(process.Id);
               }
             }
             catch (Exception)
@@ -319,14 +319,14 @@ namespace SyteVia.ClientUpdater.Library
           }
         }
       }
-      if (intList.Count <= 0)
+      if (processIds.Count <= 0)
         return null;
-      return intList.ToArray();
+      return processIds.ToArray();
     }
 
     public static string[] GetRunningProcessFiles(string[] fileNames, bool excludeCurrentProcess)
     {
-      List<string> stringList = new List<string>();
+      List<string> runningFiles = new List<string>();
       int id = Process.GetCurrentProcess().Id;
       if (fileNames == null || fileNames.Length <= 0)
         return null;
@@ -337,7 +337,7 @@ namespace SyteVia.ClientUpdater.Library
         if ((processesByName = Process.GetProcessesByName(processName)) == null || processesByName.Length <= 0)
         {
           if (UpdaterHelper.IsFileInUse(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), name)))
-            stringList.Add(name);
+            runningFiles.Add(name);
           continue;
         }
         foreach (Process process in processesByName)
@@ -346,7 +346,7 @@ namespace SyteVia.ClientUpdater.Library
           {
             if (excludeCurrentProcess && process.Id == id)
               continue;
-            if (stringList.Contains(name))
+            if (runningFiles.Contains(name))
               continue;
             bool isLive;
             try
@@ -359,7 +359,7 @@ namespace SyteVia.ClientUpdater.Library
             }
             if (isLive)
             {
-              stringList.Add(name);
+              runningFiles.Add(name);
               break;
             }
           }
@@ -368,9 +368,9 @@ namespace SyteVia.ClientUpdater.Library
           }
         }
       }
-      if (stringList.Count <= 0)
+      if (runningFiles.Count <= 0)
         return null;
-      return stringList.ToArray();
+      return runningFiles.ToArray();
     }
 
     public static string[] GetRunningProcessNames(string[] fileNames, bool excludeCurrentProcess)
@@ -383,25 +383,25 @@ namespace SyteVia.ClientUpdater.Library
 
     public static bool IsLiveProcess(Process process)
     {
-      bool flag;
+      bool isLive;
       try
       {
         if (process == null)
-          flag = false;
+          isLive = false;
         else if (!process.HasExited)
-          flag = true;
+          isLive = true;
         else
-          flag = UpdaterHelper.IsFileInUse(process.MainModule.FileName);
+          isLive = UpdaterHelper.IsFileInUse(process.MainModule.FileName);
       }
       catch (Exception) when (process.HasExited)
       {
-        flag = false;
+        isLive = false;
       }
       catch (Exception)
       {
-        flag = true;
+        isLive = true;
       }
-      return flag;
+      return isLive;
     }
 
     public static bool IsFileInUse(string path) => UpdaterHelper.PrepareFileForReplace(new FileInfo(path));
