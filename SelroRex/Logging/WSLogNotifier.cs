@@ -52,8 +52,8 @@ namespace SelroRex.Logging
                 APIConfig staticConfig = ClientStaticConfigBase.Instance as APIConfig;
 
                 #region Obtain User and Machine Token
-                string UserToken = string.Empty;
-                string MachineToken = string.Empty;
+                string userToken = string.Empty;
+                string machineToken = string.Empty;
                 if (staticConfig != null)
                 {
                     // Get the user and machine token from the assembly.
@@ -63,12 +63,12 @@ namespace SelroRex.Logging
                          staticConfig.ProductName,
                          staticConfig.LicenseFileName
                         );
-                    UserToken = computerInfo.UserToken;
-                    MachineToken = computerInfo.MachineToken;
+                    userToken = computerInfo.UserToken;
+                    machineToken = computerInfo.MachineToken;
                 }
                 #endregion
 
-                SelroRexService.WriteLogEntry(staticConfig != null ? staticConfig.APIKey : string.Empty, UserToken, MachineToken, logEntry);
+                SelroRexService.WriteLogEntry(staticConfig != null ? staticConfig.APIKey : string.Empty, userToken, machineToken, logEntry);
             }
             catch (Exception ex)
             {

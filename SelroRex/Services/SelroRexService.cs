@@ -146,9 +146,9 @@ namespace SelroRex.Services
 				}
 				if (!String.IsNullOrEmpty(result))
 				{
-					FileDownload userObject = SerializationBase.FromXML<FileDownload>(result);
-					OnGetDriverFileDownloadComplete(driverGuid.ToString(), userObject, null);
-					return userObject;
+					FileDownload fileDownload = SerializationBase.FromXML<FileDownload>(result);
+					OnGetDriverFileDownloadComplete(driverGuid.ToString(), fileDownload, null);
+					return fileDownload;
 				}
 				else
 				{

@@ -8,8 +8,8 @@ namespace SelroRex.Services.Messages
     {
         public LogEntryRequest() { }
 
-        public LogEntryRequest(string apiKey, TalroroLogEntry le) : base(apiKey) { LogEntry = le; }
-        public LogEntryRequest(string apiKey, string userToken, string machineToken, TalroroLogEntry le) : base(apiKey, userToken, machineToken) { LogEntry = le; }
+        public LogEntryRequest(string apiKey, TalroroLogEntry logEntry) : base(apiKey) { LogEntry = logEntry; }
+        public LogEntryRequest(string apiKey, string userToken, string machineToken, TalroroLogEntry logEntry) : base(apiKey, userToken, machineToken) { LogEntry = logEntry; }
 
         private TalroroLogEntry _logEntry;
         [MessageBodyMember(Name = "logEntry", Order = 1)]
