@@ -54,7 +54,7 @@ namespace SyteVia.ClientUpdater.Library
             }
 
             XmlReader reader = XmlReader.Create(filePath);
-            T obj;
+            T result;
 
             try
             {
@@ -69,14 +69,14 @@ namespace SyteVia.ClientUpdater.Library
                     xs = new XmlSerializer(typeof(T), xmlRoot);
                 }
 
-                obj = (T)xs.Deserialize(reader);
+                result = (T)xs.Deserialize(reader);
             }
             finally
             {
                 reader.Close();
             }
 
-            return obj;
+            return result;
         }
 
         //--------------------------------

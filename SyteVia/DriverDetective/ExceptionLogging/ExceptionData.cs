@@ -10,11 +10,11 @@ namespace SyteVia.DriverDetective.ExceptionLogging
     public class ExceptionData
     {
         System.Exception _origex;
-        string _stype;
+        string _exceptionType;
         string _smethod;
         string _stack;
         string _ssource;
-        string _type;
+        string _exceptionName;
         string _message;
 
 
@@ -47,11 +47,11 @@ namespace SyteVia.DriverDetective.ExceptionLogging
         {
             get
             {
-                return _stype;
+                return _exceptionType;
             }
             set
             {
-                _stype = value;
+                _exceptionType = value;
             }
         }
 
@@ -61,11 +61,11 @@ namespace SyteVia.DriverDetective.ExceptionLogging
         {
             get
             {
-                return _type;
+                return _exceptionName;
             }
             set
             {
-                _type = value;
+                _exceptionName = value;
             }
         }
 
@@ -130,8 +130,8 @@ namespace SyteVia.DriverDetective.ExceptionLogging
             System.Type t = ex.GetType();
 
             _origex = ex;
-            _type = t.Name;
-            _stype = t.AssemblyQualifiedName;
+            _exceptionName = t.Name;
+            _exceptionType = t.AssemblyQualifiedName;
             _message = ex.Message;
             _ssource = ex.Source;
             _smethod = System.Convert.ToString(ex.TargetSite);
@@ -199,14 +199,12 @@ namespace SyteVia.DriverDetective.ExceptionLogging
             {
                 if (webex.Data["URI"] is System.Uri)
                 {
-                    object objWebData = webex.Data["URI"];
-
-                    System.Uri uData = (System.Uri)objWebData;
+                    System.Uri uri = (System.Uri)webex.Data["URI"];
 
                     System.Net.IWebProxy proxy = System.Net.WebRequest.DefaultWebProxy;
-                    System.Uri uProxy = proxy == null ? uData : proxy.GetProxy(uData);
+                    System.Uri proxyUri = proxy == null ? uri : proxy.GetProxy(uri);
 
-                    this.HasProxy = (uData != uProxy);
+                    this.HasProxy = (uri != proxyUri);
                 }
             }
         }
