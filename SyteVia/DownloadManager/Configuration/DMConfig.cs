@@ -18,16 +18,16 @@ namespace SyteVia.DownloadManager.Configuration
     [XmlRoot(ElementName = "config")]
     public sealed class DMConfig : APIConfig
     {
-        private const string DEFAULT_FILE_PATH = @"dm.config.dat";
+        private const string DEFAULT_FILE_NAME = @"dm.config.dat";
 
         /// <summary>
         /// The full filename (including path) where the configuration data is stored for the application
         /// </summary>
-        private static readonly string ConfigurationFileName;
+        private static readonly string ConfigurationFilePath;
 
         static DMConfig()
         {
-            ConfigurationFileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), DEFAULT_FILE_PATH);
+            ConfigurationFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), DEFAULT_FILE_NAME);
         }
 
 
@@ -52,7 +52,7 @@ namespace SyteVia.DownloadManager.Configuration
         /// </summary>
         private static DMConfig LoadInstance()
         {
-            return Load(ConfigurationFileName);
+            return Load(ConfigurationFilePath);
         }
 
         /// <summary>
@@ -88,9 +88,9 @@ namespace SyteVia.DownloadManager.Configuration
             return CreateInstance<DMConfig>(distributorName, productName);
         }
 
-        public DMConfig(string distributorName, string productName) : base(distributorName, productName, DEFAULT_FILE_PATH) { }
+        public DMConfig(string distributorName, string productName) : base(distributorName, productName, DEFAULT_FILE_NAME) { }
 
-        private DMConfig() : base(DEFAULT_FILE_PATH) { }
+        private DMConfig() : base(DEFAULT_FILE_NAME) { }
         
         /// <summary>
         /// Distributor name
@@ -190,11 +190,11 @@ namespace SyteVia.DownloadManager.Configuration
             if (!(o is DMConfig ))
                 return;
 
-            DMConfig c = (DMConfig)o;
+            DMConfig config = (DMConfig)o;
 
-            MaxDownloads = c.MaxDownloads;
-            DownloadDelay = c.DownloadDelay;
-            AdvertiserUrl = c.AdvertiserUrl;
+            MaxDownloads = config.MaxDownloads;
+            DownloadDelay = config.DownloadDelay;
+            AdvertiserUrl = config.AdvertiserUrl;
 
             base.CopyFrom(o);
         }

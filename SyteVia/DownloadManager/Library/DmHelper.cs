@@ -31,8 +31,8 @@ namespace SyteVia.DownloadManager.Library
             {
                 if (DownloadManagerListFileInfo == null)
                 {
-                    DirectoryInfo appdatafolder = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
-                    DownloadManagerListFileInfo = new FileInfo(Path.Combine(appdatafolder.FullName, "DownloadManagerFiles.xml"));
+                    DirectoryInfo appDataFolder = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+                    DownloadManagerListFileInfo = new FileInfo(Path.Combine(appDataFolder.FullName, "DownloadManagerFiles.xml"));
                 }
                 return DownloadManagerListFileInfo;
             }
