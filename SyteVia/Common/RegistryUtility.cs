@@ -16,11 +16,11 @@ namespace SyteVia.Common
                 return false;
             }
 
-            string[] arrValueNames = registryKey.GetValueNames();
+            string[] valueNames = registryKey.GetValueNames();
 
-            foreach (string value in arrValueNames)
+            foreach (string name in valueNames)
             {
-                if (string.Compare(value, valueName, true) == 0)
+                if (string.Compare(name, valueName, true) == 0)
                 {
                     return true;
                 }
