@@ -134,7 +134,7 @@ namespace SyteVia.Common
                 }
 
                 WindowsProductTypes? actualProductType = null;
-                if (productType.HasValue && productType.HasValue)
+                if (productType.HasValue)
                 {
                     actualProductType = (WindowsProductTypes)Enum.ToObject(typeof(WindowsProductTypes), productType.Value);
                 }
