@@ -66,14 +66,14 @@ namespace SyteVia.Common.Communication
 		{
 			if (!IsWebServiceException(e.Exception))
 				return;
-			string function = e.RetryFunction.Method.Name;
-			_retryTable[function] = e.RetryCount;
+			string functionName = e.RetryFunction.Method.Name;
+			_retryTable[functionName] = e.RetryCount;
 			if (e.RetryCount <= MaxRetryCount)
 			{
 				e.Retry();
 				return;
 			}
-			_retryTable.Remove(function);
+			_retryTable.Remove(functionName);
 			if (Application.OpenForms.Count > 0)
 			{
 				MessageBox.Show(string.Format("{0} could not connect to the {1} server.{2}{2}Please check your internet connection and try again.{2}{2}{3}",
