@@ -106,26 +106,26 @@ namespace SelroRex.Client.Scan
 
         public void AddCompletedHandler(ScanCompletedHandler handler)
         {
-            ScanCompletedHandler completedHandler = this._completedHandler;
-            ScanCompletedHandler completedHandler2;
+            ScanCompletedHandler current = this._completedHandler;
+            ScanCompletedHandler expected;
             do
             {
-                completedHandler2 = completedHandler;
-                completedHandler = Interlocked.CompareExchange<ScanCompletedHandler>(ref this._completedHandler, (ScanCompletedHandler)Delegate.Combine(completedHandler2, handler), completedHandler2);
+                expected = current;
+                current = Interlocked.CompareExchange<ScanCompletedHandler>(ref this._completedHandler, (ScanCompletedHandler)Delegate.Combine(expected, handler), expected);
             }
-            while (completedHandler != completedHandler2);
+            while (current != expected);
         }
 
         public void RemoveCompletedHandler(ScanCompletedHandler handler)
         {
-            ScanCompletedHandler completedHandler = this._completedHandler;
-            ScanCompletedHandler completedHandler2;
+            ScanCompletedHandler current = this._completedHandler;
+            ScanCompletedHandler expected;
             do
             {
-                completedHandler2 = completedHandler;
-                completedHandler = Interlocked.CompareExchange<ScanCompletedHandler>(ref this._completedHandler, (ScanCompletedHandler)Delegate.Remove(completedHandler2, handler), completedHandler2);
+                expected = current;
+                current = Interlocked.CompareExchange<ScanCompletedHandler>(ref this._completedHandler, (ScanCompletedHandler)Delegate.Remove(expected, handler), expected);
             }
-            while (completedHandler != completedHandler2);
+            while (current != expected);
         }
 
         private void RaiseUpdateEvent(bool cancelled, DeviceDictionary devices, Exception error)
@@ -250,8 +250,7 @@ namespace SelroRex.Client.Scan
             catch
             {
             }
-            var devices = this.EnumerateDevices((BackgroundWorker)sender, e);
-            e.Result = devices;
+            e.Result = this.EnumerateDevices((BackgroundWorker)sender, e);
         }
 
         private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -448,7 +447,7 @@ namespace SelroRex.Client.Scan
             var found = false;
             var isPrinterPort = false;
             var hardwareId = string.Empty;
-            var list = new List<Device>();
+            var devices = new List<Device>();
             while (true)
             {
                 var deviceInfoData = new DeviceInfoData();
@@ -466,7 +465,7 @@ namespace SelroRex.Client.Scan
                 {
                     ExceptionUtility.HandleException(ex, "Other");
                     DeviceScanner.SetupDiDestroyDeviceInfoList(deviceInfoSet);
-                    return list;
+                    return devices;
                 }
                 if (device == null)
                 {
@@ -477,11 +476,11 @@ namespace SelroRex.Client.Scan
                 {
                     if (!string.IsNullOrEmpty(device.FindHardwareID(hardwareId)))
                     {
-                        list.Add(device);
+                        devices.Add(device);
                         if (isPrinterPort)
                         {
                             DeviceScanner.SetupDiDestroyDeviceInfoList(deviceInfoSet);
-                            return list;
+                            return devices;
                         }
                     }
                     index++;
@@ -496,15 +495,15 @@ namespace SelroRex.Client.Scan
                 if (this.HasCompatibleID(device, "USB\\COMPOSITE"))
                 {
                     hardwareId = instanceId.Split(new[] { '\\' })[1];
-                    list.Add(device);
+                    devices.Add(device);
                     index = 0U;
                     continue;
                 }
                 if (!this.HasCompatibleID(device, "USB\\CLASS_07"))
                 {
-                    list.Add(device);
+                    devices.Add(device);
                     DeviceScanner.SetupDiDestroyDeviceInfoList(deviceInfoSet);
-                    return list;
+                    return devices;
                 }
                 isPrinterPort = true;
                 var handle = NativeMethods.CreateFile(devicePath, unchecked((int)0xC0000000), 0, IntPtr.Zero, 3, 0, 0);
@@ -552,19 +551,19 @@ namespace SelroRex.Client.Scan
                     Marshal.FreeHGlobal(buffer);
                     NativeMethods.CloseHandle(handle);
                 }
-                list.Add(device);
+                devices.Add(device);
                 index = 0U;
             }
             DeviceScanner.SetupDiDestroyDeviceInfoList(deviceInfoSet);
-            return list;
+            return devices;
         }
 
         private DeviceDictionary EnumerateDevicesSetupDi(BackgroundWorker worker, DoWorkEventArgs args, bool hidden)
         {
             var deviceDictionary = new DeviceDictionary();
-            var ptrDeviceInfoSet = this.GetClassDevs(hidden);
+            var deviceInfoSet = this.GetClassDevs(hidden);
             var result = true;
-            uint dwIndex = 0U;
+            uint index = 0U;
             var deviceInfoData = new DeviceInfoData();
             deviceInfoData.Size = Marshal.SizeOf(deviceInfoData);
             while (true)
@@ -574,14 +573,14 @@ namespace SelroRex.Client.Scan
                     if (worker.CancellationPending)
                     {
                         args.Cancel = true;
-                        DeviceScanner.SetupDiDestroyDeviceInfoList(ptrDeviceInfoSet);
+                        DeviceScanner.SetupDiDestroyDeviceInfoList(deviceInfoSet);
                         return null;
                     }
-                    result = DeviceScanner.SetupDiEnumDeviceInfo(ptrDeviceInfoSet, dwIndex, deviceInfoData);
+                    result = DeviceScanner.SetupDiEnumDeviceInfo(deviceInfoSet, index, deviceInfoData);
                     if (result)
                     {
-                        dwIndex += 1U;
-                        var device = this.GetDevice(ptrDeviceInfoSet, deviceInfoData, false, hidden);
+                        index += 1U;
+                        var device = this.GetDevice(deviceInfoSet, deviceInfoData, false, hidden);
                         if (device != null)
                         {
                             this.OnDeviceFound(deviceDictionary, device.Class, device, args, hidden);
@@ -599,7 +598,7 @@ namespace SelroRex.Client.Scan
                         ExceptionUtility.SetExceptionData(scanException, "Win32Error", error.ToString());
                         throw scanException;
                     }
-                    DeviceScanner.SetupDiDestroyDeviceInfoList(ptrDeviceInfoSet);
+                    DeviceScanner.SetupDiDestroyDeviceInfoList(deviceInfoSet);
                     break;
                 }
                 catch (SecurityException)
@@ -607,7 +606,7 @@ namespace SelroRex.Client.Scan
                 }
                 catch (Exception)
                 {
-                    DeviceScanner.SetupDiDestroyDeviceInfoList(ptrDeviceInfoSet);
+                    DeviceScanner.SetupDiDestroyDeviceInfoList(deviceInfoSet);
                     throw;
                 }
             }
@@ -782,11 +781,11 @@ namespace SelroRex.Client.Scan
                 }
             }
 
-            var sb = new StringBuilder(InstanceIdCapacity);
+            var instanceId = new StringBuilder(InstanceIdCapacity);
             int requiredSize = 0;
-            DeviceScanner.SetupDiGetDeviceInstanceId(deviceInfoSet, deviceInfoData, sb, sb.Capacity, out requiredSize);
+            DeviceScanner.SetupDiGetDeviceInstanceId(deviceInfoSet, deviceInfoData, instanceId, instanceId.Capacity, out requiredSize);
             var device = new Device();
-            device.InstanceID = sb.ToString().ToUpper();
+            device.InstanceID = instanceId.ToString().ToUpper();
             device.HardwareIDs = new List<string>(StringUtility.UpperCaseStringArray(hardwareIds)).ToArray();
             if (compatibleIds != null)
             {
