@@ -85,15 +85,15 @@ namespace SelroRex.Client.Scan
             [MarshalAs(UnmanagedType.LPWStr)] public string OemUrl; //pszOEMUrl.
             [MarshalAs(UnmanagedType.LPWStr)] public string HardwareId; //pszHardwareID.
             [MarshalAs(UnmanagedType.LPWStr)] public string Provider; //pszProvider.
-            [MarshalAs(UnmanagedType.LPWStr)] public string ColorProfile; //pszPrintProcessor.
-            [MarshalAs(UnmanagedType.LPWStr)] public string ProfileSchema; //pszVendorSetup.
-            [MarshalAs(UnmanagedType.LPWStr)] public string ExtraData; //pszzColorProfiles.
-            [MarshalAs(UnmanagedType.LPWStr)] public string ExtraPath; //pszInfPath.
-            public uint Flags; //dwPrinterDriverAttributes.
+            [MarshalAs(UnmanagedType.LPWStr)] public string PrintProcessor; //pszPrintProcessor.
+            [MarshalAs(UnmanagedType.LPWStr)] public string VendorSetup; //pszVendorSetup.
+            [MarshalAs(UnmanagedType.LPWStr)] public string ColorProfiles; //pszzColorProfiles.
+            [MarshalAs(UnmanagedType.LPWStr)] public string InfPath; //pszInfPath.
+            public uint PrinterDriverAttributes; //dwPrinterDriverAttributes.
 
-            [MarshalAs(UnmanagedType.LPWStr)] public string ConfigPath; //pszzCoreDriverDependencies.
-            public System.Runtime.InteropServices.FILETIME LastUpdate; //ftMinInboxDriverVerDate.
-            public UInt64 LastVersion; //dwlMinInboxDriverVerVersion.
+            [MarshalAs(UnmanagedType.LPWStr)] public string CoreDriverDependencies; //pszzCoreDriverDependencies.
+            public System.Runtime.InteropServices.FILETIME MinInboxDriverVerDate; //ftMinInboxDriverVerDate.
+            public UInt64 MinInboxDriverVerVersion; //dwlMinInboxDriverVerVersion.
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
