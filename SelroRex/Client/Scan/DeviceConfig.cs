@@ -79,16 +79,16 @@ namespace SelroRex.Client.Scan
             this.Delete();
         }
 
-        public DeviceDictionary Normalize(DeviceDictionary FoundDevices) => 
-            FoundDevices;
+        public DeviceDictionary Normalize(DeviceDictionary foundDevices) => 
+            foundDevices;
 
-        public void AddDevice(DeviceDictionary CurrentDevices, Device deviceToChange)
+        public void AddDevice(DeviceDictionary currentDevices, Device deviceToChange)
         {
             if (deviceToChange.DriverUpdateValues == null)
             {
                 return;
             }
-            string key = CurrentDevices.GetDeviceClass(deviceToChange);
+            string key = currentDevices.GetDeviceClass(deviceToChange);
             if (key == null)
             {
                 return;
@@ -101,7 +101,7 @@ namespace SelroRex.Client.Scan
             this.GetDevices().Add(key, deviceToChange);
         }
 
-        public void RemoveDevice(DeviceDictionary CurrentDevices, Device deviceToChange)
+        public void RemoveDevice(DeviceDictionary currentDevices, Device deviceToChange)
         {
             string deviceClass = this.GetDevices().GetDeviceClass(deviceToChange);
             if (deviceClass != null)
@@ -111,7 +111,7 @@ namespace SelroRex.Client.Scan
                 foreach (Device duplicate in duplicates)
                 {
                     this.GetDevices().Remove(duplicate);
-                    CurrentDevices.FindDevice(duplicate);
+                    currentDevices.FindDevice(duplicate);
                 }
             }
             this.GetDevices().Remove(deviceToChange);
