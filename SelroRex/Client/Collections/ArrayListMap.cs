@@ -39,9 +39,9 @@ namespace SelroRex.Client.Collections
         /// <summary>
         /// overload to permit retriveing values using array index
         /// </summary>
-        public ArrayList this[string index]
+        public ArrayList this[string key]
         {
-            get { return (ArrayList)dictionary[index]; }
+            get { return (ArrayList)dictionary[key]; }
         }
        
         /// <summary>
@@ -63,9 +63,9 @@ namespace SelroRex.Client.Collections
         /// <summary>
         /// inserts a key/pair at the first position in the list
         /// </summary>
-        public void Prepend(string key, ArrayList arr)
+        public void Prepend(string key, ArrayList settings)
         {
-            dictionary.Insert(0, key, arr);
+            dictionary.Insert(0, key, settings);
         }
 
         /// <summary>
@@ -81,9 +81,9 @@ namespace SelroRex.Client.Collections
         /// </summary>
         public bool IsKeyEnabled(string key)
         {
-            foreach (ScanSettings keyval in this[key])
+            foreach (ScanSettings setting in this[key])
             {
-                if (!keyval.Enabled)
+                if (!setting.Enabled)
                     return false;
             }
 
@@ -94,11 +94,11 @@ namespace SelroRex.Client.Collections
         /// <summary>
         /// returns true if every setting in the arraylist is enabled
         /// </summary>
-        public static bool IsListEnabled(ArrayList arr)
+        public static bool IsListEnabled(ArrayList settings)
         {
-            foreach (ScanSettings arg in arr)
+            foreach (ScanSettings setting in settings)
             {
-                if (!arg.Enabled)
+                if (!setting.Enabled)
                     return false;
             }
 
@@ -110,9 +110,9 @@ namespace SelroRex.Client.Collections
         /// </summary>
         public bool AreAllKeysEnabled()
         {
-            foreach (string arg in Keys)
+            foreach (string key in Keys)
             {
-                if (!IsKeyEnabled(arg))
+                if (!IsKeyEnabled(key))
                     return false;
             }
 
@@ -124,13 +124,13 @@ namespace SelroRex.Client.Collections
         /// </summary>
         public void MoveDisabledKeysToFront()
         {
-            foreach (string arg in new ArrayList(Keys))
+            foreach (string key in new ArrayList(Keys))
             {
-                if (!IsKeyEnabled(arg))
+                if (!IsKeyEnabled(key))
                 {
-                    ArrayList arr = this[arg];
-                    Remove(arg);
-                    Prepend(arg, arr);
+                    ArrayList settings = this[key];
+                    Remove(key);
+                    Prepend(key, settings);
                 }
             }
         }
