@@ -32,11 +32,11 @@ namespace SelroRex.Client.Utility
 
         public event EventHandler StateChanged;
 
-        private void OnStateChanged(object O, EventArgs e)
+        private void OnStateChanged(object sender, EventArgs e)
         {
             if (StateChanged != null)
             {
-                StateChanged(O, e);
+                StateChanged(sender, e);
             }
         }
 
@@ -115,9 +115,9 @@ namespace SelroRex.Client.Utility
             //保存每个control的状态
             Hashtable savedValues = new Hashtable(control.Controls.Count);
 
-            for (int a = 0; a < control.Controls.Count; a++)
+            for (int i = 0; i < control.Controls.Count; i++)
             {
-                Control child = control.Controls[a];
+                Control child = control.Controls[i];
 
                 if (savedValues.ContainsKey(child.Name))
                 {
@@ -241,10 +241,10 @@ namespace SelroRex.Client.Utility
         public void ApplySavedValues()
         {
             //这里使用的是List而不是HASHTABLE是因为需要保证控件的次序不变,而HashTable不保证这一点.
-            for (Int32 K = 0; K < this.TrackedControls.Count; K++)
+            for (Int32 i = 0; i < this.TrackedControls.Count; i++)
             {
                 //获得当前控件
-                Control control = (Control)controlList[K];
+                Control control = (Control)controlList[i];
 
                 string controlName = control.Name;
 
@@ -303,9 +303,9 @@ namespace SelroRex.Client.Utility
         public bool HasValueDifferences()
         {
             //检查集合的大小，一般来说控件数不会很多，就这样遍历就可以了
-            for (Int32 K = 0; K < this.TrackedControls.Count; K++)
+            for (Int32 i = 0; i < this.TrackedControls.Count; i++)
             {
-                Control control = (Control)controlList[K];
+                Control control = (Control)controlList[i];
 
                 string controlName = control.Name;
 
@@ -391,12 +391,12 @@ namespace SelroRex.Client.Utility
             //从HashTable里移除当前控件
             this.States.Remove(control);
 
-            for (Int32 K = 0; K < control.Controls.Count; K++)
+            for (Int32 i = 0; i < control.Controls.Count; i++)
             {
                 //如果控件有子控件,递归调用
-                if (control.Controls[K].Controls.Count <= 0) continue;
+                if (control.Controls[i].Controls.Count <= 0) continue;
 
-                RemoveControlStates(control.Controls[K]);
+                RemoveControlStates(control.Controls[i]);
             }
         }
 
