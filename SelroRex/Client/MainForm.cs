@@ -59,7 +59,7 @@ namespace SelroRex.Client
             return;
         }
 
-        public MainForm(ClientWizardController c) : base(c)
+        public MainForm(ClientWizardController controller) : base(controller)
         {
             InitializeComponent();
 
@@ -466,11 +466,11 @@ namespace SelroRex.Client
             this.MinimumSize = new Size((int)(size.Width * scaleFactor), (int)(size.Height * scaleFactor));
 
             string lastRectangle = GetController().GetUserSettings().LastRectangle;
-            string[] szcoords = lastRectangle.Split(new char[] { ',' });
-            int left = Convert.ToInt32(szcoords[0]);
-            int top = Convert.ToInt32(szcoords[1]);
-            int width = Convert.ToInt32(szcoords[2]);
-            Convert.ToInt32(szcoords[3]);
+            string[] coords = lastRectangle.Split(new char[] { ',' });
+            int left = Convert.ToInt32(coords[0]);
+            int top = Convert.ToInt32(coords[1]);
+            int width = Convert.ToInt32(coords[2]);
+            Convert.ToInt32(coords[3]);
 
             if (GetController().GetUserSettings().LastRectangle != "0,0,0,0" && left + width + 20 >= 0 && top >= 0)
             {
@@ -512,31 +512,31 @@ namespace SelroRex.Client
         }
 
         /// <summary>Called when the controller is about to navigate from a panel</summary>
-        /// <param name="o"></param>
+        /// <param name="sender"></param>
         /// <param name="e">Event arguments</param>
-        private void Controller_OnNavigatingFromPanel(Object o, WizardPanelCancelEventArgs e)
+        private void Controller_OnNavigatingFromPanel(Object sender, WizardPanelCancelEventArgs e)
         {
             DetachMouseEvents();
         }
 
         /// <summary>Called when the controller has navigated from a panel</summary>
-        /// <param name="o"></param>
+        /// <param name="sender"></param>
         /// <param name="e">Event arguments</param>
-        private void Controller_OnNavigatedFromPanel(Object o, WizardPanelEventArgs e)
+        private void Controller_OnNavigatedFromPanel(Object sender, WizardPanelEventArgs e)
         {
         }
 
         /// <summary>Called when the controller is about to navigate to a panel</summary>
-        /// <param name="o"></param>
+        /// <param name="sender"></param>
         /// <param name="e">Event arguments</param>
-        private void Controller_OnNavigatingToPanel(Object o, WizardPanelCancelEventArgs e)
+        private void Controller_OnNavigatingToPanel(Object sender, WizardPanelCancelEventArgs e)
         {
         }
 
         /// <summary>Called when the controller has navigated to a panel</summary>
-        /// <param name="o"></param>
+        /// <param name="sender"></param>
         /// <param name="e">Event arguments</param>
-        private void Controller_OnNavigatedToPanel(Object o, WizardPanelEventArgs e)
+        private void Controller_OnNavigatedToPanel(Object sender, WizardPanelEventArgs e)
         {
             bool expandContent = false;
             WizardPanelBase basePanel = e.WizardPanel as WizardPanelBase;
@@ -647,9 +647,9 @@ namespace SelroRex.Client
         }
 
         /// <summary>Called when the home button is clicked</summary>
-        /// <param name="o">Object that invoked the event.</param>
+        /// <param name="sender">Object that invoked the event.</param>
         /// <param name="e">Event arguments.</param>
-        private void homeButton_Click(object o, System.EventArgs e)
+        private void homeButton_Click(object sender, System.EventArgs e)
         {
             try
             {
