@@ -112,9 +112,9 @@ namespace SelroRex.Client
             string productName = string.Empty;
             string description = string.Empty;
 
-            AssemblyCompanyAttribute company_attr;
-            AssemblyTitleAttribute product_attr;
-            AssemblyDescriptionAttribute description_attr;
+            AssemblyCompanyAttribute companyAttribute;
+            AssemblyTitleAttribute titleAttribute;
+            AssemblyDescriptionAttribute descriptionAttribute;
 
             if (!ApplicationDeployment.IsNetworkDeployed)
                 return;
@@ -131,28 +131,28 @@ namespace SelroRex.Client
 
             if (Attribute.IsDefined(asm, typeof(AssemblyCompanyAttribute)))
             {
-                company_attr =
+                companyAttribute =
                   (AssemblyCompanyAttribute)
                   Attribute.GetCustomAttribute(asm,
                   typeof(AssemblyCompanyAttribute));
-                company = company_attr.Company;
+                company = companyAttribute.Company;
             }
 
             if (Attribute.IsDefined(asm, typeof(AssemblyTitleAttribute)))
             {
-                product_attr =
+                titleAttribute =
                   (AssemblyTitleAttribute)
                   Attribute.GetCustomAttribute(asm,
                   typeof(AssemblyTitleAttribute));
-                productName = product_attr.Title;
+                productName = titleAttribute.Title;
             }
 
             if (Attribute.IsDefined(asm, typeof(AssemblyDescriptionAttribute)))
             {
-                description_attr = (AssemblyDescriptionAttribute)
+                descriptionAttribute = (AssemblyDescriptionAttribute)
                   Attribute.GetCustomAttribute(asm,
                   typeof(AssemblyDescriptionAttribute));
-                description = description_attr.Description;
+                description = descriptionAttribute.Description;
             }
 
             if (company == string.Empty)
@@ -938,13 +938,13 @@ namespace SelroRex.Client
 
             //Finish Up:
             var form = base.WizardForm;
-            string mfs = Resources.MainFormDefaultSize;
-            if (!String.IsNullOrEmpty(mfs))
+            string defaultSize = Resources.MainFormDefaultSize;
+            if (!String.IsNullOrEmpty(defaultSize))
             {
                 try
                 {
-                    string[] mfsParts = mfs.Split(',');
-                    var formSize = new Size(Convert.ToInt32(mfsParts[0].Trim()), Convert.ToInt32(mfsParts[1].Trim()));
+                    string[] parts = defaultSize.Split(',');
+                    var formSize = new Size(Convert.ToInt32(parts[0].Trim()), Convert.ToInt32(parts[1].Trim()));
                     form.Size = formSize;
                     form.MinimumSize = formSize;
                 }
@@ -952,16 +952,16 @@ namespace SelroRex.Client
             }
 
             // Set the min size to current size, per DPI's setting
-            float currDpi = GraphicsUtility.GetDPIMultiple(form);
-            form.MinimumSize = new Size((int)(form.MinimumSize.Width * currDpi), (int)(form.MinimumSize.Height * currDpi));
+            float dpiMultiple = GraphicsUtility.GetDPIMultiple(form);
+            form.MinimumSize = new Size((int)(form.MinimumSize.Width * dpiMultiple), (int)(form.MinimumSize.Height * dpiMultiple));
 
             //Set other initial stuff from config
             string mainFormRectangle = GetUserSettings().LastRectangle;
-            string[] wRect = mainFormRectangle.Split(','); //Need left, top, width, height
-            int windowTop = Convert.ToInt32(wRect[1]);
-            int windowLeft = Convert.ToInt32(wRect[0]);
-            int windowWidth = Convert.ToInt32(wRect[2]);
-            int windowHeight = Convert.ToInt32(wRect[3]);
+            string[] bounds = mainFormRectangle.Split(','); //Need left, top, width, height
+            int windowTop = Convert.ToInt32(bounds[1]);
+            int windowLeft = Convert.ToInt32(bounds[0]);
+            int windowWidth = Convert.ToInt32(bounds[2]);
+            int windowHeight = Convert.ToInt32(bounds[3]);
         }
 
         /// <summary>
