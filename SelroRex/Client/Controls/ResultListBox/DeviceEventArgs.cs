@@ -35,23 +35,23 @@ namespace SelroRex.Client.Controls.ResultListBox
     /// </summary>
     class DeviceFlagEventArgs : DeviceEventArgs
     {
-        private bool flag;
-        public bool Flag
+        private bool hasUpdate;
+        public bool HasUpdate
         {
-            get { return flag; }
-            private set { flag = value; }
+            get { return hasUpdate; }
+            private set { hasUpdate = value; }
         }
 
         // Item argument constructor
-        public DeviceFlagEventArgs(Device device, ResultListBoxImages itemImage, bool flag)
+        public DeviceFlagEventArgs(Device device, ResultListBoxImages itemImage, bool hasUpdate)
             : base(device, itemImage)
         {
-            this.flag = flag;
+            this.hasUpdate = hasUpdate;
         }
 
         // Item argument constructor
-        public DeviceFlagEventArgs(Device device, bool flag)
-            : this(device, ResultListBoxImages.Placeholder, flag)
+        public DeviceFlagEventArgs(Device device, bool hasUpdate)
+            : this(device, ResultListBoxImages.Placeholder, hasUpdate)
         {
         }
     }

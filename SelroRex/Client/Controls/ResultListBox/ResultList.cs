@@ -31,7 +31,7 @@ namespace SelroRex.Client.Controls.ResultListBox
 
         #region Events
         /// <summary>
-        /// Raised when an item is selected; Flag is true when the device has a driver update (a header: no device)
+        /// Raised when an item is selected; HasUpdate is true when the device has a driver update (a header: no device)
         /// </summary>
         public event EventHandler<DeviceFlagEventArgs> DeviceSelected;
         #endregion

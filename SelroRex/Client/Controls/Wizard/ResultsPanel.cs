@@ -109,7 +109,7 @@ namespace SelroRex.Client.Controls.Wizard
         private void resultList_DeviceSelected(object sender, DeviceFlagEventArgs e)
         {
             _selectedDevice = e.Device;
-            btnDownload.Enabled = e.Flag;
+            btnDownload.Enabled = e.HasUpdate;
         }
 
         private void btnDownload_Click(object sender, EventArgs e)
