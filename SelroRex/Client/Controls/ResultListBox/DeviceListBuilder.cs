@@ -72,9 +72,9 @@ namespace SelroRex.Client.Controls.ResultListBox
                 int itemsCtr = 1;
 
                 // Add items to array
-                foreach (Device deviceItem in groupDevices)
+                foreach (Device device in groupDevices)
                 {
-                    itemsToAdd[itemsCtr] = new DeviceListItem(deviceItem, className, false, true, false);
+                    itemsToAdd[itemsCtr] = new DeviceListItem(device, className, false, true, false);
                     itemsCtr++;
                 }
 
@@ -89,37 +89,37 @@ namespace SelroRex.Client.Controls.ResultListBox
         /// <summary>
         /// Merges duplicate out of date devices and sorts the list
         /// </summary>
-        /// <param name="list">Device's list</param>
-        private static Device[] MergeAndSort(ArrayList list)
+        /// <param name="devices">Device's list</param>
+        private static Device[] MergeAndSort(ArrayList devices)
         {
             // Get all out of date devices
-            foreach (Device device in list)
+            foreach (Device device in devices)
             {
                 if (device.IsDriverOutOfDate == false) { continue; }
 
-                Device[] duplicates = DeviceDictionary.GetDuplicateDevices((Device[])list.ToArray(typeof(Device)), device);
+                Device[] duplicates = DeviceDictionary.GetDuplicateDevices((Device[])devices.ToArray(typeof(Device)), device);
                 if (duplicates.Length > 0)
                 {
                     // Remove devices from the list
                     foreach (Device dev in duplicates)
                     {
-                        list.Remove(dev);
+                        devices.Remove(dev);
                     }
 
                     Cleanup(device);
                     device.Description = "(" + (duplicates.Length + 1).ToString() + ") " + device.Description;
 
                     // Merge the remaining devices
-                    MergeAndSort(list);
+                    MergeAndSort(devices);
                     break;
                 }
             }
 
             try
             {
-                if (list.Count > 1)
+                if (devices.Count > 1)
                 {
-                    list.Sort(new DeviceComparer());
+                    devices.Sort(new DeviceComparer());
                 }
             }
             catch
@@ -127,7 +127,7 @@ namespace SelroRex.Client.Controls.ResultListBox
             }
 
             // Return sorted array
-            return (Device[])list.ToArray(typeof(Device));
+            return (Device[])devices.ToArray(typeof(Device));
         }
 
         /// <summary>
@@ -137,10 +137,10 @@ namespace SelroRex.Client.Controls.ResultListBox
         private static void Cleanup(Device device)
         {
             // Create new regex
-            Regex reg = new Regex(@"^\(\d+\)");
+            Regex countPrefix = new Regex(@"^\(\d+\)");
 
             // Check if wants to match
-            Match match = reg.Match(device.Description);
+            Match match = countPrefix.Match(device.Description);
             if (match.Success == true)
             {
                 device.Description = device.Description.Replace(match.Groups[0].Value, string.Empty).Trim();
