@@ -105,14 +105,14 @@ namespace SelroRex.Client.Controls.ResultListBox
             {
                 e.Graphics.FillEllipse(mark, e.Bounds.X + 12, e.Bounds.Y + (e.Bounds.Height - 10) / 2, 10, 10);
             }
-            Rectangle text = new Rectangle(e.Bounds.X + 30, e.Bounds.Y, e.Bounds.Width / 2, e.Bounds.Height);
-            TextRenderer.DrawText(e.Graphics, deviceItem.Device.Description, Font, text, e.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            Rectangle textBounds = new Rectangle(e.Bounds.X + 30, e.Bounds.Y, e.Bounds.Width / 2, e.Bounds.Height);
+            TextRenderer.DrawText(e.Graphics, deviceItem.Device.Description, Font, textBounds, e.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
 
-            string driver = outOfDate
+            string status = outOfDate
                 ? "Update available: " + deviceItem.Device.DriverUpdateValues.DriverVersion + " (" + deviceItem.Device.DriverUpdateValues.DriverDate.ToShortDateString() + ")"
                 : "Up to date: " + deviceItem.Device.DriverVersion;
-            Rectangle status = new Rectangle(text.Right, e.Bounds.Y, e.Bounds.Right - text.Right - 4, e.Bounds.Height);
-            TextRenderer.DrawText(e.Graphics, driver, Font, status, selected ? e.ForeColor : outOfDate ? Color.OrangeRed : SystemColors.GrayText,
+            Rectangle statusBounds = new Rectangle(textBounds.Right, e.Bounds.Y, e.Bounds.Right - textBounds.Right - 4, e.Bounds.Height);
+            TextRenderer.DrawText(e.Graphics, status, Font, statusBounds, selected ? e.ForeColor : outOfDate ? Color.OrangeRed : SystemColors.GrayText,
                 TextFormatFlags.Right | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
             e.DrawFocusRectangle();
         }
