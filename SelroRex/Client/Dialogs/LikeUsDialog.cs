@@ -671,7 +671,7 @@ namespace SelroRex.Client.Dialogs
             InitializeComponent();
         }
 
-		public LikeUsDialog(ClientWizardController application) : base(application)
+		public LikeUsDialog(ClientWizardController controller) : base(controller)
         {
             InitializeComponent();
         }

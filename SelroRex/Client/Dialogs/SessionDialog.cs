@@ -5,7 +5,7 @@ namespace SelroRex.Client.Dialogs
 
     internal class SessionDialog : ChromeLessForm
     {
-        private ClientWizardController _Session;
+        private ClientWizardController _session;
 
         public SessionDialog()
         {
@@ -17,11 +17,11 @@ namespace SelroRex.Client.Dialogs
         }
 
         public ClientWizardController GetSession() => 
-            this._Session;
+            this._session;
         
         private void SetSession(ClientWizardController value)
         {
-            this._Session = value;
+            this._session = value;
         }
     }
 }
