@@ -38,8 +38,8 @@ namespace SelroRex.Client.Controls.Wizard
         private void InitializeComponent()
         {
 			//Create a skinned panel...
-			var tlCurvature = new CustomPanel.CustomPanelCurvature();
-			var brCurvature = new CustomPanel.CustomPanelCurvature();
+			var contentCurvature = new CustomPanel.CustomPanelCurvature();
+			var skinnedCurvature = new CustomPanel.CustomPanelCurvature();
 
 			contentPanel = new CustomPanel();
 			skinnedPanel1 = new CustomPanel();
@@ -60,12 +60,12 @@ namespace SelroRex.Client.Controls.Wizard
 			contentPanel.BorderColor = System.Drawing.Color.Empty;
 			contentPanel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			contentPanel.Controls.Add(this.skinnedPanel1);
-			tlCurvature.All = 30;
-			tlCurvature.BottomLeft = 30;
-			tlCurvature.BottomRight = 30;
-			tlCurvature.TopLeft = 30;
-			tlCurvature.TopRight = 30;
-			contentPanel.Curvature = tlCurvature;
+			contentCurvature.All = 30;
+			contentCurvature.BottomLeft = 30;
+			contentCurvature.BottomRight = 30;
+			contentCurvature.TopLeft = 30;
+			contentCurvature.TopRight = 30;
+			contentPanel.Curvature = contentCurvature;
 			contentPanel.Dock = System.Windows.Forms.DockStyle.Fill;
 			contentPanel.GradientDirection = System.Drawing.Drawing2D.LinearGradientMode.Horizontal;
 			contentPanel.HeaderColor = System.Drawing.Color.LightGray;
@@ -99,12 +99,12 @@ namespace SelroRex.Client.Controls.Wizard
 			skinnedPanel1.Controls.Add(this.lblItemCountDesc);
 			skinnedPanel1.Controls.Add(btnStop);
 			skinnedPanel1.Controls.Add(pbScanner);
-			brCurvature.All = 30;
-			brCurvature.BottomLeft = 30;
-			brCurvature.BottomRight = 30;
-			brCurvature.TopLeft = 30;
-			brCurvature.TopRight = 30;
-			skinnedPanel1.Curvature = brCurvature;
+			skinnedCurvature.All = 30;
+			skinnedCurvature.BottomLeft = 30;
+			skinnedCurvature.BottomRight = 30;
+			skinnedCurvature.TopLeft = 30;
+			skinnedCurvature.TopRight = 30;
+			skinnedPanel1.Curvature = skinnedCurvature;
 			skinnedPanel1.GradientDirection = System.Drawing.Drawing2D.LinearGradientMode.Horizontal;
 			skinnedPanel1.HeaderColor = System.Drawing.Color.LightGray;
 			skinnedPanel1.HeaderColor2 = System.Drawing.SystemColors.Window;
