@@ -19,7 +19,7 @@ namespace SelroRex.Client.Controls.Wizard
 		public const string SettingsPageKey = "settings";
 
 		private Settings.SettingsPanel	   _settingsPanel;
-		private bool					   _okayEnabled = true;
+		private bool					   _isEnabled = true;
 		private MouseHandler			   _machinePanelMouseHandler;
 		private MouseHandler			   _downloadPanelMouseHandler;
 		private MouseHandler			   _internetPanelMouseHandler;
@@ -83,12 +83,12 @@ namespace SelroRex.Client.Controls.Wizard
 
 		public bool IsEnabled
 		{
-			get { return _okayEnabled; }
+			get { return _isEnabled; }
 		}
 
 		public void SetIsEnabled(bool value)
 		{
-			_okayEnabled = value;
+			_isEnabled = value;
 			OnEnabledChanged(EventArgs.Empty);
 		}
 
