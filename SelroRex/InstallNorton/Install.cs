@@ -450,8 +450,7 @@ namespace SelroRex.InstallNorton
         private RegistryKey GetNortonRegistryKey()
         {
             string registryKeyPath = GetNortonRegistryKeyPath();
-            RegistryKey myRet = Registry.LocalMachine.OpenSubKey(registryKeyPath, false);
-            return myRet;
+            return Registry.LocalMachine.OpenSubKey(registryKeyPath, false);
         }
 
         /// <summary>
@@ -521,8 +520,7 @@ namespace SelroRex.InstallNorton
         private RegistryKey GetInstalledRegistryKey(string configPath, bool writable)
         {
             string myRegKeyPath = GetInstalledRegistryKeyPath(configPath);
-            RegistryKey myRet = Registry.CurrentUser.OpenSubKey(myRegKeyPath, writable);
-            return myRet;
+            return Registry.CurrentUser.OpenSubKey(myRegKeyPath, writable);
         }
 
         /// <summary>
